@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using DorvoZa.Control;
+
+namespace Example
+{
+    /// <summary>The library's example: one window hosting the controls.</summary>
+    public partial class MainForm : Form
+    {
+        public MainForm()
+        {
+            Text = "DorvoZa example";
+            Width = 900; Height = 700;
+            FcDateCtl date = new FcDateCtl();
+            date.Location = new System.Drawing.Point(10, 10);
+            date.FC_DateFormat = DorvoZa.Control.FcDate.eDateFromat.DateYMD_Model1;
+            date.FC_CalendarBtn = true;
+            Controls.Add(date);
+        }
+
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new MainForm());
+        }
+    }
+}
