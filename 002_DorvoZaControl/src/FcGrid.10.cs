@@ -821,7 +821,7 @@ namespace DorvoZa.Control
             // move even if the handler scrolls again.
             if (this.m_bCellMovingFlg)
             {
-                if ((this.m_eSelectMode == eSelectMode.SelectCell) && ((this.m_nCellMoveY != num2) || (this.m_nCellMoveX != num)))
+                if ((this.m_eSelectMode == eSelectMode.Edit) && ((this.m_nCellMoveY != num2) || (this.m_nCellMoveX != num)))
                 {
                     this.m_bCellMovingFlg = false;
                     this.FcGrid_CellMoving_Call();

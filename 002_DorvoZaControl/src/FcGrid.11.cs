@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DorvoZa;
-using FcNumber;
 using FcDate;
 
 
@@ -343,19 +342,19 @@ namespace DorvoZa.Control
             {
                 if ( (cCell.strBracketsLeft.Length + cCell.strBracketsRight.Length) > 0)
                 {
-                    if (cCell.bZeroDispFlg == true  &&  cCell.eMoneyDispFlg == eMoneyDisp.Money　) cCell.strCellDispData = cCell.strBracketsLeft + "\\0" + cCell.strBracketsRight;
-                    if (cCell.bZeroDispFlg == true  &&  cCell.eMoneyDispFlg == eMoneyDisp.MonjyTuki) cCell.strCellDispData = cCell.strBracketsLeft + "0 円" + cCell.strBracketsRight;
+                    if (cCell.bZeroDispFlg == true  &&  cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.Money　) cCell.strCellDispData = cCell.strBracketsLeft + "\\0" + cCell.strBracketsRight;
+                    if (cCell.bZeroDispFlg == true  &&  cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.MonjyTuki) cCell.strCellDispData = cCell.strBracketsLeft + "0 円" + cCell.strBracketsRight;
                     if (cCell.bZeroDispFlg == true) cCell.strCellDispData = cCell.strBracketsLeft + "0" + cCell.strBracketsRight;
                 }
                 else
                 {
-                    if (cCell.bZeroDispFlg == true && cCell.eMoneyDispFlg == eMoneyDisp.Money) cCell.strCellDispData = "\\0";
-                    if (cCell.bZeroDispFlg == true && cCell.eMoneyDispFlg == eMoneyDisp.MonjyTuki) cCell.strCellDispData = cCell.strCellDispData = "0 円";
+                    if (cCell.bZeroDispFlg == true && cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.Money) cCell.strCellDispData = "\\0";
+                    if (cCell.bZeroDispFlg == true && cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.MonjyTuki) cCell.strCellDispData = cCell.strCellDispData = "0 円";
                     if (cCell.bZeroDispFlg == true) cCell.strCellDispData = "0";
                 }
 
-                if (cCell.bZeroDispFlg == false && cCell.eMoneyDispFlg == eMoneyDisp.Money) cCell.strCellDispData = "\\";
-                if (cCell.bZeroDispFlg == false && cCell.eMoneyDispFlg == eMoneyDisp.MonjyTuki) cCell.strCellDispData = " 円";
+                if (cCell.bZeroDispFlg == false && cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.Money) cCell.strCellDispData = "\\";
+                if (cCell.bZeroDispFlg == false && cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.MonjyTuki) cCell.strCellDispData = " 円";
                 if (cCell.bZeroDispFlg == false) cCell.strCellDispData = "";
 
             }
@@ -483,10 +482,10 @@ namespace DorvoZa.Control
             }
 
             //円・￥指定の時の処理する
-            if (cCell.eMoneyDispFlg == eMoneyDisp.Money) strMyStyle = "\\" + strMyStyle;
+            if (cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.Money) strMyStyle = "\\" + strMyStyle;
             // The currency mark goes inside the brackets. The minus mark is added later, outside
             // them.
-            if (cCell.eMoneyDispFlg == eMoneyDisp.MonjyTuki ) strMyStyle = strMyStyle + " 円";
+            if (cCell.eMoneyDispFlg == FcNumber.eMoneyDisp.MonjyTuki ) strMyStyle = strMyStyle + " 円";
 
             //カッコ入れる
             if (nDataOrg != 0)

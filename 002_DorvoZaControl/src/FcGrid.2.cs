@@ -826,7 +826,7 @@ namespace DorvoZa.Control
         {
             // Every callback below sets m_bEventCallFlg while the handler runs so other code can
             // tell it is inside a user handler.
-            if (d != null)
+            if (FcGrid_MouseClick != null)
             {
                 m_bEventCallFlg = true;
                 Point ptSet = new Point(e.X, e.Y);
@@ -859,7 +859,7 @@ namespace DorvoZa.Control
                     e2.nClickY = ptPos.Y;
                 }
 
-                d(this, e, e2);
+                FcGrid_MouseClick(this, e, e2);
                 m_bEventCallFlg = false;
             }
             else
@@ -870,7 +870,7 @@ namespace DorvoZa.Control
 
         protected void FcGrid_MouseDoubleClick_Call(MouseEventArgs e)
         {
-            if (f != null)
+            if (FcGrid_MouseDoubleClick != null)
             {
                 m_bEventCallFlg = true;
                 Point ptSet = new Point(e.X, e.Y);
@@ -900,7 +900,7 @@ namespace DorvoZa.Control
                     e2.nClickY = ptPos.Y;
                 }
 
-                f(this, e, e2);
+                FcGrid_MouseDoubleClick(this, e, e2);
                 m_bEventCallFlg = false;
             }
             else
@@ -911,7 +911,7 @@ namespace DorvoZa.Control
 
         protected void FcGrid_CntlMouseClick_Call(int sw)
         {
-            if (d != null || f != null)
+            if (FcGrid_MouseClick != null || FcGrid_MouseDoubleClick != null)
             {
                 m_bEventCallFlg = true;
 
@@ -943,10 +943,10 @@ namespace DorvoZa.Control
 
                 // sw 1 raises the click callback and sw 2 the double-click one; any other value
                 // raises neither.
-                if (sw == 1 && d != null)
-                    d(this, e, e2);
-                if (sw == 2 && f != null)
-                    f(this, e, e2);
+                if (sw == 1 && FcGrid_MouseClick != null)
+                    FcGrid_MouseClick(this, e, e2);
+                if (sw == 2 && FcGrid_MouseDoubleClick != null)
+                    FcGrid_MouseDoubleClick(this, e, e2);
                 m_bEventCallFlg = false;
             }
             else
@@ -960,7 +960,7 @@ namespace DorvoZa.Control
         //---------------------------------------------------
         protected void FcGrid_KeyDown_Call(Keys keyData)
         {
-            if (h != null)
+            if (FcGrid_KeyDown != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -983,7 +983,7 @@ namespace DorvoZa.Control
                     e.nOldPosY = m_nKeyDownY;
                 }
 
-                h(this, keyData, e);
+                FcGrid_KeyDown(this, keyData, e);
                 m_bEventCallFlg = false;
             }
             else
@@ -992,7 +992,7 @@ namespace DorvoZa.Control
 
         protected void FcGrid_KeyDownMsg_Call(ref System.Windows.Forms.Message msg, System.Windows.Forms.Keys keyData)
         {
-            if (i != null)
+            if (FcGrid_KeyDownMsg != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -1017,7 +1017,7 @@ namespace DorvoZa.Control
                     e.nOldPosY = m_nSelectPosY;
                 }
 
-                i(this, ref msg, keyData, e);
+                FcGrid_KeyDownMsg(this, ref msg, keyData, e);
                 m_bEventCallFlg = false;
             }
             else
@@ -1028,7 +1028,7 @@ namespace DorvoZa.Control
         //---------------------------------------------------
         protected void FcGrid_hScrollBar_Call(ScrollEventArgs e)
         {
-            if (c != null)
+            if (FcGrid_hScrollBarScroll != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e2 = new GridEventArgs();
@@ -1050,7 +1050,7 @@ namespace DorvoZa.Control
                     e2.nOldPosY = m_nKeyDownY;
                 }
 
-                c(this, e, e2);
+                FcGrid_hScrollBarScroll(this, e, e2);
                 m_bEventCallFlg = false;
             }
             else
@@ -1059,7 +1059,7 @@ namespace DorvoZa.Control
 
         protected void FcGrid_vScrollBar_Call(ScrollEventArgs e)
         {
-            if (b != null)
+            if (FcGrid_vScrollBarScroll != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e2 = new GridEventArgs();
@@ -1080,7 +1080,7 @@ namespace DorvoZa.Control
                     e2.nOldPosY = m_nKeyDownY;
                 }
 
-                b(this, e, e2);
+                FcGrid_vScrollBarScroll(this, e, e2);
                 m_bEventCallFlg = false;
             }
             else
@@ -1092,7 +1092,7 @@ namespace DorvoZa.Control
         //---------------------------------------------------
         protected void FcGrid_CellMove_Call()
         {
-            if (j != null)
+            if (FcGrid_CellMove != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -1119,7 +1119,7 @@ namespace DorvoZa.Control
                     e.nOldPosX = 1;
                     e.nOldPosY = m_nSelectPosY;
                 }
-                j(this, e);
+                FcGrid_CellMove(this, e);
                 m_bEventCallFlg = false;
             }
             else

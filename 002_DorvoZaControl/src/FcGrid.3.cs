@@ -9,8 +9,6 @@ using System.Drawing.Drawing2D;
 using ADODB;
 
 using DorvoZa.Control;
-using DorvoZa.Number;
-using DorvoZa.Date;
 using System.Windows.Forms.Design;
 
 namespace DorvoZa.Control
@@ -27,7 +25,7 @@ namespace DorvoZa.Control
         /// </summary>
         protected void FcGrid_CellMoving_Call()
         {
-            if (k != null)
+            if (FcGrid_CellMoving != null)
             {
                 // The flag is raised only while the handler runs and is lowered once it returns.
                 m_bEventCallFlg = true;
@@ -56,7 +54,7 @@ namespace DorvoZa.Control
                 }
                 // Handlers run synchronously, so state they change is visible as soon as the call
                 // returns.
-                k(this, e);
+                FcGrid_CellMoving(this, e);
                 m_bEventCallFlg = false;
             }
         }
@@ -66,7 +64,7 @@ namespace DorvoZa.Control
         /// </summary>
         protected void FcGrid_Scroll_Call()
         {
-            if (n != null)
+            if (FcGrid_Scroll != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -86,7 +84,7 @@ namespace DorvoZa.Control
                     e.nOldPosX = 1;
                     e.nOldPosY = m_nSelectPosY;
                 }
-                n(this, e);
+                FcGrid_Scroll(this, e);
                 m_bEventCallFlg = false;
             }
         }
@@ -96,7 +94,7 @@ namespace DorvoZa.Control
         /// </summary>
         protected void FcGrid_Validate_Call()
         {
-            if (l != null)
+            if (FcGrid_Validate != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -120,7 +118,7 @@ namespace DorvoZa.Control
                     // selection.
                     e.nOldPosY = m_nKeyDownY;
                 }
-                l(this, e);
+                FcGrid_Validate(this, e);
                 m_bEventCallFlg = false;
             }
         }
@@ -132,7 +130,7 @@ namespace DorvoZa.Control
         /// <param name="Y">縦位置</param>
         protected void FcGrid_ButtonClick_Call(int X, int Y)
         {
-            if (o != null)
+            if (FcGrid_ButtonClick != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -162,7 +160,7 @@ namespace DorvoZa.Control
                     e.nOldPosX = 1;
                     e.nOldPosY = m_nKeyDownY;
                 }
-                o(this, e);
+                FcGrid_ButtonClick(this, e);
                 m_bEventCallFlg = false;
             }
         }
@@ -172,7 +170,7 @@ namespace DorvoZa.Control
         /// </summary>
         protected void FcGrid_SelectedIndexChanged_Call()
         {
-            if (p != null)
+            if (FcGrid_SelectedIndexChanged != null)
             {
                 m_bEventCallFlg = true;
                 GridEventArgs e = new GridEventArgs();
@@ -186,7 +184,7 @@ namespace DorvoZa.Control
                 e.nOldPosY = 0;
                 e.nClickX = 0;
                 e.nClickY = 0;
-                p(this, e);
+                FcGrid_SelectedIndexChanged(this, e);
                 m_bEventCallFlg = false;
             }
         }
@@ -199,7 +197,7 @@ namespace DorvoZa.Control
         /// Gridの属性を設定する
         /// </summary>
         /// <remarks>DorvoZa.Control.FcGrid.eWidthUnit</remarks>
-        [Category("★Gridの属性"), DefaultValueAttribute(eWidthUnit.Dot), Description("Gridの属性")]
+        [Category("★Gridの属性"), DefaultValueAttribute(eWidthUnit.Pixels), Description("Gridの属性")]
         public eWidthUnit SetGrid_WidthUnit { set { m_cGridData.eWidthUnit = value; } }
 
         /// <summary>

@@ -633,7 +633,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     // The edit control still holds what the user is typing; this copies it into
                     // the cell store first so the returned value matches the screen. It runs only
@@ -656,7 +656,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -692,7 +692,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -729,7 +729,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -752,7 +752,7 @@ namespace DorvoZa.Control
 
                 }
 
-                val = objCommon.Conv_NumToDateTime(DataDate, DataTime);
+                val = (DateTime?)objCommon.Conv_NumToDateTime(DataDate, DataTime);
 
                 return val;
             }
@@ -772,7 +772,7 @@ namespace DorvoZa.Control
                 bool nJudge = false;
 
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -798,7 +798,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -822,7 +822,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }
@@ -842,7 +842,7 @@ namespace DorvoZa.Control
             else
             {
                 //編集中取得の場合
-                if (m_eSelectMode == eSelectMode.Input && m_nEditPosX == X && m_nEditPosY == Y)
+                if (m_eSelectMode == eSelectMode.Edit && m_nEditPosX == X && m_nEditPosY == Y)
                 {
                     GetControlData(m_nEditPosX, m_nEditPosY);
                 }

@@ -681,7 +681,7 @@ namespace DorvoZa.Control
 				{
 					for (int X = 1; X < m_cGridData.nXCount; X++)
 					{
-						if ((m_cGridData.getDataStyle(X, Y) != eDataStyle.None)
+						if ((m_cGridData.getDataStyle(X, Y) != eDataStyle.Static)
 						 && (m_cGridData.getDataStyle(X, Y) != eDataStyle.Disable)
 						&& (!fuc_CheckJointOtherMember(X, Y)))
 						{
@@ -784,7 +784,7 @@ namespace DorvoZa.Control
 							if (!fuc_CheckJointOtherMember(xx, yy))
 							{
 								if ((m_cGridData.getDataStyle(xx, yy) == eDataStyle.Text) 
-									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.None) 
+									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Static) 
 									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Disable))
 								{
 									// Text values are put in quotes without escaping, so a value

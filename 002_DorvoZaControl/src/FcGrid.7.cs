@@ -160,7 +160,7 @@ namespace DorvoZa.Control
                     pntStart = new Point(x, y);
 
                     fuc_CheckJointFullDisp(x, y, out eAngle);
-                    if (eAngle != eJoinAngle.None && eAngle != eJoinAngle.Err)
+                    if (eAngle != eJoinAngle.Full && eAngle != eJoinAngle.Err)
                     {
 
                         // Group numbers are 1-based, so the rectangle sits at index group-1. X and

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DorvoZa;
-using DorvoZa.Number;
-using DorvoZa.Date;
 using System.Drawing.Drawing2D;
 using Microsoft.JScript;
 
@@ -101,7 +99,7 @@ namespace DorvoZa.Control
 				rEnvironment = rectCell;	//最終位置を保存
 
 				// チェック処理
-				if (((int)m_eSelectMode == (int)eSelectMode.None)
+				if (((int)m_eSelectMode == (int)eSelectMode.Edit)
 					&& (int)m_cGridData.getDataStyle(nPosX, nPosY) != (int)eDataStyle.Static
 					&& (bValidate == true)
 					)
@@ -346,7 +344,7 @@ namespace DorvoZa.Control
 				}
 				// #endregion
 				// 入力枠の作成
-				if (((int)m_eSelectMode == (int)eSelectMode.None)
+				if (((int)m_eSelectMode == (int)eSelectMode.Edit)
 					&& (int)cCell.eDataStyle == (int)eDataStyle.Static
 					&& bStatic == true)
 				{
@@ -526,7 +524,7 @@ namespace DorvoZa.Control
 				rCell = rectCell;	//最終位置を保存
 
 				// チェック処理
-				if (((int)m_eSelectMode == (int)eSelectMode.None)
+				if (((int)m_eSelectMode == (int)eSelectMode.Edit)
 					&& (int)m_cGridData.getDataStyle(nPosX, nPosY) != (int)eDataStyle.Static
 					&& (bValidate == true)
 					)
@@ -736,7 +734,7 @@ namespace DorvoZa.Control
 				}
 				// #endregion
 				// 入力枠の作成
-				if (((int)m_eSelectMode == (int)eSelectMode.None)
+				if (((int)m_eSelectMode == (int)eSelectMode.Edit)
 					&& (int)cCell.eDataStyle == (int)eDataStyle.Static
 					&& bStatic == true)
 				{

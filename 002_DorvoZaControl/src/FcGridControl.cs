@@ -361,7 +361,7 @@ namespace DorvoZa.Control {
 					// Only cell styles that use an input editor are drawn over. Buttons, blank
 					// cells, disabled cells and check boxes have no editor to place.
 					if( m_cGridData.getDataStyle( m_nEditPosX , m_nEditPosY) != DorvoZa.Control.FcGrid.eDataStyle.Button && 			// ボタンの場合は出力無し
-						m_cGridData.getDataStyle( m_nEditPosX , m_nEditPosY) != DorvoZa.Control.FcGrid.eDataStyle.None &&			// 空白
+						m_cGridData.getDataStyle( m_nEditPosX , m_nEditPosY) != DorvoZa.Control.FcGrid.eDataStyle.Static &&			// 空白
 						m_cGridData.getDataStyle( m_nEditPosX , m_nEditPosY) != DorvoZa.Control.FcGrid.eDataStyle.Disable &&		// 操作不可は出力なし
 						m_cGridData.getDataStyle( m_nEditPosX , m_nEditPosY) != DorvoZa.Control.FcGrid.eDataStyle.CheckBox) {		// チェックボックスは表示無し
 						ControlMove_BitmapDisp( true , false , true) ;																	// ビットマップの画像表示より塗りつぶされるため出力指定

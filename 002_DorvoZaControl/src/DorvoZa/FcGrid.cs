@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using DorvoZa.Num;
 
 namespace DorvoZa
 {
@@ -187,7 +186,7 @@ namespace DorvoZa
 						}
 						if (m_eScrollInner_Input == eScrollInner.Enter)
 						{
-							if (m_eEnterScroll == eEnterScroll_inner.RowCellClick)
+							if (m_eEnterScroll == eEnterScroll_inner.Auto)
 							{
 								if (m_cGridData.nFrameFixedY >= (m_nEditPosY + 1))
 								{
@@ -265,7 +264,7 @@ namespace DorvoZa
 					{
 						// Enter on the last column, when not on the last row, moves to the next
 						// row. The column side resets j to 1 for the same case.
-						if (m_eEnterScroll == eEnterScroll_inner.RowCellClick &&
+						if (m_eEnterScroll == eEnterScroll_inner.Auto &&
 							hScrollBar.Value == hScrollBar.Maximum + m_cGridData.nFrameFixedX &&
 							vScrollBar.Value != vScrollBar.Maximum + m_cGridData.nFrameFixedY)
 						{
@@ -596,11 +595,11 @@ namespace DorvoZa
 					}
 					if (m_eScrollInner_Input == eScrollInner.Enter)
 					{
-						if (m_eEnterScroll == eEnterScroll_inner.RowCellClick && hScrollBar.Value != hScrollBar.Maximum + m_cGridData.nFrameFixedX)
+						if (m_eEnterScroll == eEnterScroll_inner.Auto && hScrollBar.Value != hScrollBar.Maximum + m_cGridData.nFrameFixedX)
 						{
 							j = j + 1;
 						}
-						if (m_eEnterScroll == eEnterScroll_inner.RowCellClick && hScrollBar.Value == hScrollBar.Maximum + m_cGridData.nFrameFixedX && vScrollBar.Value != vScrollBar.Maximum + m_cGridData.nFrameFixedY)
+						if (m_eEnterScroll == eEnterScroll_inner.Auto && hScrollBar.Value == hScrollBar.Maximum + m_cGridData.nFrameFixedX && vScrollBar.Value != vScrollBar.Maximum + m_cGridData.nFrameFixedY)
 						{
 							j = 1;
 						}
