@@ -1,0 +1,240 @@
+// Stand-in for ADODB (the ActiveX Data Objects COM interop assembly, which Mono cannot use): only the
+// members FcGrid calls, plus Connection.Open for a host. It does the work through System.Data: the
+// connection string names an ADO.NET provider that the runtime registers, for example
+// "Provider=Mono.Data.Sqlite;Data Source=/path/file.db"; a recordset runs its SQL there and holds the rows.
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+
+namespace ADODB
+{
+    public enum ObjectStateEnum { adStateClosed = 0, adStateOpen = 1 }
+    public enum CursorTypeEnum { adOpenUnspecified = -1 }
+    public enum LockTypeEnum { adLockOptimistic = 3 }
+    public enum CommandTypeEnum { adCmdText = 1 }
+    public enum PositionEnum { adPosUnknown = -1, adPosBOF = -2, adPosEOF = -3 }
+
+    public interface _Connection
+    {
+        int State { get; }
+        void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
+        void Close();
+        int BeginTrans();
+        void CommitTrans();
+        void RollbackTrans();
+    }
+
+    public interface Connection : _Connection { }
+
+    public class ConnectionClass : Connection
+    {
+        internal DbConnection m_cDb;
+        internal DbTransaction m_cTrans;
+
+        public int State
+        {
+            get { return (int)(m_cDb == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen); }
+        }
+
+        /// <summary>Opens the provider named by "Provider=" with the rest of the string.</summary>
+        public void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1)
+        {
+            DbConnectionStringBuilder cBuilder = new DbConnectionStringBuilder();
+            cBuilder.ConnectionString = ConnectionString;
+            string strProvider = Convert.ToString(cBuilder["Provider"]);
+            cBuilder.Remove("Provider");
+            DbConnection cDb = DbProviderFactories.GetFactory(strProvider).CreateConnection();
+            cDb.ConnectionString = cBuilder.ConnectionString;
+            cDb.Open();
+            m_cDb = cDb;
+        }
+
+        public void Close()
+        {
+            m_cDb.Close();
+            m_cDb = null;
+            m_cTrans = null;
+        }
+
+        public int BeginTrans()
+        {
+            m_cTrans = m_cDb.BeginTransaction();
+            return 1;
+        }
+
+        public void CommitTrans()
+        {
+            m_cTrans.Commit();
+            m_cTrans = null;
+        }
+
+        public void RollbackTrans()
+        {
+            m_cTrans.Rollback();
+            m_cTrans = null;
+        }
+    }
+
+    public interface Field
+    {
+        object Value { get; }
+    }
+
+    public interface Fields
+    {
+        Field this[object Index] { get; }
+    }
+
+    public interface Recordset
+    {
+        int State { get; }
+        PositionEnum AbsolutePosition { get; set; }
+        bool EOF { get; }
+        Fields Fields { get; }
+        int RecordCount { get; }
+        string Sort { get; set; }
+        void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options);
+        void Close();
+        void MoveFirst();
+        void MoveNext();
+        void MovePrevious();
+        void Move(int NumRecords, object Start);
+    }
+
+    public class RecordsetClass : Recordset, Fields
+    {
+        private class FieldValue : Field
+        {
+            public object Value { get; set; }
+        }
+
+        private List<string> m_lstName;
+        private List<object[]> m_lstRowsRead;
+        private List<object[]> m_lstRows;
+        private int m_nPos;
+        private string m_strSort = "";
+
+        public int State
+        {
+            get { return (int)(m_lstRows == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen); }
+        }
+
+        /// <summary>Runs the SQL on the connection and holds its rows; the current record is the first.</summary>
+        public void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options)
+        {
+            ConnectionClass cCnn = (ConnectionClass)ActiveConnection;
+            using (DbCommand cCmd = cCnn.m_cDb.CreateCommand())
+            {
+                cCmd.CommandText = Convert.ToString(Source);
+                cCmd.Transaction = cCnn.m_cTrans;
+                using (DbDataReader cReader = cCmd.ExecuteReader())
+                {
+                    m_lstName = Enumerable.Range(0, cReader.FieldCount).Select(cReader.GetName).ToList();
+                    m_lstRowsRead = new List<object[]>();
+                    while (cReader.Read())
+                    {
+                        object[] objRow = new object[cReader.FieldCount];
+                        cReader.GetValues(objRow);
+                        m_lstRowsRead.Add(objRow);
+                    }
+                }
+            }
+            m_lstRows = m_lstRowsRead;
+            m_strSort = "";
+            m_nPos = 0;
+        }
+
+        public void Close()
+        {
+            m_lstRows = null;
+        }
+
+        public bool EOF { get { return m_nPos >= m_lstRows.Count; } }
+
+        public int RecordCount { get { return m_lstRows.Count; } }
+
+        /// <summary>1-based number of the current record.</summary>
+        public PositionEnum AbsolutePosition
+        {
+            get
+            {
+                if (m_lstRows.Count == 0) return PositionEnum.adPosUnknown;
+                if (m_nPos < 0) return PositionEnum.adPosBOF;
+                return EOF ? PositionEnum.adPosEOF : (PositionEnum)(m_nPos + 1);
+            }
+            set { m_nPos = (int)value - 1; }
+        }
+
+        public void MoveFirst() { m_nPos = 0; }
+
+        public void MoveNext() { Move(1, null); }
+
+        public void MovePrevious() { Move(-1, null); }
+
+        /// <summary>Moves from the current record; stops at BOF (-1) or EOF (RecordCount).</summary>
+        public void Move(int NumRecords, object Start)
+        {
+            m_nPos = Math.Max(-1, Math.Min(m_lstRows.Count, m_nPos + NumRecords));
+        }
+
+        public Fields Fields { get { return this; } }
+
+        /// <summary>The current record's field, by name (any case) or by 0-based index.</summary>
+        public Field this[object Index]
+        {
+            get
+            {
+                int nCol = Index is string ? m_lstName.FindIndex(s => string.Equals(s, (string)Index, StringComparison.OrdinalIgnoreCase))
+                                           : Convert.ToInt32(Index);
+                if (nCol < 0 || EOF || m_nPos < 0) throw new ArgumentException("Item cannot be found: " + Index);
+                return new FieldValue { Value = m_lstRows[m_nPos][nCol] };
+            }
+        }
+
+        /// <summary>"column [ASC|DESC], ..." re-orders the rows held; "" restores the read order.</summary>
+        public string Sort
+        {
+            get { return m_strSort; }
+            set
+            {
+                m_strSort = value ?? "";
+                IEnumerable<object[]> rows = m_lstRowsRead;
+                IOrderedEnumerable<object[]> sorted = null;
+                foreach (string strKey in m_strSort.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] strWords = strKey.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    int nCol = m_lstName.FindIndex(s => string.Equals(s, strWords[0].Trim('[', ']'), StringComparison.OrdinalIgnoreCase));
+                    if (nCol < 0) throw new ArgumentException("Item cannot be found: " + strWords[0]);
+                    bool bDesc = strWords.Length > 1 && strWords[1].Equals("DESC", StringComparison.OrdinalIgnoreCase);
+                    Func<object[], object> key = r => r[nCol];
+                    sorted = sorted == null
+                        ? (bDesc ? rows.OrderByDescending(key, ValueComparer.Instance) : rows.OrderBy(key, ValueComparer.Instance))
+                        : (bDesc ? sorted.ThenByDescending(key, ValueComparer.Instance) : sorted.ThenBy(key, ValueComparer.Instance));
+                }
+                m_lstRows = sorted == null ? m_lstRowsRead : sorted.ToList();
+                m_nPos = 0;
+            }
+        }
+
+        /// <summary>Nulls first, numbers by value, everything else as text.</summary>
+        private class ValueComparer : IComparer<object>
+        {
+            public static readonly ValueComparer Instance = new ValueComparer();
+
+            public int Compare(object x, object y)
+            {
+                bool bNullX = x == null || x is DBNull, bNullY = y == null || y is DBNull;
+                if (bNullX || bNullY) return bNullX.CompareTo(bNullY) * -1;
+                if (IsNumber(x) && IsNumber(y)) return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
+                if (x is DateTime && y is DateTime) return ((DateTime)x).CompareTo((DateTime)y);
+                return string.CompareOrdinal(Convert.ToString(x), Convert.ToString(y));
+            }
+
+            private static bool IsNumber(object o)
+            {
+                return o is int || o is long || o is short || o is byte || o is decimal || o is double || o is float;
+            }
+        }
+    }
+}
