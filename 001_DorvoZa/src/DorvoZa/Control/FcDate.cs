@@ -437,7 +437,7 @@ namespace DorvoZa.Control
                 // 時刻部: Change_2=時分、InTheSecond=時分秒 の間を移動
                 if (eTime == eKeyTimeControl.Change_2) return MoveCaret(nSpan, 3, 4);
                 if (eTime == eKeyTimeControl.InTheSecond) return MoveCaret(nSpan, 3, 5);
-                return false;
+                return eTime == eKeyTimeControl.None;
             }
             switch (eDate)
             {
@@ -454,7 +454,8 @@ namespace DorvoZa.Control
                     OpenCalendar(eDate == eKeyDateControl.DrpoDownCalendar);
                     return true;
             }
-            return false;
+            // None=キーを使わない(何もしない)、False=通常のキー入力
+            return eDate == eKeyDateControl.None;
         }
 
         /// <summary>単位 nKindFrom～nKindTo の次の数字部を選択する。</summary>
@@ -475,7 +476,7 @@ namespace DorvoZa.Control
             if (!HasValue) { SetValue(m_cCom.GetNowDate(), 0); return; }
             int nSpan = SpanAtCaret();
             if (nSpan < 0) return;
-            DateTime dt = (DateTime)m_cCom.Conv_NumToDateTime(m_nDate > 0 ? m_nDate : 19000101, m_nTime > 0 ? m_nTime : 0);
+            DateTime dt = (DateTime)m_cCom.Conv_NumToDateTime(m_nDate > 0 ? m_nDate : 19000101, m_nTime);
             switch (m_nKind[m_lstSpan[nSpan][0]])
             {
                 case 0: dt = m_cCom.AddDateTime(dt, nAdd, 0, 0); break;
@@ -540,22 +541,23 @@ namespace DorvoZa.Control
             cal.DateSelected += delegate (object sender, DateRangeEventArgs e)
             {
                 SetValue(e.Start.Year * 10000 + e.Start.Month * 100 + e.Start.Day, m_nTime);
-                CloseCalendar();
+                CloseCalendar(true);
                 if (Fc_CalendarSelected != null) Fc_CalendarSelected(this, EventArgs.Empty);
             };
-            cal.KeyDown += delegate (object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) CloseCalendar(); };
-            frm.Deactivate += delegate { CloseCalendar(); };
+            cal.KeyDown += delegate (object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) CloseCalendar(true); };
+            frm.Deactivate += delegate { CloseCalendar(false); };
             m_frmCalendar = frm;
             frm.Show(frmOwner);
         }
 
-        private void CloseCalendar()
+        /// <summary>カレンダーを閉じる。bFocus=true はボックスへフォーカスを戻す。</summary>
+        private void CloseCalendar(bool bFocus)
         {
             if (m_frmCalendar == null) return;
             Form frm = m_frmCalendar;
             m_frmCalendar = null;
             frm.BeginInvoke((MethodInvoker)delegate { frm.Close(); });
-            if (!IsDisposed) Focus();
+            if (bFocus && !IsDisposed) Focus();
         }
 
         protected override void Dispose(bool disposing)
