@@ -147,7 +147,8 @@ namespace DorvoZa.Control
             {
                 if (value == null) { SetValue(0, 0); return; }
                 DateTime dt = value.Value;
-                SetValue(dt.Year * 10000 + dt.Month * 100 + dt.Day, dt.Hour * 10000 + dt.Minute * 100 + dt.Second);
+                int nDate = dt.Year * 10000 + dt.Month * 100 + dt.Day, nTime = dt.Hour * 10000 + dt.Minute * 100 + dt.Second;
+                if (IsValid(nDate, nTime)) SetValue(nDate, nTime);
             }
         }
         /// <summary>日付値 yyyyMMdd (設定すると時刻は 0)</summary>
