@@ -1,0 +1,176 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorvoZa.Control;
+using Xunit;
+
+namespace DorvoZa.Tests
+{
+    // The FcImage assembly also holds the namespace FcImage.Properties; the alias picks the control.
+    using FcImage = DorvoZa.Control.FcImage;
+
+    public class FcImageTests
+    {
+        static readonly Color Back = Color.FromArgb(0, 0, 255);
+        static readonly Color Ink = Color.FromArgb(255, 0, 0);
+
+        // A 300x200 FcImage on a blue ground, showing a red 100x50 image written as `format`.
+        static FcImage NewViewer(ImageFormat format)
+        {
+            FcImage ctl = new FcImage { Size = new Size(300, 200), BackColor = Back };
+            string path = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N") + "." + format);
+            using (Bitmap bmp = new Bitmap(100, 50))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.Clear(Ink);
+                bmp.Save(path, format);
+            }
+            Assert.True(ctl.OpenImageFile(path));
+            return ctl;
+        }
+
+        static Bitmap Render(System.Windows.Forms.Control ctl)
+        {
+            Bitmap bmp = new Bitmap(ctl.Width, ctl.Height);
+            ctl.DrawToBitmap(bmp, new Rectangle(0, 0, ctl.Width, ctl.Height));
+            return bmp;
+        }
+
+        static bool Same(Color a, Color b)
+        {
+            return a.R == b.R && a.G == b.G && a.B == b.B;
+        }
+
+        [Theory]
+        [InlineData("Png", FcImage.eDrawType.Zoom, 200, 0, 0, 200, 100)]
+        [InlineData("Bmp", FcImage.eDrawType.Zoom, 200, 0, 0, 200, 100)]
+        [InlineData("Png", FcImage.eDrawType.Nomal, 200, 0, 0, 100, 50)]
+        [InlineData("Png", FcImage.eDrawType.Fit, 100, 0, 25, 300, 175)]
+        [InlineData("Png", FcImage.eDrawType.Strach, 100, 0, 0, 300, 200)]
+        public void OpenedImageIsDrawnAtZoomOrDrawType(string format, FcImage.eDrawType type, int zoom, int l, int t, int r, int b)
+        {
+            using (FcImage ctl = NewViewer((ImageFormat)typeof(ImageFormat).GetProperty(format).GetValue(null)))
+            {
+                ctl.FC_Zoom = zoom;
+                ctl.FC_DrawType = type;
+                using (Bitmap shot = Render(ctl))
+                {
+                    int mx = (l + r) / 2, my = (t + b) / 2;
+                    // Just inside each edge is the image, just outside (where the control reaches) is the ground.
+                    foreach (Point p in new[] { new Point(l + 3, my), new Point(r - 3, my), new Point(mx, t + 3), new Point(mx, b - 3) })
+                        Assert.True(Same(Ink, shot.GetPixel(p.X, p.Y)), "inside at " + p);
+                    foreach (Point p in new[] { new Point(r + 2, my), new Point(mx, b + 2), new Point(mx, t - 3) })
+                        if (p.X < 300 && p.Y < 200 && p.Y >= 0)
+                            Assert.True(Same(Back, shot.GetPixel(p.X, p.Y)), "outside at " + p);
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void FileThatIsMissingOrNoImageLeavesViewAndReturnsFalse(bool exists)
+        {
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+            {
+                string path = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N") + ".png");
+                if (exists) File.WriteAllText(path, "not an image");
+                using (Bitmap before = Render(ctl))
+                {
+                    Assert.False(ctl.OpenImageFile(path));
+                    using (Bitmap after = Render(ctl))
+                        for (int x = 0; x < 300; x += 7)
+                            for (int y = 0; y < 200; y += 7)
+                                Assert.Equal(before.GetPixel(x, y), after.GetPixel(x, y));
+                }
+            }
+        }
+
+        [Fact]
+        public void SaveWritesChosenFormat()
+        {
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+            {
+                string path = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N") + ".bmp");
+                Assert.True(ctl.SaveImage(path, ImageFormat.Bmp));
+                using (Bitmap back = new Bitmap(path))
+                {
+                    Assert.Equal(ImageFormat.Bmp, back.RawFormat);
+                    Assert.Equal(new Size(100, 50), back.Size);
+                    Assert.True(Same(Ink, back.GetPixel(50, 25)));
+                }
+            }
+        }
+
+        // Mono's Clipboard.SetDataObject(image) stores no format that Clipboard.GetImage or GetDataObject
+        // can read back under Xvfb (Clipboard.SetImage would), so only the reported hand-over is checked.
+        [Fact]
+        public void CopyHandsImageToClipboard()
+        {
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+                Assert.True(ctl.CopyClipBoard());
+        }
+
+        [Fact]
+        public void WithoutImageSaveAndCopyReportFalse()
+        {
+            using (FcImage ctl = new FcImage())
+            {
+                Assert.False(ctl.SaveImage(Path.Combine(Path.GetTempPath(), "fcimage_none.png"), ImageFormat.Png));
+                Assert.False(ctl.CopyClipBoard());
+            }
+        }
+
+        // Under Mono with no printer installed, PrintDocument.Print stops with InvalidPrinterException
+        // before the first page even with a PreviewPrintController (its OnStartPrint and
+        // PageSettings.PaperSize both check the printer). So the page is raised the way Print raises
+        // it (OnPrintPage of the same PrintDocument), on a Letter-size bitmap in 1/100 inch, as
+        // Mono's PreviewPrintController would hand it.
+        [Fact]
+        public void PrintPageHoldsImage()
+        {
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+            using (Bitmap page = new Bitmap(850, 1100))
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                g.Clear(Color.White);
+                Rectangle margin = new Rectangle(100, 100, 650, 900);
+                PrintPageEventArgs e = new PrintPageEventArgs(g, margin, new Rectangle(0, 0, 850, 1100), new PageSettings());
+                typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl.FC_PrintDocument, new object[] { e });
+                Assert.False(e.HasMorePages);
+                Assert.True(Same(Ink, page.GetPixel(150, 125)));
+                Assert.True(Same(Ink, page.GetPixel(197, 147)));
+                Assert.True(Same(Color.White, page.GetPixel(203, 125)));
+                Assert.True(Same(Color.White, page.GetPixel(150, 95)));
+            }
+        }
+
+        [Fact]
+        public void DesignerActionListShowsAndSetsColours()
+        {
+            using (Container host = new Container())
+            {
+                // ControlDesigner.Initialize reads the component's site name, so the control is sited in a container.
+                FcImage ctl = new FcImage { Location = new Point(5, 6), Size = new Size(70, 80) };
+                host.Add(ctl, "fcImage1");
+                FcImageControlDesigner designer = new FcImageControlDesigner();
+                designer.Initialize(ctl);
+                FcImageControlActionList list = Assert.IsType<FcImageControlActionList>(designer.ActionLists[0]);
+                DesignerActionItemCollection items = list.GetSortedActionItems();
+                Assert.Equal(new[] { "ForeColor", "BackColor" }, items.OfType<DesignerActionPropertyItem>().Select(i => i.MemberName));
+                Assert.Equal(new[] { "Location : " + new Point(5, 6), "Size : " + new Size(70, 80) },
+                             items.OfType<DesignerActionTextItem>().Where(i => !(i is DesignerActionHeaderItem)).Select(i => i.DisplayName));
+                list.BackColor = Color.Red;
+                list.ForeColor = Color.Green;
+                Assert.Equal(Color.Red, ctl.BackColor);
+                Assert.Equal(Color.Green, ctl.ForeColor);
+            }
+        }
+    }
+}
