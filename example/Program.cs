@@ -16,6 +16,7 @@ namespace Example
             date.FC_DateFormat = DorvoZa.Control.FcDate.eDateFromat.DateYMD_Model1;
             date.FC_CalendarBtn = true;
             Controls.Add(date);
+            AddImageExample();
         }
 
         [STAThread]
