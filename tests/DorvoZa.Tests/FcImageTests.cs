@@ -159,7 +159,8 @@ namespace DorvoZa.Tests
                 // ControlDesigner.Initialize reads the component's site name, so the control is sited in a container.
                 FcImage ctl = new FcImage { Location = new Point(5, 6), Size = new Size(70, 80) };
                 host.Add(ctl, "fcImage1");
-                FcImageControlDesigner designer = new FcImageControlDesigner();
+                // The designer is the one FcImage's [Designer] attribute names.
+                FcImageControlDesigner designer = Assert.IsType<FcImageControlDesigner>(TypeDescriptor.CreateDesigner(ctl, typeof(IDesigner)));
                 designer.Initialize(ctl);
                 FcImageControlActionList list = Assert.IsType<FcImageControlActionList>(designer.ActionLists[0]);
                 DesignerActionItemCollection items = list.GetSortedActionItems();

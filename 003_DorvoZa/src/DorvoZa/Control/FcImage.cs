@@ -116,14 +116,14 @@ namespace DorvoZa.Control
 
         private void AddZoomItem( int nZoom, Image img )
         {
-            tSM_Zoom.DropDownItems.Add( new ToolStripMenuItem( nZoom + "%", img, delegate { FC_Zoom = nZoom; } ) );
+            tSM_Zoom.DropDownItems.Add( new ToolStripMenuItem( nZoom + "%", img, delegate { FC_Zoom = nZoom; FC_DrawType = eDrawType.Zoom; } ) );
         }
 
         #region プロパティ
         /// <summary>
-        /// 表示倍率(%)。設定すると描画方法はZoomになります。
+        /// 表示倍率(%)。FC_DrawTypeがZoomのときに使います。
         /// </summary>
-        [Category( "DorvoZa" ), Description( "画像の表示倍率(%)を設定します。設定すると\"FC_DrawType\"は\"Zoom\"になります。" ), DefaultValue( 100 )]
+        [Category( "DorvoZa" ), Description( "画像の表示倍率(%)を設定します。\"FC_DrawType\"が\"Zoom\"のときに有効です。" ), DefaultValue( 100 )]
         public int FC_Zoom
         {
             get
@@ -133,7 +133,6 @@ namespace DorvoZa.Control
             set
             {
                 m_nZoom = value;
-                m_eDrawType = eDrawType.Zoom;
                 this.Invalidate();
             }
         }
