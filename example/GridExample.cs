@@ -13,7 +13,7 @@ namespace Example
         private void AddGrid()
         {
             grid = new FcGrid();
-            grid.Location = new Point(10, 60);
+            grid.Location = new Point(10, 360);
             grid.Size = new Size(620, 220);
             Controls.Add(grid);
 

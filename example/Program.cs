@@ -17,6 +17,7 @@ namespace Example
             date.FC_CalendarBtn = true;
             Controls.Add(date);
             AddGrid();
+            AddImageExample();
         }
 
         [STAThread]
