@@ -4,11 +4,12 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build DorvoZa.slnx -nologo -v q
 runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -n 1)
+log=$(mktemp)
 set +e
-MONO_IOMAP=all xvfb-run -a mono "$runner" tests/DorvoZa.Tests/bin/Debug/net48/DorvoZa.Tests.dll | tee /tmp/dorvoza-tests.log
+MONO_IOMAP=all xvfb-run -a mono "$runner" tests/DorvoZa.Tests/bin/Debug/net48/DorvoZa.Tests.dll | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
-line=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' /tmp/dorvoza-tests.log | tail -n 1)
+line=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$log" | tail -n 1)
 if [ -n "$line" ]; then
   read -r total errors failed skipped <<<"$(echo "$line" | tr -dc '0-9 ' | tr -s ' ')"
   echo "$((total - failed - skipped)) passed, $((failed + errors)) failed, $skipped skipped"
