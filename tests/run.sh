@@ -3,6 +3,11 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build DorvoZa.slnx -nologo -v q
+# A PDF printer (CUPS), so that PrintDocument runs under Mono in FcImage's print test.
+pgrep -x cupsd >/dev/null || cupsd
+for i in $(seq 20); do lpstat -r >/dev/null 2>&1 && break; sleep 0.5; done
+lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd 2>/dev/null
+lpadmin -d PDF
 runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -n 1)
 log=$(mktemp)
 set +e

@@ -127,27 +127,24 @@ namespace DorvoZa.Tests
             }
         }
 
-        // Under Mono with no printer installed, PrintDocument.Print stops with InvalidPrinterException
-        // before the first page even with a PreviewPrintController (its OnStartPrint and
-        // PageSettings.PaperSize both check the printer). So the page is raised the way Print raises
-        // it (OnPrintPage of the same PrintDocument), on a Letter-size bitmap in 1/100 inch, as
-        // Mono's PreviewPrintController would hand it.
+        // tests/run.sh installs a PDF printer: PrintDocument checks for a printer even when previewing.
         [Fact]
         public void PrintPageHoldsImage()
         {
             using (FcImage ctl = NewViewer(ImageFormat.Png))
-            using (Bitmap page = new Bitmap(850, 1100))
-            using (Graphics g = Graphics.FromImage(page))
             {
-                g.Clear(Color.White);
-                Rectangle margin = new Rectangle(100, 100, 650, 900);
-                PrintPageEventArgs e = new PrintPageEventArgs(g, margin, new Rectangle(0, 0, 850, 1100), new PageSettings());
-                typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl.FC_PrintDocument, new object[] { e });
-                Assert.False(e.HasMorePages);
-                Assert.True(Same(Ink, page.GetPixel(150, 125)));
-                Assert.True(Same(Ink, page.GetPixel(197, 147)));
-                Assert.True(Same(Color.White, page.GetPixel(203, 125)));
-                Assert.True(Same(Color.White, page.GetPixel(150, 95)));
+                PreviewPrintController preview = new PreviewPrintController();
+                ctl.FC_PrintDocument.PrintController = preview;
+                Assert.True(ctl.PrintImage());
+                PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
+                Assert.Single(pages);
+                using (Bitmap page = new Bitmap(pages[0].Image))
+                {
+                    Assert.True(Same(Ink, page.GetPixel(150, 125)));
+                    Assert.True(Same(Ink, page.GetPixel(197, 147)));
+                    Assert.True(Same(Color.White, page.GetPixel(203, 125)));
+                    Assert.True(Same(Color.White, page.GetPixel(150, 95)));
+                }
             }
         }
 
