@@ -262,9 +262,9 @@ namespace DorvoZa.Control
             keydowny = m_nKeyDownY;
 
             if (m_bDispFlg == false) return;
-            // Only the left button passes this check, so the right-button context menu further
-            // down is never reached from here.
-            if (e.Button != System.Windows.Forms.MouseButtons.Left) return;
+            // Only the left button passes this check, and the right button when the context menu is
+            // on outside Static mode, so it selects the cell and opens the menu further down.
+            if (e.Button != System.Windows.Forms.MouseButtons.Left && !(m_bContextMenuFlg && e.Button == System.Windows.Forms.MouseButtons.Right && m_eSelectMode != eSelectMode.Static)) return;
 
             // Both cell-move flags are raised before any cell change.
             m_bCellMoveFlg = true;
@@ -479,8 +479,8 @@ namespace DorvoZa.Control
                     m_nKeyDownY = m_nSelectPosY;
                 }
 
-                // The left-button check at the start returns early for a right button, so this
-                // branch never runs from here.
+                // A right button gets here only with the context menu on (see the check at the
+                // start).
                 if (m_bContextMenuFlg && e.Button == System.Windows.Forms.MouseButtons.Right)
                 {
                     contextMenuStrip1.Show(this, e.X + 15, e.Y);
@@ -589,25 +589,26 @@ namespace DorvoZa.Control
             MouseWheel_Sub(e.Delta);
         }
 
+        private int m_nMenuCopyY = 0;   // メニューのコピーで覚えた行（0 = なし）
         private void MenuItemCopy_Click(object sender, EventArgs e)
         {
-
+            m_nMenuCopyY = GetGrid_Y;
         }
         private void MenuItemDelete_Click(object sender, EventArgs e)
         {
-
+            DataDeleteY(GetGrid_Y);
         }
         private void MenuItemInsert_Click(object sender, EventArgs e)
         {
-
+            DataInsertY(GetGrid_Y);
         }
         private void MenuItemPaste_Click(object sender, EventArgs e)
         {
-
+            if (m_nMenuCopyY > 0) DataCopyY(m_nMenuCopyY, GetGrid_Y, false);
         }
         private void MenuItemSort_Click(object sender, EventArgs e)
         {
-
+            GridSort(m_nEditPosX);
         }
 
         /// <summary>

@@ -472,9 +472,9 @@ namespace DorvoZa.Control
 			}
 			m_cGridData.lstGyo[YFrom].bSelect = false;
 			m_cGridData.lstGyo[YTo].bDataInput = m_cGridData.lstGyo[YFrom].bDataInput;
-			// bUsed is taken from the source row's bSelect, which has just been set to false, so
-			// the target row always ends with bUsed false.
-			m_cGridData.lstGyo[YTo].bUsed = m_cGridData.lstGyo[YFrom].bSelect;
+			// bUsed is taken from the source row, so the pasted row counts as used when the source
+			// row did.
+			m_cGridData.lstGyo[YTo].bUsed = m_cGridData.lstGyo[YFrom].bUsed;
 			// The target's free data is blanked first, so entries beyond the source's count don't
 			// keep old values.
 			for(int i = 0; i < m_cGridData.lstGyo[YTo].lstFree.Count; i++)
@@ -527,7 +527,7 @@ namespace DorvoZa.Control
 			// 4 and the rows that fall off the end are discarded.
 			for(yy = m_cGridData.nYCount - (nRowCount); yy > nY; yy -= nRowCount)
 			{
-				for(n = 0; n < nRowCount; n++)
+				for(n = Math.Max(0, nRowCount - yy); n < nRowCount; n++)
 				{
 					for(xx = yy1; xx < m_cGridData.nXCount; xx++)
 					{
@@ -538,8 +538,7 @@ namespace DorvoZa.Control
 					}
 					m_cGridData.lstGyo[yy+n].bSelect = false;
 					m_cGridData.lstGyo[yy+n].bDataInput = m_cGridData.lstGyo[yy-nRowCount+n].bDataInput;
-					// bUsed is taken from the source row's bSelect rather than its bUsed.
-					m_cGridData.lstGyo[yy+n].bUsed = m_cGridData.lstGyo[yy-nRowCount+n].bSelect;
+					m_cGridData.lstGyo[yy+n].bUsed = m_cGridData.lstGyo[yy-nRowCount+n].bUsed;
 					for(i = 0; i < m_cGridData.lstGyo[yy+n].lstFree.Count; i++)
 					{
 						m_cGridData.lstGyo[yy+n].lstFree[i] = ""; 
@@ -614,10 +613,10 @@ namespace DorvoZa.Control
 			m_bRunningFlg = true;
 			// Rows are pulled up from nRowCount below, top down, so each source row is read before
 			// it is overwritten; with nYCount 10, nY 3 and nRowCount 2, yy runs 3, 5 and 7 and
-			// copies rows 5 to 10 into rows 3 to 8.
+			// copies rows 5 to 9 into rows 3 to 7.
 			for(yy = nY; yy < m_cGridData.nYCount - nRowCount; yy+=nRowCount)
 			{
-				for(n = 0; n < nRowCount; n++)
+				for(n = 0; n < nRowCount && yy+nRowCount+n < m_cGridData.nYCount; n++)
 				{
 					for(xx = yy1; xx < m_cGridData.nXCount; xx++)
 					{
@@ -628,7 +627,7 @@ namespace DorvoZa.Control
 					}
 					m_cGridData.lstGyo[yy+n].bSelect = false;
 					m_cGridData.lstGyo[yy+n].bDataInput = m_cGridData.lstGyo[yy+nRowCount+n].bDataInput;
-					m_cGridData.lstGyo[yy+n].bUsed = m_cGridData.lstGyo[yy+nRowCount+n].bSelect;
+					m_cGridData.lstGyo[yy+n].bUsed = m_cGridData.lstGyo[yy+nRowCount+n].bUsed;
 					for(i = 0; i < m_cGridData.lstGyo[yy+n].lstFree.Count; i++)
 					{
 						m_cGridData.lstGyo[yy+n].lstFree[i] = ""; 

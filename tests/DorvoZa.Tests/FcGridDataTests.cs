@@ -1,0 +1,163 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using DorvoZa.Control;
+using Xunit;
+
+namespace DorvoZa.Tests
+{
+    /// <summary>Issue 7: rows and the context menu, validation, formulas, sort, free data, CSV.</summary>
+    public class FcGridDataTests
+    {
+        /// <summary>The grid with its protected key and mouse paths opened for the tests.</summary>
+        public class HostGrid : FcGrid
+        {
+            public void Key(Keys k) { Message m = Message.Create(Handle, 0x100, (IntPtr)k, IntPtr.Zero); ProcessCmdKey(ref m, k); }
+            /// <summary>Presses a mouse button on the middle of cell (x, y); every cell is 60 x 20 plus its line.</summary>
+            public void Press(MouseButtons b, int x, int y) { OnMouseDown(new MouseEventArgs(b, 1, 61 * x, 21 * y + 10, 0)); }
+            public T Editor<T>() where T : System.Windows.Forms.Control { return Controls.OfType<T>().First(); }
+        }
+
+        /// <summary>
+        /// A shown form with a grid of nRows rows: column 1 Text, 2 and 3 Number, 4 Date, 5 CheckBox,
+        /// header texts H1..H5 and row numbers, two free data per row.
+        /// </summary>
+        sealed class Host : IDisposable
+        {
+            public readonly Form Form = new Form();
+            public readonly HostGrid Grid = new HostGrid();
+            readonly int m_nRows;
+            public Host(int nRows, FcGrid.eSelectMode eMode, int nHeadWidth, int nHeadHeight)
+            {
+                m_nRows = nRows;
+                Form.ClientSize = new Size(420, 320);
+                Grid.Size = new Size(400, 300);
+                Form.Controls.Add(Grid);
+                Form.Show();
+                Grid.SetGrid_SelectMode = eMode;
+                Grid.SetGrid_XCount = 5;
+                Grid.SetGrid_YCount = nRows;
+                Grid.SetGrid_XWidth = nHeadWidth + ",60,60,60,60,60";
+                Grid.SetGrid_YHeight = nHeadHeight + string.Concat(Enumerable.Repeat(",20", nRows));
+                Grid.SetGrid_FrameFixedX = 0;
+                Grid.SetGrid_FrameFixedY = 0;
+                Grid.SetGrid_FreeDataCount = 2;
+                Grid.SetGrid_DefaultFontName = "Sans";
+                Grid.GridMake();
+                Grid.SetCell_DataStyle(1, 1, 1, nRows, FcGrid.eDataStyle.Text);
+                Grid.SetCell_DataStyle(2, 1, 3, nRows, FcGrid.eDataStyle.Number);
+                Grid.SetCell_DataStyle(4, 1, 4, nRows, FcGrid.eDataStyle.Date);
+                Grid.SetCell_DataStyle(5, 1, 5, nRows, FcGrid.eDataStyle.CheckBox);
+                for (int x = 1; x <= 5; x++) Grid.SetCell_ValueString(x, 0, "H" + x);
+                for (int y = 1; y <= nRows; y++) Grid.SetCell_ValueString(0, y, y.ToString());
+            }
+            /// <summary>Fills rows 1.. with texts and numbers; free data 1 of a row is "f" + its text.</summary>
+            public Host Rows(string strTexts, params decimal[] nNumbers)
+            {
+                string[] t = strTexts.Split(',');
+                for (int y = 1; y <= t.Length; y++)
+                {
+                    Grid.SetCell_ValueString(1, y, t[y - 1]);
+                    if (y <= nNumbers.Length) Grid.SetCell_ValueNumber(2, y, nNumbers[y - 1]);
+                    Grid.SetFreeData_ValueString(y, 1, "f" + t[y - 1]);
+                }
+                Grid.GridDisp(true);
+                return this;
+            }
+            public string Col(int x) { return string.Join(",", Enumerable.Range(1, m_nRows).Select(y => Grid.GetCell_ValueString(x, y))); }
+            public string Free() { return string.Join(",", Enumerable.Range(1, m_nRows).Select(y => Grid.GetFreeData_ValueString(y, 1))); }
+            public void Dispose() { Form.Dispose(); }
+        }
+
+        static Host Make(int nRows, FcGrid.eSelectMode eMode = FcGrid.eSelectMode.Edit, int nHeadWidth = 30, int nHeadHeight = 20)
+        {
+            return new Host(nRows, eMode, nHeadWidth, nHeadHeight);
+        }
+
+        // ---- 1. rows and the context menu ----
+
+        [Fact]
+        public void RightClickMenuCopiesPastesInsertsDeletesAndSortsTheClickedRow()
+        {
+            using (Host h = Make(4).Rows("b,a"))
+            {
+                h.Grid.SetGrid_ContextMenuFlg = true;
+                h.Grid.SetGrid_SortUseFlg = true;
+                ContextMenuStrip menu = (ContextMenuStrip)typeof(FcGrid)
+                    .GetField("contextMenuStrip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Grid);
+                Action<int, string> choose = (y, strItem) =>
+                {
+                    h.Grid.Press(MouseButtons.Right, 1, y);
+                    Assert.True(menu.Visible);
+                    menu.Items[strItem].PerformClick();
+                    menu.Close();
+                };
+                choose(1, "MenuItemCopy");
+                choose(3, "MenuItemPaste");
+                Assert.Equal("b,a,b,", h.Col(1));
+                choose(2, "MenuItemInsert");
+                Assert.Equal("b,,a,b", h.Col(1));
+                choose(2, "MenuItemDelete");
+                Assert.Equal("b,a,b,", h.Col(1));
+                choose(1, "MenuItemSort");
+                Assert.Equal("a,b,b,", h.Col(1));
+            }
+        }
+
+        [Theory]
+        [InlineData(true, 1, 4, false, ",,,,r1,r2", "1,2,3,4,5,6")]
+        [InlineData(true, 2, 1, true, "r1,,r2,r3,r4,r5", "1,,2,3,4,5")]
+        [InlineData(false, 2, 2, false, "r1,r4,r5,r6,,", "1,2,3,4,5,6")]
+        [InlineData(false, 5, 1, true, "r1,r2,r3,r4,r6,", "1,2,3,4,6,")]
+        public void InsertAndDeleteShiftSeveralRowsWithOrWithoutTheHeader(bool bInsert, int nY, int nCount, bool bHead, string strText, string strHead)
+        {
+            using (Host h = Make(6).Rows("r1,r2,r3,r4,r5,r6"))
+            {
+                if (bInsert) h.Grid.DataInsertY(nY, bHead, nCount);
+                else h.Grid.DataDeleteY(nY, bHead, nCount);
+                Assert.Equal(strText, h.Col(1));
+                Assert.Equal(strHead, h.Col(0));
+            }
+        }
+
+        [Theory]
+        [InlineData("range", ",,c", ",,3", "1,2,3")]
+        [InlineData("area", ",,", ",,", "1,2,3")]
+        [InlineData("row", "a,,c", "1,,3", "1,2,3")]
+        [InlineData("row+head", "a,,c", "1,,3", "1,,3")]
+        public void ClearRangeAreaOrRowKeepsTheRest(string strHow, string strText, string strNumber, string strHead)
+        {
+            using (Host h = Make(3).Rows("a,b,c", 1, 2, 3))
+            {
+                if (strHow == "range") h.Grid.DataClr(1, 1, 2, 2);
+                if (strHow == "area") h.Grid.DataClr(FcGrid.eGridArea.Data);
+                if (strHow == "row") h.Grid.DataClearY(2);
+                if (strHow == "row+head") h.Grid.DataClearY(2, true);
+                Assert.Equal(strText, h.Col(1));
+                Assert.Equal(strNumber, h.Col(2));
+                Assert.Equal(strHead, h.Col(0));
+                Assert.Equal("H1", h.Grid.GetCell_ValueString(1, 0));
+            }
+        }
+
+        [Fact]
+        public void GridMakeAddGivesNewEmptyRowsTheLastRowsSettings()
+        {
+            using (Host h = Make(2).Rows("a,b", 1, 2))
+            {
+                h.Grid.SetCell_ValidateRange(2, 2, 1, 9);
+                h.Grid.GridMakeAdd(2);
+                Assert.Equal(",", h.Grid.GetCell_ValueString(1, 3) + "," + h.Grid.GetCell_ValueString(1, 4));
+                h.Grid.SetCell_ValueString(1, 4, "d");
+                h.Grid.SetCell_ValueNumber(2, 4, 50);
+                Assert.False(h.Grid.IsValidate());
+                h.Grid.SetCell_ValueNumber(2, 4, 5);
+                Assert.True(h.Grid.IsValidate());
+            }
+        }
+    }
+}
