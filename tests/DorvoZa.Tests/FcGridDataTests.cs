@@ -159,5 +159,70 @@ namespace DorvoZa.Tests
                 Assert.True(h.Grid.IsValidate());
             }
         }
+
+        // ---- 2. validation ----
+
+        [Fact]
+        public void TypingAnOutOfRangeNumberRaisesValidateAndIsValidateFails()
+        {
+            using (Host h = Make(3).Rows("a", 5))
+            {
+                h.Grid.SetCell_ValidateRange(2, 1, 2, 3, 1, 100);
+                GridEventArgs seen = null;
+                h.Grid.FcGrid_Validate += (s, e) => seen = e;
+                h.Grid.GridScroll(2, 1);
+                Assert.True(h.Grid.IsValidate());
+                h.Grid.Editor<FcNumber>().ValueNumber = 500;
+                h.Grid.Key(Keys.Down);
+                Assert.NotNull(seen);
+                Assert.Equal(new Point(2, 1), new Point(seen.nPosX, seen.nPosY));
+                Assert.False(h.Grid.IsValidate());
+            }
+        }
+
+        [Theory]
+        [InlineData("notnull", 1, "", false)]
+        [InlineData("notnull", 2, "0", false)]
+        [InlineData("notnull-unused-row", 1, "", true)]
+        [InlineData("maxlength", 1, "abcd", false)]
+        [InlineData("datetime", 4, "", false)]
+        [InlineData("range-decimal", 2, "2.6", false)]
+        [InlineData("none", 1, "", true)]
+        [InlineData("select-mode", 1, "", true)]
+        public void IsValidateChecksEachRule(string strRule, int x, string strValue, bool bExpected)
+        {
+            using (Host h = Make(2, strRule == "select-mode" ? FcGrid.eSelectMode.Select : FcGrid.eSelectMode.Edit).Rows("a", 1))
+            {
+                int y = strRule == "notnull-unused-row" ? 2 : 1;
+                if (strRule == "maxlength") h.Grid.SetCell_ValidateMaxLength(x, y, 3);
+                else if (strRule == "datetime") h.Grid.SetCell_ValidateDatetime(x, y);
+                else if (strRule == "range-decimal") h.Grid.SetCell_ValidateRange(x, y, 0.5m, 2.5m);
+                else h.Grid.SetCell_ValidateNotNull(x, y);
+                if (strRule == "none") h.Grid.SetCell_ValidateNone(x, y);
+                if (x == 2) h.Grid.SetCell_ValueNumber(x, y, decimal.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture));
+                else h.Grid.SetCell_ValueString(x, y, strValue);
+                Assert.Equal(bExpected, h.Grid.IsValidate());
+            }
+        }
+
+        [Theory]
+        [InlineData(1, "a,b,a,b", false, 3)]
+        [InlineData(1, "a,b,,c", true, 0)]
+        [InlineData(2, "0,4,0,5", true, 0)]
+        public void IsDuplicateFindsTheSecondRowOfARepeatedValue(int x, string strValues, bool bExpected, int nExpectedY)
+        {
+            using (Host h = Make(4))
+            {
+                string[] v = strValues.Split(',');
+                for (int y = 1; y <= 4; y++)
+                {
+                    if (x == 1) h.Grid.SetCell_ValueString(1, y, v[y - 1]);
+                    else { h.Grid.SetCell_ValueString(1, y, "r"); h.Grid.SetCell_ValueNumber(2, y, decimal.Parse(v[y - 1])); }
+                }
+                int nErrY;
+                Assert.Equal(bExpected, h.Grid.IsDuplicate(x, out nErrY));
+                Assert.Equal(nExpectedY, nErrY);
+            }
+        }
     }
 }
