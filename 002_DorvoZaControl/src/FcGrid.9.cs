@@ -525,9 +525,9 @@ namespace DorvoZa.Control
                     k = strCalcText.IndexOf(">", a);
                     int l = strCalcText.IndexOf(",", a);
                     // A comma after the closing ">" belongs to surrounding text, not to this form.
-                    // The intent is that the digits part counts as absent; as written, k becomes
-                    // -1, so only a comma before ">" is used as a separator.
-                    if (l > k) k = -1;
+                    // Such a comma is then ignored and the digits part counts as absent,
+                    // so only a comma before ">" is used as a separator.
+                    if (l > k) l = -1;
                     tmpText = strCalcText.Substring(i, k - i + 1);
                     if (l > 0)
                     {

@@ -224,5 +224,61 @@ namespace DorvoZa.Tests
                 Assert.Equal(nExpectedY, nErrY);
             }
         }
+
+        // ---- 3. formulas ----
+
+        [Fact]
+        public void FormulaShowsItsValueFollowsAnEditedInputAndClearStopsIt()
+        {
+            using (Host h = Make(3).Rows("a,b", 3, 4))
+            {
+                h.Grid.GridCalc_Set(2, 3, "[2,1]+[2,2]*2");
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.GridDisp(true);
+                Assert.Equal("11", h.Grid.GetCell_ValueString(2, 3));
+                h.Grid.GridScroll(2, 2);
+                h.Grid.Editor<FcNumber>().ValueNumber = 10;
+                h.Grid.Key(Keys.Down);
+                Assert.Equal("23", h.Grid.GetCell_ValueString(2, 3));
+                h.Grid.GridCalc_Clear();
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.SetCell_ValueNumber(2, 1, 0);
+                h.Grid.GridDisp(false);
+                Assert.Equal("23", h.Grid.GetCell_ValueString(2, 3));
+            }
+        }
+
+        [Theory]
+        [InlineData("[2,1:2,3]", "12")]
+        [InlineData("[F1,1]*2", "5")]
+        [InlineData("ROUND<[3,1]/3,2>", "3.33")]
+        [InlineData("ROUNDUP<[3,1]/3,1>", "3.4")]
+        [InlineData("ROUNDDOWN<0-[3,1]/3,1>", "-3.3")]
+        [InlineData("IF{[2,1]>[2,2],1,2}", "2")]
+        [InlineData("IF{ROUND<[3,1]/3><=[2,2],[2,2],0}", "4")]
+        public void FormulaFormsAsTheCompilerReadsThem(string strFormula, string strExpected)
+        {
+            using (Host h = Make(4).Rows("a,b,c", 3, 4, 5))
+            {
+                h.Grid.SetCell_ValueNumber(3, 1, 10);
+                h.Grid.SetFreeData_ValueString(1, 1, "2.5");
+                h.Grid.GridCalc_Set(3, 4, strFormula);
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.GridDisp(true);
+                Assert.Equal(strExpected, h.Grid.GetCell_ValueString(3, 4));
+            }
+        }
+
+        [Fact]
+        public void LineCalcComputesARowFormulaForOneRowOnly()
+        {
+            using (Host h = Make(3).Rows("a,b", 3, 4))
+            {
+                h.Grid.GridCalc_Set(3, 0, "[2,0]*2");
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.GridCalc_LineCalc(2);
+                Assert.Equal(",8,", h.Col(3).Replace("0", ""));
+            }
+        }
     }
 }
