@@ -279,11 +279,11 @@ namespace DorvoZa.Control
                 Rectangle rect;
                 Point ptPos;
 
-                // TopOut means the press landed on the header row; ptPos.X is then the column to
-                // sort by.
+                // A press above the row it maps to (the hit test starts below the header row) or
+                // TopOut means the header row; ptPos.X is then the column to sort by.
                 eMousePoint ept = fuc_GetMouseDown_to_CellRect(pt, out rect, out ptPos);
 
-                if (ept == eMousePoint.TopOut)
+                if (ept == eMousePoint.TopOut || (ept == eMousePoint.OK && pt.Y < rect.Y))
                 {
                     // Pending edit data is stored before sorting, or the sort would reorder rows
                     // without the text still in the edit control.

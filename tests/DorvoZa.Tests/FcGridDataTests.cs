@@ -280,5 +280,38 @@ namespace DorvoZa.Tests
                 Assert.Equal(",8,", h.Col(3).Replace("0", ""));
             }
         }
+
+        // ---- 4. sort ----
+
+        [Fact]
+        public void ClickingAHeaderSortsAscendingThenDescending()
+        {
+            using (Host h = Make(3).Rows("b,c,a", 2, 3, 1))
+            {
+                h.Grid.SetGrid_SortUseFlg = true;
+                h.Grid.Press(MouseButtons.Left, 2, 0);
+                Assert.Equal("a,b,c", h.Col(1));
+                h.Grid.Press(MouseButtons.Left, 2, 0);
+                Assert.Equal("c,b,a", h.Col(1));
+                Assert.Equal("1,2,3", h.Col(0));
+            }
+        }
+
+        [Theory]
+        [InlineData("ascending", "a,b,c")]
+        [InlineData("descending", "c,b,a")]
+        [InlineData("joined", "b,c,a")]
+        [InlineData("sort-off", "b,c,a")]
+        public void GridSortWithOrderJoinOrSortOff(string strHow, string strExpected)
+        {
+            using (Host h = Make(3).Rows("b,c,a"))
+            {
+                h.Grid.SetGrid_SortUseFlg = strHow != "sort-off";
+                if (strHow == "joined") h.Grid.SetCell_Join(4, 1, 5, 1);
+                h.Grid.GridSort(1, strHow != "descending");
+                h.Grid.GridSort(1, strHow != "descending");
+                Assert.Equal(strExpected, h.Col(1));
+            }
+        }
     }
 }
