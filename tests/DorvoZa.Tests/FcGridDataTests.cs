@@ -313,5 +313,24 @@ namespace DorvoZa.Tests
                 Assert.Equal(strExpected, h.Col(1));
             }
         }
+
+        // ---- 5. free data ----
+
+        [Fact]
+        public void FreeDataMovesWithItsRowOnInsertDeleteAndSort()
+        {
+            using (Host h = Make(4).Rows("c,a,b"))
+            {
+                h.Grid.SetGrid_SortUseFlg = true;
+                Assert.Equal("fc,fa,fb,", h.Free());
+                h.Grid.DataInsertY(2);
+                Assert.Equal("fc,,fa,fb", h.Free());
+                h.Grid.DataDeleteY(1);
+                Assert.Equal(",fa,fb,", h.Free());
+                h.Grid.GridSort(1);
+                Assert.Equal("a,b,,", h.Col(1));
+                Assert.Equal("fa,fb,,", h.Free());
+            }
+        }
     }
 }
