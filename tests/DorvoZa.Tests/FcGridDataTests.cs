@@ -332,5 +332,85 @@ namespace DorvoZa.Tests
                 Assert.Equal("fa,fb,,", h.Free());
             }
         }
+
+        // ---- 6. CSV ----
+
+        /// <summary>
+        /// Answers csvMake's save dialog from a timer in its modal loop: types strPath and presses the
+        /// accept or the cancel button; closes whatever is still open after that.
+        /// </summary>
+        static Timer AnswerSaveDialog(Form host, string strPath, bool bAccept)
+        {
+            Timer t = new Timer { Interval = 100 };
+            int nTicks = 0;
+            t.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "CSVファイルの出力先指定" && f.Visible);
+                if (dlg == null || ++nTicks > 30)
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host && f.Visible).ToArray()) f.Close();
+                    return;
+                }
+                ComboBox name = AllControls(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = strPath;
+                ((Button)(bAccept ? dlg.AcceptButton : dlg.CancelButton)).PerformClick();
+            };
+            t.Start();
+            return t;
+        }
+
+        static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control c)
+        {
+            foreach (System.Windows.Forms.Control child in c.Controls)
+            {
+                yield return child;
+                foreach (System.Windows.Forms.Control g in AllControls(child)) yield return g;
+            }
+        }
+
+        [Fact]
+        public void CsvMakeWritesTheUsedRowsToTheFileChosenInTheDialog()
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Host h = Make(4).Rows("x,あ,b", 0, 12.5m, 3))
+            {
+                h.Grid.SetCell_ValueDatetime(4, 2, new DateTime(2024, 3, 5));
+                h.Grid.SetCell_ValueCheck(5, 2, true);
+                h.Grid.DataDeleteY(1);
+                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+            }
+            string[] lines = File.ReadAllLines(strPath, Encoding.GetEncoding("Shift_JIS"));
+            File.Delete(strPath);
+            Assert.Equal(new[] {
+                "\"\",\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"",
+                "\"1\",\"あ\",12.5,,2024/03/05,true",
+                "\"2\",\"b\",3,,,false" }, lines);
+        }
+
+        [Theory]
+        [InlineData(0, 20, "\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"")]
+        [InlineData(30, 0, "\"1\",\"a\",1,,,false")]
+        public void CsvLeavesOutAHiddenHeaderRowOrColumn(int nHeadWidth, int nHeadHeight, string strFirstLine)
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Host h = Make(2, FcGrid.eSelectMode.Edit, nHeadWidth, nHeadHeight).Rows("a", 1))
+            {
+                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+            }
+            string[] lines = File.ReadAllLines(strPath);
+            File.Delete(strPath);
+            Assert.Equal(strFirstLine, lines[0]);
+        }
+
+        [Fact]
+        public void CancellingTheSaveDialogWritesNothing()
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Host h = Make(2).Rows("a", 1))
+            {
+                using (AnswerSaveDialog(h.Form, strPath, false)) h.Grid.csvMake();
+            }
+            Assert.False(File.Exists(strPath));
+        }
     }
 }
