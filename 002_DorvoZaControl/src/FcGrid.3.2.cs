@@ -50,8 +50,8 @@ namespace DorvoZa.Control
                     }
 
                     // Caps the grid at one header row plus one row per record, e.g. 50 rows with
-                    // 20 records becomes 21.
-                    if (m_cGridData.nYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
+                    // 20 records becomes 21. With no records the rows are kept, empty.
+                    if (m_cGridData.nDbRecordCount > 0 && m_cGridData.nYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
                 }
                 m_nWidthMax = 0;
                 m_nHeightMax = 0;

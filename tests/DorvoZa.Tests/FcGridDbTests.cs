@@ -1,0 +1,165 @@
+using System;
+using System.Data.Common;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorvoZa.Control;
+using Xunit;
+
+namespace DorvoZa.Tests
+{
+    /// <summary>Issue 8: database mode, records of a SQLite file read through the ADODB stand-in.</summary>
+    public class FcGridDbTests : IDisposable
+    {
+        const int WM_KEYDOWN = 0x100, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202;
+        static readonly MethodInfo WndProc = typeof(System.Windows.Forms.Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        readonly string m_strDir = Path.Combine(Path.GetTempPath(), "FcGridDb_" + Guid.NewGuid().ToString("N"));
+        readonly Form m_form = new Form();
+        ADODB.Connection m_cnn;
+
+        public FcGridDbTests() { Directory.CreateDirectory(m_strDir); }
+
+        public void Dispose()
+        {
+            m_form.Dispose();
+            if (m_cnn != null) m_cnn.Close();
+            Directory.Delete(m_strDir, true);
+        }
+
+        /// <summary>
+        /// A SQLite file with table item(name, qty, price, rate, v), filled with parameterised INSERTs: record i
+        /// is "recNN", qty (count + 1 - i) * 10, price i + 0.25, rate i / 8 and v = oV; returns the recordset
+        /// of strSql opened the way a host opens one.
+        /// </summary>
+        ADODB.Recordset Records(int nCount, string strSql = "SELECT * FROM item", object oV = null)
+        {
+            string strFile = Path.Combine(m_strDir, "grid.db");
+            using (DbConnection c = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+            {
+                c.ConnectionString = "Data Source=" + strFile;
+                c.Open();
+                using (DbCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = "CREATE TABLE item (name TEXT, qty INTEGER, price NUMERIC, rate REAL, v)";
+                    cmd.ExecuteNonQuery();
+                    cmd.CommandText = "INSERT INTO item VALUES (@name, @qty, @price, @rate, @v)";
+                    foreach (string p in new[] { "@name", "@qty", "@price", "@rate", "@v" })
+                    {
+                        DbParameter prm = cmd.CreateParameter();
+                        prm.ParameterName = p;
+                        cmd.Parameters.Add(prm);
+                    }
+                    for (int i = 1; i <= nCount; i++)
+                    {
+                        cmd.Parameters[0].Value = "rec" + i.ToString("00");
+                        cmd.Parameters[1].Value = (nCount + 1 - i) * 10;
+                        cmd.Parameters[2].Value = i + 0.25m;
+                        cmd.Parameters[3].Value = i / 8.0;
+                        cmd.Parameters[4].Value = oV ?? DBNull.Value;
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            m_cnn = new ADODB.ConnectionClass();
+            m_cnn.Open("Provider=Mono.Data.Sqlite;Data Source=" + strFile);
+            ADODB.Recordset rs = new ADODB.RecordsetClass();
+            rs.Open(strSql, m_cnn, ADODB.CursorTypeEnum.adOpenUnspecified, ADODB.LockTypeEnum.adLockOptimistic, (int)ADODB.CommandTypeEnum.adCmdText);
+            return rs;
+        }
+
+        /// <summary>
+        /// A shown grid of 4 columns and nRows rows in database mode: name, qty, price and rate as
+        /// DB_string, DB_int, DB_decimal and DB_double, a vertical scroll bar. Column 0 is 31 px wide with
+        /// its line, columns 1..4 81, 61, 71 and 71; every row is 21 px high.
+        /// </summary>
+        FcGrid Grid(ADODB.Recordset rs, FcGrid.eSelectMode eMode, int nRows = 5, FcGrid.eDB_CulunmType eType4 = FcGrid.eDB_CulunmType.DB_double, string strField4 = "rate")
+        {
+            m_form.ClientSize = new Size(400, 300);
+            FcGrid grid = new FcGrid();
+            grid.Size = new Size(360, 260);
+            m_form.Controls.Add(grid);
+            m_form.Show();
+            grid.SetGrid_SelectMode = eMode;
+            grid.SetGrid_XCount = 4;
+            grid.SetGrid_YCount = nRows;
+            grid.SetGrid_XWidth = "30,80,60,70,70";
+            grid.SetGrid_YHeight = "20" + string.Concat(Enumerable.Repeat(",20", nRows));
+            grid.SetGrid_FrameFixedX = 0;
+            grid.SetGrid_FrameFixedY = 0;
+            grid.SetGrid_ScrollBar = FcGrid.eScrollBer.Y_Scroll;
+            grid.SetGrid_DefaultFontName = "Sans";
+            grid.SetGrid_DB_Use = true;
+            grid.SetGrid_DB_Culunm(1, "name", FcGrid.eDB_CulunmType.DB_string);
+            grid.SetGrid_DB_Culunm(2, "qty", FcGrid.eDB_CulunmType.DB_int);
+            grid.SetGrid_DB_Culunm(3, "price", FcGrid.eDB_CulunmType.DB_decimal);
+            grid.SetGrid_DB_Culunm(4, strField4, eType4);
+            grid.SetGrid_DB_Recordset = rs;
+            grid.GridMake();
+            grid.SetCell_DataStyle(1, 1, 1, grid.GetGrid_YCount, FcGrid.eDataStyle.Text);
+            grid.SetCell_DataStyle(2, 1, 4, grid.GetGrid_YCount, FcGrid.eDataStyle.Number);
+            grid.GridDisp(true);
+            Application.DoEvents();
+            return grid;
+        }
+
+        static void Send(System.Windows.Forms.Control c, int msg, int w, int l = 0)
+        {
+            Message m = Message.Create(c.Handle, msg, (IntPtr)w, (IntPtr)l);
+            if (!c.PreProcessMessage(ref m)) WndProc.Invoke(c, new object[] { m });
+            Application.DoEvents();
+        }
+        static void Press(FcGrid grid, Keys k, int n = 1) { for (int i = 0; i < n; i++) Send(grid, WM_KEYDOWN, (int)k); }
+        static void Click(System.Windows.Forms.Control c, Point p)
+        {
+            Send(c, WM_LBUTTONDOWN, 1, (p.Y << 16) | p.X);
+            Send(c, WM_LBUTTONUP, 0, (p.Y << 16) | p.X);
+        }
+        /// <summary>Clicks the middle of window row y (0 = header) in column x.</summary>
+        static void ClickCell(FcGrid grid, int x, int y) { Click(grid, new Point(new[] { 15, 71, 142, 208, 279 }[x], 21 * y + 10)); }
+        static VScrollBar Bar(FcGrid grid) { return grid.Controls.OfType<VScrollBar>().Single(); }
+
+        /// <summary>Column x of the rows shown, e.g. "rec02,rec03,rec04".</summary>
+        static string Col(FcGrid grid, int x = 1)
+        {
+            return string.Join(",", Enumerable.Range(1, grid.GetGrid_YCount).Select(y => grid.GetCell_ValueString(x, y)));
+        }
+
+        // ---- 1. Showing records --------------------------------------------------------------
+
+        [Fact]
+        public void ShowsTheFirstRecordsEachColumnByItsType()
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select);
+            Assert.Equal(5, grid.GetGrid_YCount);
+            Assert.Equal("rec01,rec02,rec03,rec04,rec05", Col(grid));
+            Assert.Equal("rec02|190|2.25|0.25", string.Join("|", Enumerable.Range(1, 4).Select(x => grid.GetCell_ValueString(x, 2))));
+            Assert.Equal(190, grid.GetCell_ValueDecimal(2, 2));
+        }
+
+        [Theory]
+        [InlineData(3, 3, "rec01,rec02,rec03")]   // fewer records than rows: one row per record
+        [InlineData(0, 5, ",,,,")]                // no records: the rows stay, empty
+        public void RowsFollowTheRecordCount(int nRecords, int nRows, string strShown)
+        {
+            FcGrid grid = Grid(Records(nRecords), FcGrid.eSelectMode.Select);
+            Press(grid, Keys.Down, 4);
+            Press(grid, Keys.Next);
+            Assert.Equal(nRows, grid.GetGrid_YCount);
+            Assert.Equal(strShown, Col(grid));
+        }
+
+        [Theory]
+        [InlineData(FcGrid.eDB_CulunmType.DB_string, null, "")]   // NULL reads as empty text
+        [InlineData(FcGrid.eDB_CulunmType.DB_int, 2.5, "2")]      // rounded to even
+        [InlineData(FcGrid.eDB_CulunmType.DB_decimal, "x", "0")]  // not a number: 0
+        [InlineData(FcGrid.eDB_CulunmType.DB_double, "1.5", "1.5")]
+        public void FieldValuesAreConvertedByTheColumnType(FcGrid.eDB_CulunmType eType, object oValue, string strCell)
+        {
+            FcGrid grid = Grid(Records(2, oV: oValue), FcGrid.eSelectMode.Select, 2, eType, "v");
+            Assert.Equal(strCell, grid.GetCell_ValueString(4, 1));
+        }
+    }
+}
