@@ -673,7 +673,7 @@ namespace DorvoZa.Control
                 case "Right":
                     bReturn = this.KeyDown_Sub(eScrollInner.Right, true);
                     break;
-                case "PageUp":
+                case "PageUp": case "Prior":
                     bReturn = this.KeyDown_Sub(eScrollInner.UpPage, true);
                     break;
                 case "Next":

@@ -43,7 +43,7 @@ namespace DorvoZa.Control
                         m_cGridData.nDbRecordCount = m_DB.RecordCount();
                     }
                     //Dbありで行複数選択可能な時は、選択フラグを用意
-                    if (m_eSelectMode == eSelectMode.MultiSelect)
+                    if (m_eSelectMode == eSelectMode.MultiSelect || m_eSelectMode == eSelectMode.Static)
                     {
                         // One selection flag per record; this array replaces any earlier flags.
                         m_cGridData.bDbSelect = new bool[m_cGridData.nDbRecordCount];
@@ -394,7 +394,7 @@ namespace DorvoZa.Control
                         }
                         else
                         {
-                            vScrollBar.Maximum = m_cGridData.nDbRecordCount - m_cGridData.nYCount - m_cGridData.nFrameFixedY;
+                            vScrollBar.Maximum = m_cGridData.nDbRecordCount - m_cGridData.nYCount + 1 - m_cGridData.nFrameFixedY;
                             nC = 27;
                         }
                     }

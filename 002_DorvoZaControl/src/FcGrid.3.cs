@@ -583,7 +583,7 @@ namespace DorvoZa.Control
                 {
                     // In DB mode the flags are 0-based per record while the reported numbers are
                     // 1-based, so flag i-1 is reported as record i.
-                    for (int i = 1; i < m_cGridData.bDbSelect.Length; i++)
+                    for (int i = 1; i <= m_cGridData.bDbSelect.Length; i++)
                     {
                         if (m_cGridData.bDbSelect[i-1] == true)
                         {

@@ -161,5 +161,78 @@ namespace DorvoZa.Tests
             FcGrid grid = Grid(Records(2, oV: oValue), FcGrid.eSelectMode.Select, 2, eType, "v");
             Assert.Equal(strCell, grid.GetCell_ValueString(4, 1));
         }
+
+        // ---- 2. Paging ------------------------------------------------------------------------
+
+        /// <summary>
+        /// The rows shown, the selected row and the scroll bar's value, e.g. "rec02..rec06 5 5"; rows not in
+        /// record order are listed one by one.
+        /// </summary>
+        static string Window(FcGrid grid)
+        {
+            string[] t = Col(grid).Split(',');
+            int n0 = int.Parse(t[0].Substring(3));
+            bool bInOrder = t.SequenceEqual(Enumerable.Range(n0, t.Length).Select(i => "rec" + i.ToString("00")));
+            return (bInOrder ? t[0] + ".." + t[t.Length - 1] : Col(grid)) + " " + grid.GetGrid_Y + " " + Bar(grid).Value;
+        }
+
+        /// <summary>Drags the scroll bar's thumb from the top (value 0) to the bottom.</summary>
+        static void DragThumbDown(VScrollBar v)
+        {
+            int x = v.Width / 2, yTo = v.Height - v.Width;
+            Send(v, WM_LBUTTONDOWN, 1, ((v.Width + 4) << 16) | x);
+            Send(v, WM_MOUSEMOVE, 1, ((yTo / 2) << 16) | x);
+            Send(v, WM_MOUSEMOVE, 1, (yTo << 16) | x);
+            Send(v, WM_LBUTTONUP, 0, (yTo << 16) | x);
+        }
+
+        [Fact]
+        public void KeysPageTheRecordsInSelectMode()
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select);
+            Press(grid, Keys.Down, 5);      // the fifth press leaves the window: one record on
+            Assert.Equal("rec02..rec06 5 5", Window(grid));
+            Press(grid, Keys.Next);
+            Assert.Equal("rec07..rec11 5 10", Window(grid));
+            Press(grid, Keys.PageUp);
+            Assert.Equal("rec02..rec06 1 1", Window(grid));
+            Press(grid, Keys.Up);           // on the window's first row: one record back
+            Assert.Equal("rec01..rec05 1 0", Window(grid));
+        }
+
+        [Fact]
+        public void MultiSelectKeepsEachRecordsSelectionAcrossPages()
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.MultiSelect);
+            ClickCell(grid, 1, 2);
+            Press(grid, Keys.Next, 3);      // the third page is pulled back to end on the last record
+            Assert.Equal("rec16..rec20 1 15", Window(grid));
+            ClickCell(grid, 1, 5);
+            Assert.Equal("2,20", grid.GetGrid_MultiSelect);
+            Press(grid, Keys.PageUp, 3);
+            ClickCell(grid, 1, 2);          // the row still shows record 2 selected: this click clears it
+            Assert.Equal("20", grid.GetGrid_MultiSelect);
+        }
+
+        [Theory]
+        [InlineData("arrow", "rec02..rec06 1 1")]           // the scroll bar's down arrow: one record on
+        [InlineData("drag", "rec08..rec12 1 7")]            // the thumb to the bottom: the last window
+        [InlineData("pages", "rec08..rec12 1 7")]           // GridScroll DownPage twice, the second pulled back
+        [InlineData("cell", "rec04..rec08 1 3")]            // GridScroll(1, 4): record 4 at the top
+        [InlineData("up", "rec01..rec05 1 0")]              // Up on the first record: nothing to read
+        public void StaticModeScrollsTheWindowOverTheRecords(string strHow, string strWindow)
+        {
+            FcGrid grid = Grid(Records(12), FcGrid.eSelectMode.Static);
+            VScrollBar v = Bar(grid);
+            switch (strHow)
+            {
+                case "arrow": Click(v, new Point(v.Width / 2, v.Height - 5)); break;
+                case "drag": DragThumbDown(v); break;
+                case "pages": grid.GridScroll(FcGrid.eScroll.DownPage); grid.GridScroll(FcGrid.eScroll.DownPage); break;
+                case "cell": grid.GridScroll(1, 4); break;
+                case "up": Press(grid, Keys.Up); break;
+            }
+            Assert.Equal(strWindow, Window(grid));
+        }
     }
 }
