@@ -72,7 +72,7 @@ namespace DorvoZa.Tests
 
         /// <summary>
         /// A shown grid of 4 columns and nRows rows in database mode: name, qty, price and rate as
-        /// DB_string, DB_int, DB_decimal and DB_double, a vertical scroll bar. Column 0 is 31 px wide with
+        /// DB_string, DB_int, DB_decimal and DB_double, a vertical scroll bar (no field in column 4 when strField4 is null). Column 0 is 31 px wide with
         /// its line, columns 1..4 81, 61, 71 and 71; every row is 21 px high.
         /// </summary>
         FcGrid Grid(ADODB.Recordset rs, FcGrid.eSelectMode eMode, int nRows = 5, FcGrid.eDB_CulunmType eType4 = FcGrid.eDB_CulunmType.DB_double, string strField4 = "rate")
@@ -95,7 +95,7 @@ namespace DorvoZa.Tests
             grid.SetGrid_DB_Culunm(1, "name", FcGrid.eDB_CulunmType.DB_string);
             grid.SetGrid_DB_Culunm(2, "qty", FcGrid.eDB_CulunmType.DB_int);
             grid.SetGrid_DB_Culunm(3, "price", FcGrid.eDB_CulunmType.DB_decimal);
-            grid.SetGrid_DB_Culunm(4, strField4, eType4);
+            if (strField4 != null) grid.SetGrid_DB_Culunm(4, strField4, eType4);
             grid.SetGrid_DB_Recordset = rs;
             grid.GridMake();
             grid.SetCell_DataStyle(1, 1, 1, grid.GetGrid_YCount, FcGrid.eDataStyle.Text);
@@ -231,6 +231,42 @@ namespace DorvoZa.Tests
                 case "pages": grid.GridScroll(FcGrid.eScroll.DownPage); grid.GridScroll(FcGrid.eScroll.DownPage); break;
                 case "cell": grid.GridScroll(1, 4); break;
                 case "up": Press(grid, Keys.Up); break;
+            }
+            Assert.Equal(strWindow, Window(grid));
+        }
+
+        // ---- 3. Sorting -----------------------------------------------------------------------
+
+        [Fact]
+        public void HeaderClicksSortTheRecordsAscendingThenDescending()
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select);
+            grid.SetGrid_SortUseFlg = true;
+            Press(grid, Keys.Next);
+            ClickCell(grid, 2, 0);          // qty ascending: the last record has the least
+            Assert.Equal("rec20,rec19,rec18,rec17,rec16 1 0", Window(grid));
+            Press(grid, Keys.Next);
+            Assert.Equal("rec15,rec14,rec13,rec12,rec11 5 9", Window(grid));
+            ClickCell(grid, 2, 0);
+            Assert.Equal("rec01..rec05 1 0", Window(grid));
+        }
+
+        [Theory]
+        [InlineData("off", "rec06..rec10 5 9")]                     // SetGrid_SortUseFlg false: the click sorts nothing
+        [InlineData("no field", "rec01..rec05 1 0")]                // a column with no field: back to the first record, unsorted
+        [InlineData("GridSort asc", "rec20,rec19,rec18,rec17,rec16 1 0")]  // GridSort(2, true): qty ascending
+        [InlineData("GridSort desc", "rec20,rec19,rec18,rec17,rec16 1 0")] // GridSort(3, false): price descending
+        public void SortRules(string strHow, string strWindow)
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select, strField4: strHow == "no field" ? null : "rate");
+            grid.SetGrid_SortUseFlg = strHow != "off";
+            Press(grid, Keys.Next);
+            switch (strHow)
+            {
+                case "off": ClickCell(grid, 2, 0); break;
+                case "no field": ClickCell(grid, 4, 0); break;
+                case "GridSort asc": grid.GridSort(2, true); break;
+                case "GridSort desc": grid.GridSort(3, false); break;
             }
             Assert.Equal(strWindow, Window(grid));
         }
