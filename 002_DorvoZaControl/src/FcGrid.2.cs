@@ -657,7 +657,7 @@ namespace DorvoZa.Control
             // Shift") matches no case.
             switch (keyData.ToString())
             {
-                case "Return":
+                case "Return": case "Enter":
                     bReturn = this.KeyDown_Sub(eScrollInner.Enter, true);
                     break;
                 case "Up":
@@ -672,7 +672,7 @@ namespace DorvoZa.Control
                 case "Right":
                     bReturn = this.KeyDown_Sub(eScrollInner.Right, true);
                     break;
-                case "PageUp":
+                case "PageUp": case "Prior":
                     bReturn = this.KeyDown_Sub(eScrollInner.UpPage, true);
                     break;
                 case "Next":
