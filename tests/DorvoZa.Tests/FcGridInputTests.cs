@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorvoZa.Control;
+using Xunit;
+
+namespace DorvoZa.Tests
+{
+    using Control = System.Windows.Forms.Control;
+    using FcDate = DorvoZa.Control.FcDate;
+
+    // Issue 6: editing cells, keys, mouse and scrolling, select modes. Keys and clicks are window
+    // messages handed to the control as the message loop does (PreProcessMessage, then WndProc).
+    public class FcGridInputTests
+    {
+        const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202,
+                  WM_LBUTTONDBLCLK = 0x203, WM_MOUSEWHEEL = 0x20A;
+        static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // Columns 1..7: Text, Number (#,##0), Date, CheckBox, ComboBox, Static, Button; 30 rows.
+        // Column 0 is 35 px wide, the others 65 (60 + margins + line); every row is 23 px high,
+        // so unscrolled cell (x, y) starts at (35 + 65 * (x - 1), 23 * y); columns 1..4 and rows 1..9
+        // are in view.
+        static FcGrid MakeGrid(Form form, Action<FcGrid> setup = null, FcGrid.eSelectMode mode = FcGrid.eSelectMode.Edit)
+        {
+            form.ClientSize = new Size(500, 320);
+            FcGrid grid = new FcGrid();
+            grid.Size = new Size(360, 260);
+            form.Controls.Add(grid);
+            form.Show();
+            grid.SetGrid_SelectMode = mode;
+            grid.SetGrid_XCount = 7;
+            grid.SetGrid_YCount = 30;
+            grid.SetGrid_XWidth = "30" + string.Concat(Enumerable.Repeat(",60", 7));
+            grid.SetGrid_YHeight = "18" + string.Concat(Enumerable.Repeat(",18", 30));
+            grid.SetGrid_FrameFixedX = 0;
+            grid.SetGrid_FrameFixedY = 0;
+            grid.SetGrid_Margin = new Padding(2);
+            grid.SetGrid_LineWidth = 1;
+            grid.SetGrid_DefaultFontName = "Sans";
+            grid.SetGrid_DefaultFontSize = 9F;
+            grid.SetGrid_ComboPatternCount = 1;
+            grid.GridMake();
+            grid.SetComboPattern(1, new[] { "Red", "Green", "Blue" });
+            grid.SetCell_DataStyle(1, 1, 1, 12, FcGrid.eDataStyle.Text);
+            grid.SetCell_DataStyle(2, 1, 2, 12, FcGrid.eDataStyle.Number);
+            grid.SetCell_CustomFormat(2, 1, 2, 12, "#,##0");
+            grid.SetCell_DataStyle(3, 1, 3, 12, FcGrid.eDataStyle.Date);
+            grid.SetCell_DataStyle(4, 1, 4, 12, FcGrid.eDataStyle.CheckBox);
+            grid.SetCell_DataStyleCombo(5, 1, 5, 12, 1);
+            grid.SetCell_DataStyle(6, 1, 6, 12, FcGrid.eDataStyle.Static);
+            grid.SetCell_DataStyle(7, 1, 7, 12, FcGrid.eDataStyle.Button);
+            if (setup != null) setup(grid);
+            grid.GridDisp(true);
+            Application.DoEvents();
+            return grid;
+        }
+
+        static Point Center(int x, int y) { return new Point(35 + 65 * (x - 1) + 32, 23 * y + 11); }
+
+        static FcGridData Data(FcGrid grid)
+        {
+            return (FcGridData)typeof(FcGrid).GetField("m_cGridData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+        }
+
+        // The editor shown over the current cell (the grid parks unused editors at 1 x 1 px).
+        static Control Editor(FcGrid grid)
+        {
+            return grid.Controls.Cast<Control>().FirstOrDefault(c => c.Visible && c.Width > 1 && !(c is ScrollBar));
+        }
+
+        static void Send(Control c, int msg, int w, int l = 0)
+        {
+            Message m = Message.Create(c.Handle, msg, (IntPtr)w, (IntPtr)l);
+            if (!c.PreProcessMessage(ref m)) WndProc.Invoke(c, new object[] { m });
+            Application.DoEvents();
+        }
+        // A key goes to the editor when one is shown, else to the grid itself.
+        static void Press(FcGrid grid, Keys k) { Send(Editor(grid) ?? grid, WM_KEYDOWN, (int)k); }
+        static void Type(FcGrid grid, string s) { foreach (char ch in s) Send(Editor(grid), WM_CHAR, ch); }
+        static void Click(Control c, Point p, bool dbl = false)
+        {
+            Send(c, dbl ? WM_LBUTTONDBLCLK : WM_LBUTTONDOWN, 1, (p.Y << 16) | p.X);
+            Send(c, WM_LBUTTONUP, 0, (p.Y << 16) | p.X);
+        }
+        static void Wheel(FcGrid grid, int delta)
+        {
+            Point s = grid.PointToScreen(Center(1, 3));
+            Send(grid, WM_MOUSEWHEEL, delta << 16, (s.Y << 16) | s.X);
+        }
+        static string Pos(FcGrid grid) { return grid.GetGrid_X + "," + grid.GetGrid_Y; }
+
+        // ---- 1. Editing -------------------------------------------------------------------
+
+        [Fact]
+        public void TypedValuesAreStoredShownFormattedAndReportedAsChanges()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var moves = new List<GridEventArgs>();
+                grid.FcGrid_CellMove += (s, e) => moves.Add(e);
+
+                Assert.IsType<ComTextBoxEx>(Editor(grid));
+                Type(grid, "abc");
+                Press(grid, Keys.Enter);
+                Control number = Editor(grid);
+                Assert.IsType<FcNumber>(number);
+                Assert.Equal(new Point(35 + 65 + 3, 23 + 4), number.Location);
+                Type(grid, "1234");
+                Press(grid, Keys.Enter);
+
+                Assert.Equal("3,1", Pos(grid));
+                Assert.IsType<FcDate>(Editor(grid));
+                Type(grid, "20240315");
+                Press(grid, Keys.Enter);
+                Press(grid, Keys.Enter);            // the check box is left as it was
+                Assert.Equal("abc", grid.GetCell_ValueString(1, 1));
+                Assert.Equal(1234, grid.GetCell_ValueInt(2, 1));
+                Assert.Equal("1,234", Data(grid).getDispData(2, 1));
+                Assert.Equal(new DateTime(2024, 3, 15), grid.GetCell_ValueDatetime(3, 1));
+                Assert.Equal("2024/03/15", Data(grid).getDispData(3, 1));
+                Assert.Equal(new[] { "1,1>2,1 True", "2,1>3,1 True", "3,1>4,1 True", "4,1>5,1 False" },
+                    moves.Select(e => e.nOldPosX + "," + e.nOldPosY + ">" + e.nPosX + "," + e.nPosY + " " + e.bCellChange));
+            }
+        }
+
+        [Theory]
+        [InlineData(1, typeof(ComTextBoxEx))]
+        [InlineData(2, typeof(FcNumber))]
+        [InlineData(3, typeof(FcDate))]
+        [InlineData(4, typeof(CheckBox))]
+        [InlineData(5, typeof(ComboBox))]
+        [InlineData(6, null)]               // Static: no editor, nothing typed reaches the cell
+        public void EachDataStyleEditsWithItsOwnControl(int x, Type editor)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetCell_ValueString(6, 2, "fixed"));
+                grid.GridScroll(x, 2);
+                Control c = Editor(grid);
+                Assert.Equal(x + ",2", Pos(grid));
+                if (editor == null)
+                {
+                    Assert.Null(c);
+                    Send(grid, WM_CHAR, 'z');
+                    Assert.Equal("fixed", grid.GetCell_ValueString(6, 2));
+                    return;
+                }
+                Assert.IsType(editor, c);
+                Point mid = new Point(c.Left + c.Width / 2, c.Top + c.Height / 2);
+                Assert.True(new Rectangle(35 + 65 * (x - grid.GetGrid_LeftX), 46, 65, 23).Contains(mid));
+            }
+        }
+
+        [Theory]
+        [InlineData(false, "abcdef", "abcd")]    // 4 characters
+        [InlineData(true, "あいう", "あい")]      // 4 Shift_JIS bytes
+        public void TextMaxLengthCountsCharactersOrBytes(bool bytes, string typed, string kept)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetCell_TextMaxLength(1, 1, 4, bytes));
+                Type(grid, typed);
+                Press(grid, Keys.Down);
+                Assert.Equal(kept, grid.GetCell_ValueString(1, 1));
+            }
+        }
+
+        [Fact]
+        public void CellSettingsReachTheEditorAndReversNowSelectsTheText()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g =>
+                {
+                    g.SetCell_ValueString(1, 2, "hello");
+                    g.SetCell_Revers(1, 2, true);
+                    g.SetCell_ImeMode(1, 2, ImeMode.Hiragana);
+                    g.SetCell_NullInfoDispFlg(2, 2, true);
+                    g.SetCell_NullInfo(2, 2, "none yet");
+                    g.SetCell_Revers(2, 2, true);
+                });
+                // The host selects the text of each cell it moves to.
+                grid.FcGrid_CellMove += (s, e) => grid.SetCell_ReversNow();
+                Press(grid, Keys.Down);
+                TextBox text = (TextBox)Editor(grid);
+                Assert.Equal("hello", text.SelectedText);
+                Assert.Equal(ImeMode.Hiragana, text.ImeMode);
+
+                Press(grid, Keys.Right);    // the caret is not at the end: Right stays in the text
+                Assert.Equal("1,2", Pos(grid));
+                Press(grid, Keys.End);
+                Press(grid, Keys.Right);
+                FcNumber number = (FcNumber)Editor(grid);
+                Assert.Equal("none yet", number.FC_NullInfoText);
+                Assert.True(number.FC_NullInfoDisp);
+                Assert.Equal(number.Text, number.SelectedText);
+            }
+        }
+
+        [Fact]
+        public void ButtonClickAndComboChoiceRaiseTheirEvents()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetCell_DataStyle(3, 3, FcGrid.eDataStyle.Button));
+                var got = new List<string>();
+                grid.FcGrid_ButtonClick += (s, e) => got.Add("button " + e.nPosX + "," + e.nPosY);
+                grid.FcGrid_SelectedIndexChanged += (s, e) => got.Add("combo " + e.nPosX + "," + e.nPosY);
+                Click(grid, Center(3, 3));
+                Assert.Equal("1,1", Pos(grid));     // a button cell does not become current
+
+                grid.GridScroll(5, 2);
+                ComboBox combo = (ComboBox)Editor(grid);
+                combo.SelectedIndex = 2;        // what picking "Blue" from the list does
+                Assert.Equal(new[] { "button 3,3", "combo 5,2" }, got);
+                Press(grid, Keys.Down);
+                Assert.Equal("Blue", grid.GetCell_ValueComboName(5, 2));
+            }
+        }
+    }
+}
