@@ -222,5 +222,92 @@ namespace DorvoZa.Tests
                 Assert.Equal("Blue", grid.GetCell_ValueComboName(5, 2));
             }
         }
+
+        // ---- 2. Keyboard ------------------------------------------------------------------
+
+        [Fact]
+        public void ArrowsAndPagesMoveTheCellAndTheHostSeesEachKey()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var keys = new List<string>();
+                grid.FcGrid_KeyDown += (s, k, e) => keys.Add(k + " " + e.nOldPosX + "," + e.nOldPosY + ">" + e.nPosX + "," + e.nPosY);
+                grid.FcGrid_KeyDownMsg += (object s, ref Message m, Keys k, GridEventArgs e) => keys.Add("msg " + m.Msg + " " + k);
+
+                Press(grid, Keys.Down);
+                Press(grid, Keys.Right);
+                Press(grid, Keys.Right);
+                Press(grid, Keys.Up);
+                Press(grid, Keys.Left);
+                Assert.Equal("2,1", Pos(grid));
+                Assert.Equal("Down 1,1>1,2", keys[0]);
+                Assert.Equal("msg 256 Down", keys[1]);
+                Assert.Equal("Left 3,1>2,1", keys[8]);
+
+                // A page key shows the next screen (9 rows) and goes to its far row.
+                var pages = new List<string>();
+                foreach (Keys k in new[] { Keys.PageDown, Keys.PageDown, Keys.PageUp, Keys.PageUp })
+                {
+                    Press(grid, k);
+                    pages.Add(Pos(grid) + " top " + grid.GetGrid_TopY);
+                }
+                Assert.Equal(new[] { "2,18 top 10", "2,27 top 19", "2,10 top 10", "2,1 top 1" }, pages);
+            }
+        }
+
+        [Theory]
+        [InlineData(FcGrid.eEnterScroll.Auto, 7, 2, "1,3")]       // last column: next row, column 1
+        [InlineData(FcGrid.eEnterScroll.Up, 2, 2, "2,1")]
+        [InlineData(FcGrid.eEnterScroll.Down, 2, 2, "2,3")]
+        [InlineData(FcGrid.eEnterScroll.Left, 2, 2, "1,2")]
+        [InlineData(FcGrid.eEnterScroll.Right, 2, 2, "3,2")]
+        [InlineData(FcGrid.eEnterScroll.DownReturn, 3, 2, "1,3")]
+        public void EnterMovesAsTheCellSays(FcGrid.eEnterScroll how, int x, int y, string to)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_DataStyle(7, 2, FcGrid.eDataStyle.Text); g.SetCell_EnterScroll(x, y, how); });
+                grid.GridScroll(x, y);
+                Press(grid, Keys.Enter);
+                Assert.Equal(to, Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void EnterGoesToTheGivenCellAndDisabledCellsAreSkipped()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g =>
+                {
+                    g.SetCell_EnterScroll(1, 1, 3, 11);
+                    g.SetCell_DataStyle(2, 11, FcGrid.eDataStyle.Disable);
+                    g.SetCell_DataStyle(2, 2, FcGrid.eDataStyle.Disable);
+                });
+                Click(grid, Center(2, 2));
+                Assert.Equal("1,1", Pos(grid));
+                Press(grid, Keys.Enter);
+                Assert.Equal("3,11", Pos(grid));
+                Press(grid, Keys.Left);
+                Assert.Equal("1,11", Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void FixedRowsAndColumnsStayInView()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetGrid_FrameFixedY = 1; g.SetGrid_FrameFixedX = 1; });
+                grid.GridScroll(7, 30);
+                Assert.Equal("7,30", Pos(grid));
+                Assert.True(grid.GetGrid_LeftX > 2 && grid.GetGrid_TopY > 2);
+                Click(grid, Center(1, 1));        // row 1 and column 1 are still where they were
+                Assert.Equal("1,1", Pos(grid));
+                Click(grid, Center(2, 2));
+                Assert.Equal(grid.GetGrid_LeftX + "," + grid.GetGrid_TopY, Pos(grid));
+            }
+        }
     }
 }
