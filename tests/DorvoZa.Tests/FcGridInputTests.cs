@@ -309,5 +309,116 @@ namespace DorvoZa.Tests
                 Assert.Equal(grid.GetGrid_LeftX + "," + grid.GetGrid_TopY, Pos(grid));
             }
         }
+
+        // ---- 3. Mouse and scrolling -------------------------------------------------------
+
+        [Fact]
+        public void ClickingACellMakesItCurrentAndRaisesTheClickEvents()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_MouseClick += (s, m, e) => got.Add("click " + e.nClickX + "," + e.nClickY);
+                grid.FcGrid_MouseDoubleClick += (s, m, e) => got.Add("double " + e.nClickX + "," + e.nClickY);
+                Click(grid, Center(3, 4));
+                Assert.Equal("3,4", Pos(grid));
+                Click(grid, Center(1, 5), true);
+                Assert.Equal("1,5", Pos(grid));
+                Assert.Equal(new[] { "click 3,4", "click 1,5", "double 1,5" }, got);
+            }
+        }
+
+        [Theory]
+        [InlineData(false, "1,2", "1,1")]       // one row per notch
+        [InlineData(true, "1,9", "1,1")]        // a screen per notch
+        public void TheWheelScrollsByARowOrAPage(bool page, string down, string up)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_MouseWheelPageScroll = page);
+                Wheel(grid, -120);
+                Assert.Equal(down, Pos(grid));
+                Wheel(grid, 120);
+                Wheel(grid, 120);
+                Assert.Equal(up, Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void ScrollBarClicksScrollAndRaiseTheScrollEvents()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_vScrollBarScroll += (s, e, e2) => got.Add("v " + e.Type);
+                grid.FcGrid_hScrollBarScroll += (s, e, e2) => got.Add("h " + e.Type);
+                grid.FcGrid_Scroll += (s, e) => got.Add("scroll " + e.nTopLeftX + "," + e.nTopLeftY);
+                VScrollBar v = grid.Controls.OfType<VScrollBar>().Single();
+                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
+                Click(h, new Point(h.Width - 5, h.Height / 2));     // the arrow buttons
+                Click(v, new Point(v.Width / 2, v.Height - 5));
+                // In Edit mode a bar step moves the current cell, which is still in view.
+                Assert.Equal(new[] { "h SmallIncrement", "v SmallIncrement" }, got);
+                Assert.Equal("2,2", Pos(grid));
+            }
+        }
+
+        [Theory]
+        [InlineData(FcGrid.eScroll.Down, "4,6")]
+        [InlineData(FcGrid.eScroll.Up, "4,4")]
+        [InlineData(FcGrid.eScroll.Left, "3,5")]
+        [InlineData(FcGrid.eScroll.Right, "5,5")]
+        [InlineData(FcGrid.eScroll.DownPage, "4,18")]  // the last row of the next screen
+        [InlineData(FcGrid.eScroll.UpPage, "4,1")]
+        [InlineData(FcGrid.eScroll.LeftPage, "1,5")]
+        [InlineData(FcGrid.eScroll.RightPage, "7,5")]
+        [InlineData(FcGrid.eScroll.Enter, "5,5")]
+        public void GridScrollMovesOneStep(FcGrid.eScroll how, string to)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                grid.GridScroll(4, 5);
+                Assert.True(grid.GridScroll(how));
+                Assert.Equal(to, Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void GridScrollTopLeftPutsTheCellAtTheTopLeft()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_Scroll += (s, e) => got.Add(e.nTopLeftX + "," + e.nTopLeftY);
+                Assert.False(grid.GridScroll(0, 3));
+                Assert.True(grid.GridScrollTopLeft(3, 4));
+                Assert.Equal("3,4", Pos(grid));
+                Assert.Equal("3,4", grid.GetGrid_LeftX + "," + grid.GetGrid_TopY);
+                Assert.Equal(new[] { "3,4" }, got);
+            }
+        }
+
+        // The rows above the top row become a multiple of the step (scrolling down to row 12
+        // shows rows 4..12 by default; scrolling up to row 15 puts it at the top).
+        [Theory]
+        [InlineData(1, 4, 15)]
+        [InlineData(2, 5, 15)]
+        [InlineData(3, 4, 13)]
+        public void TaniScrollMovesTheViewInStepsOfItsRows(int rows, int downTop, int upTop)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_SetTaniScroll = rows);
+                grid.GridScroll(1, 12);
+                Assert.Equal(downTop, grid.GetGrid_TopY);
+                grid.GridScroll(1, 30);
+                grid.GridScroll(1, 15);
+                Assert.Equal(upTop, grid.GetGrid_TopY);
+            }
+        }
     }
 }
