@@ -420,5 +420,69 @@ namespace DorvoZa.Tests
                 Assert.Equal(upTop, grid.GetGrid_TopY);
             }
         }
+
+        // ---- 4. Select modes --------------------------------------------------------------
+
+        [Fact]
+        public void SelectModeSelectsWholeRowsAndMultiSelectTogglesThem()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, null, FcGrid.eSelectMode.Select);
+                Assert.Null(Editor(grid));
+                Click(grid, Center(3, 4));
+                Assert.Equal(4, grid.GetGrid_Y);
+                Assert.Equal(0, grid.GetGrid_X);
+                Press(grid, Keys.Down);
+                Assert.Equal(5, grid.GetGrid_Y);
+                Assert.Equal("5", grid.GetGrid_MultiSelect);
+
+                grid.SetGrid_SelectMode = FcGrid.eSelectMode.MultiSelect;
+                foreach (int y in new[] { 2, 7, 4, 4 }) Click(grid, Center(2, y));
+                Assert.Equal("2,5,7", grid.GetGrid_MultiSelect);
+            }
+        }
+
+        // Static has no current cell but scrolls; Sleep ignores keys until a mode is set, and
+        // leaving it lays the grid out again, with the editor on cell (1,1).
+        [Theory]
+        [InlineData(FcGrid.eSelectMode.Static, 2, false)]
+        [InlineData(FcGrid.eSelectMode.Sleep, 1, true)]
+        public void StaticAndSleepTakeNoInput(FcGrid.eSelectMode mode, int y, bool editorAfter)
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, null, mode);
+                Click(grid, Center(1, 3));
+                Press(grid, Keys.Down);
+                Assert.Null(Editor(grid));
+                Assert.Equal(0, grid.GetGrid_X);
+                Assert.Equal(y, grid.GetGrid_Y);
+                grid.SetGrid_SelectMode = FcGrid.eSelectMode.Edit;
+                Assert.Equal("1,1", Pos(grid));
+                Assert.Equal(editorAfter, Editor(grid) is ComTextBoxEx);
+            }
+        }
+
+        [Fact]
+        public void DataInputRowListsTypedRowsAndCellMovingComesFirst()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_CellMoving += (s, e) => got.Add("moving " + Pos(grid));
+                grid.FcGrid_CellMove += (s, e) => got.Add("move " + Pos(grid));
+                Type(grid, "x");
+                Press(grid, Keys.Down);
+                Press(grid, Keys.Down);
+                Type(grid, "y");
+                Press(grid, Keys.Down);
+                Assert.Equal(new[] { 1, 3 }, grid.GetGrid_DataInputRow);
+                grid.GridInitStartInput();
+                Assert.Equal(new[] { 0 }, grid.GetGrid_DataInputRow);
+                Assert.Equal(new[] { "moving 1,1", "move 1,2", "moving 1,2", "move 1,3", "moving 1,3", "move 1,4" }, got);
+            }
+        }
     }
 }
