@@ -1037,16 +1037,16 @@ namespace DorvoZa.Control
         }
 
         /// <summary>
-        /// Bounds check on a data position. Both indices may range from 0 up to and including the
+        /// Bounds check on a data position. Both indices may range from 0 up to but not including the
         /// count.
         /// </summary>
         private bool fuc_memoryChk(int nX, int nY)
         {
-            if ((nY > this.m_cGridData.nYCount) || (nY < 0))
+            if ((nY >= this.m_cGridData.nYCount) || (nY < 0))
             {
                 return false;
             }
-            if ((nX > this.m_cGridData.nXCount) || (nX < 0))
+            if ((nX >= this.m_cGridData.nXCount) || (nX < 0))
             {
                 return false;
             }
@@ -1056,19 +1056,19 @@ namespace DorvoZa.Control
         private bool fuc_memoryChk(int nX, int nY, int nX2, int nY2)
         {
 
-            if ((nY > this.m_cGridData.nYCount) || (nY < 0))
+            if ((nY >= this.m_cGridData.nYCount) || (nY < 0))
             {
                 return false;
             }
-            if ((nX > this.m_cGridData.nXCount) || (nX < 0))
+            if ((nX >= this.m_cGridData.nXCount) || (nX < 0))
             {
                 return false;
             }
-            if ((nY2 > this.m_cGridData.nYCount) || (nY2 < 0))
+            if ((nY2 >= this.m_cGridData.nYCount) || (nY2 < 0))
             {
                 return false;
             }
-            if ((nX2 > this.m_cGridData.nXCount) || (nX2 < 0))
+            if ((nX2 >= this.m_cGridData.nXCount) || (nX2 < 0))
             {
                 return false;
             }

@@ -679,24 +679,24 @@ namespace DorvoZa.Control
             _DateFromat = _DateFromat.Replace("mm", mm.ToString("00"));
             _DateFromat = _DateFromat.Replace("ss", ss.ToString("00"));
 
-            // "WWW" is replaced before "w" so the long form is not split. The weekday is fixed
-            // text and does not depend on dtData.
-            _DateFromat = _DateFromat.Replace("WWW", "火曜日");
-            _DateFromat = _DateFromat.Replace("w", "火");
+            // "WWW" is replaced before "w" so the long form is not split. The weekday is that of
+            // dtData.
+            _DateFromat = _DateFromat.Replace("WWW", FcPriCom.GetWeekString((dtData.Value.Year * 10000) + (dtData.Value.Month * 100) + dtData.Value.Day) + "曜日");
+            _DateFromat = _DateFromat.Replace("w", FcPriCom.GetWeekString((dtData.Value.Year * 10000) + (dtData.Value.Month * 100) + dtData.Value.Day));
 
             switch (cCell.eTimeZoneSelect)
             {
                 case FcDate.eTimeZoneSelect.ENG:
 
-                    // "tt" becomes a fixed morning marker and does not depend on the hour. Other
-                    // settings leave "tt" in the text.
-                    _DateFromat = _DateFromat.Replace("tt", "AM");
+                    // "tt" becomes the morning or afternoon marker by the hour. Other settings
+                    // leave "tt" in the text.
+                    _DateFromat = _DateFromat.Replace("tt", (HH < 12) ? "AM" : "PM");
 
                     break;
 
                 case FcDate.eTimeZoneSelect.JPN:
 
-                    _DateFromat = _DateFromat.Replace("tt", "午前");
+                    _DateFromat = _DateFromat.Replace("tt", (HH < 12) ? "午前" : "午後");
 
                     break;
             }

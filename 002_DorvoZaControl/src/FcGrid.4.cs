@@ -425,11 +425,11 @@ namespace DorvoZa.Control
             // Each edge is stored twice, once in each cell that shares it, so the neighbour's
             // facing side is written as well: the left neighbour's right, the upper neighbour's
             // bottom, the right neighbour's left and the lower neighbour's top.
-            if ((X > 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Left) m_cGridData.lstGyo[Y].lstCell[X - 1].clLineColor[2] = clLineColor;
-            if ((Y > 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Top) m_cGridData.lstGyo[Y - 1].lstCell[X].clLineColor[3] = clLineColor;
+            if (X > 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Left)) m_cGridData.lstGyo[Y].lstCell[X - 1].clLineColor[2] = clLineColor;
+            if (Y > 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Top)) m_cGridData.lstGyo[Y - 1].lstCell[X].clLineColor[3] = clLineColor;
 
-            if ((X < m_cGridData.nXCount - 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Right) m_cGridData.lstGyo[Y].lstCell[X + 1].clLineColor[0] = clLineColor;
-            if ((Y < m_cGridData.nYCount - 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Bottom) m_cGridData.lstGyo[Y + 1].lstCell[X].clLineColor[1] = clLineColor;
+            if (X < m_cGridData.nXCount - 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Right)) m_cGridData.lstGyo[Y].lstCell[X + 1].clLineColor[0] = clLineColor;
+            if (Y < m_cGridData.nYCount - 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Bottom)) m_cGridData.lstGyo[Y + 1].lstCell[X].clLineColor[1] = clLineColor;
 
         }
         /// <summary>
@@ -478,11 +478,11 @@ namespace DorvoZa.Control
 
             // Same mirroring as SetCell_LineColor: the neighbour's facing side gets the same dash
             // style so both cells agree on the shared edge.
-            if ((X > 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Left) m_cGridData.lstGyo[Y].lstCell[X - 1].eLineType[2] = eLineType;
-            if ((Y > 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Top) m_cGridData.lstGyo[Y - 1].lstCell[X].eLineType[3] = eLineType;
+            if (X > 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Left)) m_cGridData.lstGyo[Y].lstCell[X - 1].eLineType[2] = eLineType;
+            if (Y > 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Top)) m_cGridData.lstGyo[Y - 1].lstCell[X].eLineType[3] = eLineType;
 
-            if ((X < m_cGridData.nXCount - 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Right) m_cGridData.lstGyo[Y].lstCell[X + 1].eLineType[0] = eLineType;
-            if ((Y < m_cGridData.nYCount - 1 && eCellDirection == eCellDirection.Box) || eCellDirection == eCellDirection.Bottom) m_cGridData.lstGyo[Y + 1].lstCell[X].eLineType[1] = eLineType;
+            if (X < m_cGridData.nXCount - 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Right)) m_cGridData.lstGyo[Y].lstCell[X + 1].eLineType[0] = eLineType;
+            if (Y < m_cGridData.nYCount - 1 && (eCellDirection == eCellDirection.Box || eCellDirection == eCellDirection.Bottom)) m_cGridData.lstGyo[Y + 1].lstCell[X].eLineType[1] = eLineType;
 
         }
         /// <summary>
