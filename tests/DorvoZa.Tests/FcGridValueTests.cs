@@ -15,9 +15,8 @@ namespace DorvoZa.Tests
     public class FcGridValueTests
     {
         /// <summary>
-        /// A shown Form hosting a 4 x 5 grid, as a host program sets one up. The form sits at a screen place of
-        /// its own, as other test classes may show forms at the same time, and the grid draws straight to the
-        /// screen (not in Paint), so pixels are read from the screen.
+        /// A shown Form hosting a 4 x 5 grid, as a host program sets one up. The grid draws straight to the
+        /// screen (not in Paint, so DrawToBitmap sees nothing): pixels are read from the screen.
         /// </summary>
         sealed class Host : IDisposable
         {
@@ -65,11 +64,11 @@ namespace DorvoZa.Tests
                 do { Application.DoEvents(); Thread.Sleep(10); } while (DateTime.Now < end);
             }
 
-            /// <summary>What the screen shows of the grid (or of a larger area around it).</summary>
-            public Bitmap Shot(int nExtraHeight = 0)
+            /// <summary>What the screen shows of the grid.</summary>
+            public Bitmap Shot()
             {
                 Pump(100);
-                Bitmap bmp = new Bitmap(Grid.Width, Grid.Height + nExtraHeight);
+                Bitmap bmp = new Bitmap(Grid.Width, Grid.Height);
                 using (Graphics g = Graphics.FromImage(bmp))
                     g.CopyFromScreen(Grid.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
                 return bmp;
