@@ -658,7 +658,7 @@ namespace DorvoZa.Control
             // Shift") matches no case.
             switch (keyData.ToString())
             {
-                case "Return":
+                case "Return": case "Enter":
                     bReturn = this.KeyDown_Sub(eScrollInner.Enter, true);
                     break;
                 case "Up":
