@@ -3,18 +3,16 @@ using System.Data.Common;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
+using static DorvoZa.Tests.WindowMessages;
 
 namespace DorvoZa.Tests
 {
     /// <summary>Issue 8: database mode, records of a SQLite file read through the ADODB stand-in.</summary>
     public class FcGridDbTests : IDisposable
     {
-        const int WM_KEYDOWN = 0x100, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202;
-        static readonly MethodInfo WndProc = typeof(System.Windows.Forms.Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
 
         readonly string m_strDir = Path.Combine(Path.GetTempPath(), "FcGridDb_" + Guid.NewGuid().ToString("N"));
         readonly Form m_form = new Form();
@@ -105,18 +103,7 @@ namespace DorvoZa.Tests
             return grid;
         }
 
-        static void Send(System.Windows.Forms.Control c, int msg, int w, int l = 0)
-        {
-            Message m = Message.Create(c.Handle, msg, (IntPtr)w, (IntPtr)l);
-            if (!c.PreProcessMessage(ref m)) WndProc.Invoke(c, new object[] { m });
-            Application.DoEvents();
-        }
         static void Press(FcGrid grid, Keys k, int n = 1) { for (int i = 0; i < n; i++) Send(grid, WM_KEYDOWN, (int)k); }
-        static void Click(System.Windows.Forms.Control c, Point p)
-        {
-            Send(c, WM_LBUTTONDOWN, 1, (p.Y << 16) | p.X);
-            Send(c, WM_LBUTTONUP, 0, (p.Y << 16) | p.X);
-        }
         /// <summary>Clicks the middle of window row y (0 = header) in column x.</summary>
         static void ClickCell(FcGrid grid, int x, int y) { Click(grid, new Point(new[] { 15, 71, 142, 208, 279 }[x], 21 * y + 10)); }
         static VScrollBar Bar(FcGrid grid) { return grid.Controls.OfType<VScrollBar>().Single(); }

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
+using static DorvoZa.Tests.WindowMessages;
 
 namespace DorvoZa.Tests
 {
@@ -16,9 +17,6 @@ namespace DorvoZa.Tests
     // messages handed to the control as the message loop does (PreProcessMessage, then WndProc).
     public class FcGridInputTests
     {
-        const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202,
-                  WM_LBUTTONDBLCLK = 0x203, WM_MOUSEWHEEL = 0x20A;
-        static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
 
         // Columns 1..7: Text, Number (#,##0), Date, CheckBox, ComboBox, Static, Button; 30 rows.
         // Column 0 is 35 px wide, the others 65 (60 + margins + line); every row is 23 px high,
@@ -72,20 +70,9 @@ namespace DorvoZa.Tests
             return grid.Controls.Cast<Control>().FirstOrDefault(c => c.Visible && c.Width > 1 && !(c is ScrollBar));
         }
 
-        static void Send(Control c, int msg, int w, int l = 0)
-        {
-            Message m = Message.Create(c.Handle, msg, (IntPtr)w, (IntPtr)l);
-            if (!c.PreProcessMessage(ref m)) WndProc.Invoke(c, new object[] { m });
-            Application.DoEvents();
-        }
         // A key goes to the editor when one is shown, else to the grid itself.
         static void Press(FcGrid grid, Keys k) { Send(Editor(grid) ?? grid, WM_KEYDOWN, (int)k); }
         static void Type(FcGrid grid, string s) { foreach (char ch in s) Send(Editor(grid), WM_CHAR, ch); }
-        static void Click(Control c, Point p, bool dbl = false)
-        {
-            Send(c, dbl ? WM_LBUTTONDBLCLK : WM_LBUTTONDOWN, 1, (p.Y << 16) | p.X);
-            Send(c, WM_LBUTTONUP, 0, (p.Y << 16) | p.X);
-        }
         static void Wheel(FcGrid grid, int delta)
         {
             Point s = grid.PointToScreen(Center(1, 3));
