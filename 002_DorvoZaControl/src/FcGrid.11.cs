@@ -680,8 +680,9 @@ namespace DorvoZa.Control
 
             // "WWW" is replaced before "w" so the long form is not split. The weekday is that of
             // dtData.
-            _DateFromat = _DateFromat.Replace("WWW", FcPriCom.GetWeekString((dtData.Value.Year * 10000) + (dtData.Value.Month * 100) + dtData.Value.Day) + "曜日");
-            _DateFromat = _DateFromat.Replace("w", FcPriCom.GetWeekString((dtData.Value.Year * 10000) + (dtData.Value.Month * 100) + dtData.Value.Day));
+            string strWeek = FcPriCom.GetWeekString((dtData.Value.Year * 10000) + (dtData.Value.Month * 100) + dtData.Value.Day);
+            _DateFromat = _DateFromat.Replace("WWW", strWeek + "曜日");
+            _DateFromat = _DateFromat.Replace("w", strWeek);
 
             switch (cCell.eTimeZoneSelect)
             {
