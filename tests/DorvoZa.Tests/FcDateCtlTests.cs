@@ -412,6 +412,16 @@ namespace DorvoZa.Tests
             Assert.Equal(Color.LightYellow, m_box.BackColor);
         }
 
+        // Mono scales the control for AutoScaleMode.Font after FontChanged; the box keeps the layout SizeChanged gives.
+        [Fact]
+        public void FontChangeLaysTheBoxOutAsSizeChangedDoes()
+        {
+            m_ctl.Font = new Font("IPAGothic", 16);
+
+            Size sz = m_ctl.Size;
+            Assert.Equal(new Rectangle(6, (sz.Height - m_ctl.Font.Height - 2) / 2, sz.Width - 9, m_box.Height), m_box.Bounds);
+        }
+
         [Fact]
         public void ReadOnlyBlocksTypingAndKeys()
         {

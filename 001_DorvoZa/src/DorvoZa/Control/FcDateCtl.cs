@@ -199,6 +199,9 @@ namespace DorvoZa.Control
             // width step still keeps whatever height the box itself has. The box's font is
             // assigned first so the box and this value change together.
             m_nTextboxHeight = this.Font.Height;
+            // Mono scales for AutoScaleMode.Font only after this handler, which would scale the
+            // box laid out below again; scaling now leaves nothing for it to do.
+            this.PerformAutoScale();
             // Relayout so the new height takes effect at once. The layout handler never reads its
             // arguments, so null is passed.
             FcDateCtl_SizeChanged(null, null);
