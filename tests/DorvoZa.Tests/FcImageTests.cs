@@ -169,5 +169,49 @@ namespace DorvoZa.Tests
                 Assert.Equal(Color.Green, ctl.ForeColor);
             }
         }
+
+        static string Run(string file, string args)
+        {
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        // On the default printer of tests/run.sh: cups-pdf writes the job to the Out directory of its
+        // configuration (its built-in default if none), and pdftoppm (poppler-utils) renders it at 100 dpi,
+        // so one pixel is one page unit as in the preview.
+        [Fact]
+        public void PrintedPdfPageHoldsImage()
+        {
+            string dir = "/var/spool/cups-pdf/${USER}";
+            foreach (string line in File.ReadAllLines("/etc/cups/cups-pdf.conf"))
+                if (line.StartsWith("Out "))
+                    dir = line.Substring(4).Trim();
+            dir = dir.Replace("${HOME}", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)).Replace("${USER}", Environment.UserName);
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+                Assert.True(ctl.PrintImage());
+            FileInfo pdf = null;
+            for (int i = 0; i < 120 && pdf == null; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                if (Run("lpstat", "-o PDF").Trim() == "" && Directory.Exists(dir))
+                    pdf = new DirectoryInfo(dir).GetFiles("*.pdf").Where(f => f.LastWriteTime >= start).OrderBy(f => f.LastWriteTime).LastOrDefault();
+            }
+            Assert.NotNull(pdf);
+            string png = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N"));
+            Run("pdftoppm", "-r 100 -png -singlefile \"" + pdf.FullName + "\" " + png);
+            using (Bitmap page = new Bitmap(png + ".png"))
+            {
+                Assert.True(Same(Ink, page.GetPixel(150, 125)));
+                Assert.True(Same(Ink, page.GetPixel(197, 147)));
+                Assert.True(Same(Color.White, page.GetPixel(203, 125)));
+                Assert.True(Same(Color.White, page.GetPixel(150, 95)));
+            }
+        }
     }
 }

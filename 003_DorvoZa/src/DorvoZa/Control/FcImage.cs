@@ -277,7 +277,16 @@ namespace DorvoZa.Control
             Brush brBack = m_ImageUtil.Util_BackImageBrush;
             m_ImageUtil.Util_BackImageBrush = Brushes.White;
             m_ImageUtil.InitParam();
-            DrawImage( e.Graphics, e.MarginBounds );
+            // ImageUtil sizes its drawing from VisibleClipBounds, which Mono's printer Graphics
+            // reports as empty, so the page is drawn on a bitmap of its size and printed from it.
+            using ( Bitmap bmpPage = new Bitmap( e.PageBounds.Width, e.PageBounds.Height ) )
+            {
+                using ( Graphics gPage = Graphics.FromImage( bmpPage ) )
+                {
+                    DrawImage( gPage, e.MarginBounds );
+                }
+                e.Graphics.DrawImage( bmpPage, e.PageBounds );
+            }
             m_ImageUtil.Util_BackImageBrush = brBack;
             m_ImageUtil.InitParam();
             e.HasMorePages = false;
