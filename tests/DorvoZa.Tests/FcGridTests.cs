@@ -154,5 +154,24 @@ namespace DorvoZa.Tests
                 Assert.Equal(v, Bar<VScrollBar>(grid).Visible);
             }
         }
+
+        // Issue 13: a checked and an unchecked check box cell are drawn differently.
+        [Fact]
+        public void CheckedAndUncheckedCheckBoxCellsDrawDifferentImages()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, new Size(300, 150), 1, FcGrid.eScrollBer.Auto);
+                grid.SetCell_DataStyle(3, 1, 3, 2, FcGrid.eDataStyle.CheckBox);
+                grid.SetCell_ValueCheck(3, 1, true);
+                grid.SetCell_ValueCheck(3, 2, false);
+                grid.GridDisp(true);
+                Bitmap bmp = Shown(grid);
+                Func<Color, bool> dark = c => c.R < 100 && c.G < 100 && c.B < 100;
+                int nOn = Count(bmp, Rectangle.FromLTRB(206, 26, 290, 48), dark), nOff = Count(bmp, Rectangle.FromLTRB(206, 49, 290, 71), dark);
+                Assert.True(nOff > 0, "the unchecked box has a border");
+                Assert.True(nOn > nOff, "the checked box is filled inside");
+            }
+        }
     }
 }
