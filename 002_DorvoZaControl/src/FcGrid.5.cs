@@ -285,11 +285,13 @@ namespace DorvoZa.Control
 			m_bCellMoveFlg = true;
 			m_bCellMovingFlg = true;
 			// Only data cells are valid targets, meaning rows and columns 1 up to count-1; header
-			// row and column 0 are rejected.
+			// row and column 0 are rejected. In database mode Y is a record number, 1 up to the
+			// record count.
 			if (X <= 0)					return false;
 			if (X >= m_cGridData.nXCount)	return false;
 			if (Y <= 0)					return false;
-			if (Y >= m_cGridData.nYCount)	return false;
+			if (Y >= m_cGridData.nYCount && !m_cGridData.bDbUse)	return false;
+			if (Y > m_cGridData.nDbRecordCount && m_cGridData.bDbUse)	return false;
 			m_nDirectPosY = Y;
 			m_nDirectPosX = X;
 			bRet = KeyDown_Sub(eScrollInner.Direct, false);

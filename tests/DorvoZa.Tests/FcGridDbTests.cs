@@ -257,5 +257,15 @@ namespace DorvoZa.Tests
             }
             Assert.Equal(strWindow, Window(grid));
         }
+
+        // ---- 4. issue 13: GridScroll to a record ----------------------------------------------
+
+        [Fact]
+        public void GridScrollReachesARecordPastTheGridsRows()
+        {
+            FcGrid grid = Grid(Records(60), FcGrid.eSelectMode.Select, 10);
+            Assert.True(grid.GridScroll(1, 25));
+            Assert.Equal("rec25..rec34 1 24", Window(grid));
+        }
     }
 }
