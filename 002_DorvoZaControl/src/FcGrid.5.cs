@@ -832,6 +832,8 @@ namespace DorvoZa.Control
 		public void GridCalc_Clear()
 		{
 			m_cGridData.lstCalc.Clear();
+			// With no formulas left, this empties every cell's formula ids.
+			GridCalc_CalcStart();
 		}
 		
 		public void GridCalc_Set(Int32 X, Int32 Y, string strData)

@@ -412,5 +412,29 @@ namespace DorvoZa.Tests
             }
             Assert.False(File.Exists(strPath));
         }
+
+        // ---- 7. issue 13: used rows, date range, clearing formulas ----
+
+        [Fact]
+        public void LineCalcAfterGridCalcClearShowsNoErrorBox()
+        {
+            using (Host h = Make(3).Rows("a,b", 3, 4))
+            {
+                h.Grid.GridCalc_Set(3, 0, "[2,0]*2");
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.GridCalc_Clear();
+                int nBoxes = 0;
+                using (Timer t = new Timer { Interval = 100 })
+                {
+                    t.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != h.Form && f.Visible).ToArray()) { nBoxes++; f.Close(); }
+                    };
+                    t.Start();
+                    h.Grid.GridCalc_LineCalc(2);
+                }
+                Assert.Equal(0, nBoxes);
+            }
+        }
     }
 }
