@@ -700,8 +700,9 @@ namespace DorvoZa.Control
         {
             //値登録
             if (!fuc_memoryChk(X, Y)) { return; }
-            // The text form uses decimal.ToString, so it follows the current culture.
-            m_cGridData.lstGyo[Y].lstCell[X].strCellData = nData.ToString();
+            // The text form uses decimal.ToString, so it follows the current culture. setData
+            // marks the row as used.
+            m_cGridData.setData(X, Y, nData.ToString());
 
             // The numeric value is stored before the date branch below, so a negative number keeps
             // its sign here even on a date cell.
@@ -744,7 +745,7 @@ namespace DorvoZa.Control
             // InvalidOperationException before anything is stored. The date becomes an eight-digit
             // yyyyMMdd string, so 2024-03-05 gives "20240305".
             String strData = dtData.Value.Year.ToString("0000") + dtData.Value.Month.ToString("00") + dtData.Value.Day.ToString("00");
-            m_cGridData.lstGyo[Y].lstCell[X].strCellData = (strData);
+            m_cGridData.setData(X, Y, strData);
             decimal.TryParse(strData, out nData);
             m_cGridData.lstGyo[Y].lstCell[X].decCellData = nData;
 

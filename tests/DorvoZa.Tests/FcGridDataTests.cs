@@ -416,6 +416,23 @@ namespace DorvoZa.Tests
         // ---- 7. issue 13: used rows, date range, clearing formulas ----
 
         [Fact]
+        public void RowsFilledOnlyThroughTheNumberAndDateSettersCountAsUsed()
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "g13_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Host h = Make(2, FcGrid.eSelectMode.Edit, 30, 0))
+            {
+                h.Grid.SetCell_ValidateRange(2, 1, 2, 2, 1, 100);
+                h.Grid.SetCell_ValueNumber(2, 1, 150);
+                h.Grid.SetCell_ValueDatetime(4, 2, new DateTime(2024, 12, 31));
+                Assert.False(h.Grid.IsValidate());
+                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+            }
+            string[] lines = File.ReadAllLines(strPath);
+            File.Delete(strPath);
+            Assert.Equal(new[] { "\"1\",\"\",150,,,false", "\"2\",\"\",,,2024/12/31,false" }, lines);
+        }
+
+        [Fact]
         public void LineCalcAfterGridCalcClearShowsNoErrorBox()
         {
             using (Host h = Make(3).Rows("a,b", 3, 4))
