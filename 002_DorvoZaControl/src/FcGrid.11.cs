@@ -233,6 +233,7 @@ namespace DorvoZa.Control
             bool bRetVal;
             int nData;
             decimal nDataDeci;
+            DateTime? dtData;
             bool bRetVal_RTN = new bool();
             bRetVal_RTN = true;
 
@@ -280,6 +281,15 @@ namespace DorvoZa.Control
                 // A failed parse gives 0m, which is then compared against the bounds.
                 decimal.TryParse(m_cGridData.lstGyo[Y].lstCell[X].strCellData, out nDataDeci);
                 if ((m_cGridData.lstGyo[Y].lstCell[X].nValidateRange_decimal[0] > nDataDeci) || (m_cGridData.lstGyo[Y].lstCell[X].nValidateRange_decimal[1] < nDataDeci)) bRetVal = false;
+            }
+            //////////////////////////
+
+            //範囲指定(datetime)///////////
+            if ((m_cGridData.lstGyo[Y].lstCell[X].bIsValidateRange_datetime) && (m_cGridData.getDataStyle(X, Y) == eDataStyle.Date) && (m_cGridData.lstGyo[Y].bUsed))
+            {
+                // An empty or unreadable date gives null, which compares false and so passes.
+                dtData = fuc_stringToDatetimeQ(m_cGridData.lstGyo[Y].lstCell[X].strCellData);
+                if ((m_cGridData.lstGyo[Y].lstCell[X].nValidateRange_datetime[0] > dtData) || (m_cGridData.lstGyo[Y].lstCell[X].nValidateRange_datetime[1] < dtData)) bRetVal = false;
             }
             //////////////////////////
 

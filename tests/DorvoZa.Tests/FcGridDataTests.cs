@@ -433,6 +433,19 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void IsValidateChecksADateRange()
+        {
+            using (Host h = Make(2).Rows("a"))
+            {
+                h.Grid.SetCell_ValidateRange(4, 1, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31));
+                h.Grid.SetCell_ValueDatetime(4, 1, new DateTime(2024, 12, 31));
+                Assert.True(h.Grid.IsValidate());
+                h.Grid.SetCell_ValueDatetime(4, 1, new DateTime(2025, 2, 1));
+                Assert.False(h.Grid.IsValidate());
+            }
+        }
+
+        [Fact]
         public void LineCalcAfterGridCalcClearShowsNoErrorBox()
         {
             using (Host h = Make(3).Rows("a,b", 3, 4))
