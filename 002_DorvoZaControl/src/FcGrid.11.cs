@@ -641,6 +641,8 @@ namespace DorvoZa.Control
 
                 switch (cCell.eNengoSelect)
                 {
+                    // Nomal shows the long name, as the FcDate editor does.
+                    case FcDate.eNengoSelect.Nomal:
                     case FcDate.eNengoSelect.LongName:
 
                         _DateFromat = _DateFromat.Replace("NG", FcPriCom.m_strNengoName[Seireki]);
@@ -696,10 +698,11 @@ namespace DorvoZa.Control
 
             switch (cCell.eTimeZoneSelect)
             {
+                case FcDate.eTimeZoneSelect.Nomal:
                 case FcDate.eTimeZoneSelect.ENG:
 
-                    // "tt" becomes the morning or afternoon marker by the hour. Other settings
-                    // leave "tt" in the text.
+                    // "tt" becomes the morning or afternoon marker by the hour; Nomal takes AM/PM,
+                    // as the FcDate editor does. KokunaiOnly leaves "tt" in the text.
                     _DateFromat = _DateFromat.Replace("tt", (HH < 12) ? "AM" : "PM");
 
                     break;

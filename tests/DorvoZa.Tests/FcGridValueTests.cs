@@ -631,5 +631,20 @@ namespace DorvoZa.Tests
                 Assert.Equal(Rectangle.Empty, Ink(RestMouseOn(h, x, y), new Rectangle(r.Left, r.Bottom + 2, 300, 18), Color.Black));
             }
         }
+
+        // ---------------------------------------------------------------- 5. issue 13: default era and time settings
+
+        [Fact]
+        public void ADateCellWithTheDefaultEraAndTimeSettingsShowsTheLongEraAndAmPm()
+        {
+            using (Host h = new Host())
+            {
+                FcGrid g = h.Grid;
+                g.SetCell_DataStyle(2, 2, Style.Date);
+                g.SetCell_DateFromat(2, 2, FcDateBox.eDateFromat.NG_jj_MM_dd_tt_hh_mm_ss);
+                g.SetCell_ValueDatetime(2, 2, new DateTime(2024, 3, 5, 15, 30, 45));
+                Assert.Equal("令和 06/03/05 PM 03:30:45", g.GetCell_ValueComboName(2, 2));
+            }
+        }
     }
 }
