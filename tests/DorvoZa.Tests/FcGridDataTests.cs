@@ -412,5 +412,59 @@ namespace DorvoZa.Tests
             }
             Assert.False(File.Exists(strPath));
         }
+
+        // ---- 7. issue 13: used rows, date range, clearing formulas ----
+
+        [Fact]
+        public void RowsFilledOnlyThroughTheNumberAndDateSettersCountAsUsed()
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), "g13_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Host h = Make(2, FcGrid.eSelectMode.Edit, 30, 0))
+            {
+                h.Grid.SetCell_ValidateRange(2, 1, 2, 2, 1, 100);
+                h.Grid.SetCell_ValueNumber(2, 1, 150);
+                h.Grid.SetCell_ValueDatetime(4, 2, new DateTime(2024, 12, 31));
+                Assert.False(h.Grid.IsValidate());
+                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+            }
+            string[] lines = File.ReadAllLines(strPath);
+            File.Delete(strPath);
+            Assert.Equal(new[] { "\"1\",\"\",150,,,false", "\"2\",\"\",,,2024/12/31,false" }, lines);
+        }
+
+        [Fact]
+        public void IsValidateChecksADateRange()
+        {
+            using (Host h = Make(2).Rows("a"))
+            {
+                h.Grid.SetCell_ValidateRange(4, 1, new DateTime(2024, 1, 1), new DateTime(2024, 12, 31));
+                h.Grid.SetCell_ValueDatetime(4, 1, new DateTime(2024, 12, 31));
+                Assert.True(h.Grid.IsValidate());
+                h.Grid.SetCell_ValueDatetime(4, 1, new DateTime(2025, 2, 1));
+                Assert.False(h.Grid.IsValidate());
+            }
+        }
+
+        [Fact]
+        public void LineCalcAfterGridCalcClearShowsNoErrorBox()
+        {
+            using (Host h = Make(3).Rows("a,b", 3, 4))
+            {
+                h.Grid.GridCalc_Set(3, 0, "[2,0]*2");
+                h.Grid.GridCalc_CalcStart();
+                h.Grid.GridCalc_Clear();
+                int nBoxes = 0;
+                using (Timer t = new Timer { Interval = 100 })
+                {
+                    t.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != h.Form && f.Visible).ToArray()) { nBoxes++; f.Close(); }
+                    };
+                    t.Start();
+                    h.Grid.GridCalc_LineCalc(2);
+                }
+                Assert.Equal(0, nBoxes);
+            }
+        }
     }
 }
