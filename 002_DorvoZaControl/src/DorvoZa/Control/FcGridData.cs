@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace DorvoZa.Control
@@ -300,50 +299,67 @@ namespace DorvoZa.Control
         public void Sort(int X, bool bAsc)
         {
             if (X < 0 || X >= nXCount) return;
-            Comparison<FcGridY> cmp = (a, b) =>
-            {
-                FcGridCell ca = a.lstCell[X], cb = b.lstCell[X];
-                bool ea = ca.strCellData.Length == 0, eb = cb.strCellData.Length == 0;
-                if (ea || eb) return ea.CompareTo(eb);
-                int n;
-                switch (ca.eDataStyle)
-                {
-                    case FcGrid.eDataStyle.Number:
-                        n = ca.decCellData.CompareTo(cb.decCellData);
-                        break;
-                    case FcGrid.eDataStyle.Date:
-                        n = string.CompareOrdinal(ca.strCellData.PadRight(14, '0'), cb.strCellData.PadRight(14, '0'));
-                        break;
-                    case FcGrid.eDataStyle.ComboBox:
-                        n = string.CompareOrdinal(ca.strCellDispData, cb.strCellDispData);
-                        break;
-                    default:
-                        n = string.CompareOrdinal(ca.strCellData, cb.strCellData);
-                        break;
-                }
-                return bAsc ? n : -n;
-            };
-            SortRows(cmp);
+            SortRows(X, bAsc);
         }
 
         /// <summary>データ行をレコード順（nSort）に戻す</summary>
         public void SortDB()
         {
-            SortRows((a, b) => a.nSort.CompareTo(b.nSort));
+            SortRows(-1, true);
         }
 
-        // 安定ソート 行ヘッダのセルは元の位置に残す
-        private void SortRows(Comparison<FcGridY> cmp)
+        // 行 a が行 b より後ろなら正 X = -1 はレコード順（nSort）
+        private int CompareRows(FcGridY a, FcGridY b, int X, bool bAsc)
+        {
+            if (X < 0) return a.nSort.CompareTo(b.nSort);
+            FcGridCell ca = a.lstCell[X];
+            FcGridCell cb = b.lstCell[X];
+            bool ea = ca.strCellData.Length == 0;
+            bool eb = cb.strCellData.Length == 0;
+            if (ea || eb) return ea.CompareTo(eb);
+            int n;
+            switch (ca.eDataStyle)
+            {
+                case FcGrid.eDataStyle.Number:
+                    n = ca.decCellData.CompareTo(cb.decCellData);
+                    break;
+                case FcGrid.eDataStyle.Date:
+                    n = string.CompareOrdinal(ca.strCellData.PadRight(14, '0'), cb.strCellData.PadRight(14, '0'));
+                    break;
+                case FcGrid.eDataStyle.ComboBox:
+                    n = string.CompareOrdinal(ca.strCellDispData, cb.strCellDispData);
+                    break;
+                default:
+                    n = string.CompareOrdinal(ca.strCellData, cb.strCellData);
+                    break;
+            }
+            return bAsc ? n : -n;
+        }
+
+        // 安定ソート（挿入ソート） 行ヘッダのセルは元の位置に残す
+        private void SortRows(int X, bool bAsc)
         {
             int nRows = Math.Min(nYCount, lstGyo.Count);
             if (nRows < 3) return;
-            List<FcGridY> lstData = lstGyo.GetRange(1, nRows - 1);
-            List<FcGridCell> lstHead = lstData.Select(r => r.lstCell[0]).ToList();
-            List<FcGridY> lstSorted = lstData.OrderBy(r => r, Comparer<FcGridY>.Create(cmp)).ToList();
-            for (int i = 0; i < lstSorted.Count; i++)
+            List<FcGridCell> lstHead = new List<FcGridCell>();
+            for (int i = 1; i < nRows; i++)
             {
-                lstSorted[i].lstCell[0] = lstHead[i];
-                lstGyo[i + 1] = lstSorted[i];
+                lstHead.Add(lstGyo[i].lstCell[0]);
+            }
+            for (int i = 2; i < nRows; i++)
+            {
+                FcGridY cY = lstGyo[i];
+                int j = i - 1;
+                while (j >= 1 && CompareRows(lstGyo[j], cY, X, bAsc) > 0)
+                {
+                    lstGyo[j + 1] = lstGyo[j];
+                    j--;
+                }
+                lstGyo[j + 1] = cY;
+            }
+            for (int i = 1; i < nRows; i++)
+            {
+                lstGyo[i].lstCell[0] = lstHead[i - 1];
             }
         }
         #endregion
