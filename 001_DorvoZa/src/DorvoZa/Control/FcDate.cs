@@ -90,12 +90,21 @@ namespace DorvoZa.Control
         public bool FC_CalendarBtn
         {
             get { return m_cInfo.m_bCalendarBtnFlg; }
-            set { m_cInfo.m_bCalendarBtnFlg = value; m_btnCalendar.Visible = value; LayoutButton(); }
+            set
+            {
+                m_cInfo.m_bCalendarBtnFlg = value;
+                m_btnCalendar.Visible = value;
+                LayoutButton();
+            }
         }
         public eDateFromat FC_DateFormat
         {
             get { return m_cInfo.m_eDateFromat; }
-            set { m_cInfo.m_eDateFromat = value; ShowValue(); }
+            set
+            {
+                m_cInfo.m_eDateFromat = value;
+                ShowValue();
+            }
         }
         /// <summary>FcDateCommon.IsCustomFormat が拒否する書式は ArgumentException</summary>
         public string FC_DateFormatCustom
@@ -115,63 +124,126 @@ namespace DorvoZa.Control
         public bool FC_DefaultDate
         {
             get { return m_cInfo.m_bDefaultDate; }
-            set { m_cInfo.m_bDefaultDate = value; if (value && !HasValue) SetValue(0, 0); }
+            set
+            {
+                m_cInfo.m_bDefaultDate = value;
+                if (value && !HasValue) SetValue(0, 0);
+            }
         }
-        public bool FC_EnterMove { get { return m_cInfo.m_bEnterMove; } set { m_cInfo.m_bEnterMove = value; } }
+        public bool FC_EnterMove
+        {
+            get { return m_cInfo.m_bEnterMove; }
+            set { m_cInfo.m_bEnterMove = value; }
+        }
         public bool FC_EventBtn
         {
             get { return m_cInfo.m_bEventBtnFlg; }
-            set { m_cInfo.m_bEventBtnFlg = value; m_btnEvent.Visible = value; LayoutButton(); }
+            set
+            {
+                m_cInfo.m_bEventBtnFlg = value;
+                m_btnEvent.Visible = value;
+                LayoutButton();
+            }
         }
         public eNengoSelect FC_NengoSelect
         {
             get { return m_cInfo.m_eNengoSelect; }
-            set { m_cInfo.m_eNengoSelect = value; ShowValue(); }
+            set
+            {
+                m_cInfo.m_eNengoSelect = value;
+                ShowValue();
+            }
         }
-        public eKeyDateControl FC_ShiftKeyDateControl { get { return m_cInfo.m_eShiftKeyDateControl; } set { m_cInfo.m_eShiftKeyDateControl = value; } }
-        public eKeyTimeControl FC_ShiftKeyTimeControl { get { return m_cInfo.m_eShiftKeyTimeControl; } set { m_cInfo.m_eShiftKeyTimeControl = value; } }
-        public eKeyDateControl FC_SpaceKeyDateControl { get { return m_cInfo.m_eSpaceKeyDateControl; } set { m_cInfo.m_eSpaceKeyDateControl = value; } }
-        public eKeyTimeControl FC_SpaceKeyTimeControl { get { return m_cInfo.m_eSpaceKeyTimeControl; } set { m_cInfo.m_eSpaceKeyTimeControl = value; } }
+        public eKeyDateControl FC_ShiftKeyDateControl
+        {
+            get { return m_cInfo.m_eShiftKeyDateControl; }
+            set { m_cInfo.m_eShiftKeyDateControl = value; }
+        }
+        public eKeyTimeControl FC_ShiftKeyTimeControl
+        {
+            get { return m_cInfo.m_eShiftKeyTimeControl; }
+            set { m_cInfo.m_eShiftKeyTimeControl = value; }
+        }
+        public eKeyDateControl FC_SpaceKeyDateControl
+        {
+            get { return m_cInfo.m_eSpaceKeyDateControl; }
+            set { m_cInfo.m_eSpaceKeyDateControl = value; }
+        }
+        public eKeyTimeControl FC_SpaceKeyTimeControl
+        {
+            get { return m_cInfo.m_eSpaceKeyTimeControl; }
+            set { m_cInfo.m_eSpaceKeyTimeControl = value; }
+        }
         public eTimeZoneSelect FC_TimeZoneSelect
         {
             get { return m_cInfo.m_eTimeZoneSelect; }
-            set { m_cInfo.m_eTimeZoneSelect = value; ShowValue(); }
+            set
+            {
+                m_cInfo.m_eTimeZoneSelect = value;
+                ShowValue();
+            }
         }
-        public bool FC_UpDownEnable { get { return m_cInfo.m_bUpDownEnable; } set { m_cInfo.m_bUpDownEnable = value; } }
+        public bool FC_UpDownEnable
+        {
+            get { return m_cInfo.m_bUpDownEnable; }
+            set { m_cInfo.m_bUpDownEnable = value; }
+        }
 
         /// <summary>日付時刻値 (null=値なし)</summary>
         public DateTime? ValueDateTime
         {
-            get { CommitText(); return (DateTime?)m_cCom.Conv_NumToDateTime(m_nDate, m_nTime); }
+            get
+            {
+                CommitText();
+                return (DateTime?)m_cCom.Conv_NumToDateTime(m_nDate, m_nTime);
+            }
             set
             {
-                if (value == null) { SetValue(0, 0); return; }
+                if (value == null)
+                {
+                    SetValue(0, 0);
+                    return;
+                }
                 DateTime dt = value.Value;
-                int nDate = dt.Year * 10000 + dt.Month * 100 + dt.Day, nTime = dt.Hour * 10000 + dt.Minute * 100 + dt.Second;
+                int nDate = dt.Year * 10000 + dt.Month * 100 + dt.Day;
+                int nTime = dt.Hour * 10000 + dt.Minute * 100 + dt.Second;
                 if (IsValid(nDate, nTime)) SetValue(nDate, nTime);
             }
         }
         /// <summary>日付値 yyyyMMdd (設定すると時刻は 0)</summary>
         public int ValueNumberDate
         {
-            get { CommitText(); return m_nDate; }
+            get
+            {
+                CommitText();
+                return m_nDate;
+            }
             set { if (IsValid(value, 0)) SetValue(value, 0); }
         }
         /// <summary>日付時刻値 yyyyMMddHHmmss</summary>
         public long ValueNumberDateTime
         {
-            get { CommitText(); return m_nDate * 1000000L + m_nTime; }
+            get
+            {
+                CommitText();
+                return m_nDate * 1000000L + m_nTime;
+            }
             set
             {
                 if (value < 0 || value > 99991231235959L) return;
-                int nDate = (int)(value / 1000000), nTime = (int)(value % 1000000);
+                int nDate = (int)(value / 1000000);
+                int nTime = (int)(value % 1000000);
                 if (IsValid(nDate, nTime)) SetValue(nDate, nTime);
             }
         }
         /// <summary>時刻値 HHmmss (日付はそのまま)</summary>
         public int ValueNumberTime
         {
-            get { CommitText(); return m_nTime; }
+            get
+            {
+                CommitText();
+                return m_nTime;
+            }
             set { if (IsValid(m_nDate, value)) SetValue(m_nDate, value); }
         }
         #endregion プロパティ
@@ -243,7 +315,8 @@ namespace DorvoZa.Control
         private string FormatValue(int nDate, int nTime, List<int[]> lstSpan)
         {
             string strFormat = GetFormat();
-            int nWa = nDate, nKbn = -1;
+            int nWa = nDate;
+            int nKbn = -1;
             if (nDate > 0) m_cCom.xml_SeiToWa(ref nWa, ref nKbn);
             int nHour = nTime / 10000;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -251,28 +324,60 @@ namespace DorvoZa.Control
             while (nPos < strFormat.Length)
             {
                 int nTok = TokenAt(strFormat, nPos);
-                if (nTok < 0) { sb.Append(strFormat[nPos++]); continue; }
+                if (nTok < 0)
+                {
+                    sb.Append(strFormat[nPos++]);
+                    continue;
+                }
                 string str;
                 switch (nTok)
                 {
-                    case 0: str = (nDate / 10000).ToString("0000"); break;
-                    case 1: str = nDate > 0 ? m_cCom.GetWeekString(nDate) + "曜日" : ""; break;
-                    case 2: str = nKbn >= 0 ? GetNengoName()[nKbn] : ""; break;
-                    case 3: str = (nDate / 10000 % 100).ToString("00"); break;
-                    case 4: str = (nKbn >= 0 ? nWa / 10000 : 0).ToString("00"); break;
-                    case 5: str = (nDate / 100 % 100).ToString("00"); break;
-                    case 6: str = (nDate % 100).ToString("00"); break;
-                    case 7: str = nHour.ToString("00"); break;
-                    case 8: str = (nHour % 12).ToString("00"); break;
-                    case 9: str = (nTime / 100 % 100).ToString("00"); break;
-                    case 10: str = (nTime % 100).ToString("00"); break;
+                    case 0:
+                        str = (nDate / 10000).ToString("0000");
+                        break;
+                    case 1:
+                        str = nDate > 0 ? m_cCom.GetWeekString(nDate) + "曜日" : "";
+                        break;
+                    case 2:
+                        str = nKbn >= 0 ? GetNengoName()[nKbn] : "";
+                        break;
+                    case 3:
+                        str = (nDate / 10000 % 100).ToString("00");
+                        break;
+                    case 4:
+                        str = (nKbn >= 0 ? nWa / 10000 : 0).ToString("00");
+                        break;
+                    case 5:
+                        str = (nDate / 100 % 100).ToString("00");
+                        break;
+                    case 6:
+                        str = (nDate % 100).ToString("00");
+                        break;
+                    case 7:
+                        str = nHour.ToString("00");
+                        break;
+                    case 8:
+                        str = (nHour % 12).ToString("00");
+                        break;
+                    case 9:
+                        str = (nTime / 100 % 100).ToString("00");
+                        break;
+                    case 10:
+                        str = (nTime % 100).ToString("00");
+                        break;
                     case 11:
                         str = nHour < 12 ? (IsJpnTime ? FcDateCommon.m_strDateAm2Text : FcDateCommon.m_strDateAm1Text)
                                          : (IsJpnTime ? FcDateCommon.m_strDatePm2Text : FcDateCommon.m_strDatePm1Text);
                         break;
-                    case 12: str = nKbn >= 0 ? m_cCom.m_strNengoShortName[nKbn] : ""; break;
-                    case 13: str = nKbn >= 0 ? m_cCom.m_strNengoSymbolName[nKbn] : ""; break;
-                    default: str = nDate > 0 ? m_cCom.GetWeekString(nDate) : ""; break;
+                    case 12:
+                        str = nKbn >= 0 ? m_cCom.m_strNengoShortName[nKbn] : "";
+                        break;
+                    case 13:
+                        str = nKbn >= 0 ? m_cCom.m_strNengoSymbolName[nKbn] : "";
+                        break;
+                    default:
+                        str = nDate > 0 ? m_cCom.GetWeekString(nDate) : "";
+                        break;
                 }
                 lstSpan.Add(new int[] { nTok, sb.Length, str.Length });
                 sb.Append(str);
@@ -287,7 +392,8 @@ namespace DorvoZa.Control
         /// </summary>
         private bool ParseText(string strText, out int nDate, out int nTime)
         {
-            nDate = 0; nTime = 0;
+            nDate = 0;
+            nTime = 0;
             System.Text.StringBuilder sbDigit = new System.Text.StringBuilder();
             foreach (char c in strText) if (c >= '0' && c <= '9') sbDigit.Append(c);
             string strDigit = sbDigit.ToString();
@@ -297,10 +403,15 @@ namespace DorvoZa.Control
             FormatValue(0, 0, lstSpan);
             int nTotal = 0;
             bool bYear = false;
-            foreach (int[] span in lstSpan) { nTotal += m_nDigit[span[0]]; if (m_nKind[span[0]] == 0) bYear = true; }
+            foreach (int[] span in lstSpan)
+            {
+                nTotal += m_nDigit[span[0]];
+                if (m_nKind[span[0]] == 0) bYear = true;
+            }
 
             int[] nPart = { -1, 1, 1, 0, 0, 0 };
-            int nJj = -1, nYy = -1;
+            int nJj = -1;
+            int nYy = -1;
             bool bPm = false;
             if (strDigit.Length == nTotal)
             {
@@ -339,7 +450,8 @@ namespace DorvoZa.Control
             if (nJj >= 0)
             {
                 // 和暦年: 入力中の年号、なければ現在値(又は本日)の年号から西暦にする
-                int nWa = m_nDate > 0 ? m_nDate : m_cCom.GetNowDate(), nKbn = -1;
+                int nWa = m_nDate > 0 ? m_nDate : m_cCom.GetNowDate();
+                int nKbn = -1;
                 m_cCom.xml_SeiToWa(ref nWa, ref nKbn);
                 int nDigitPos = strText.IndexOfAny("0123456789".ToCharArray());
                 string strHead = strText.Substring(0, nDigitPos);
@@ -418,7 +530,8 @@ namespace DorvoZa.Control
         /// <summary>キャレット位置の書式文字番号(m_lstSpan の添字、なければ -1)</summary>
         private int SpanAtCaret()
         {
-            int nPos = SelectionStart, nFound = -1;
+            int nPos = SelectionStart;
+            int nFound = -1;
             for (int i = 0; i < m_lstSpan.Count; i++)
             {
                 if (m_nDigit[m_lstSpan[i][0]] == 0 && m_nKind[m_lstSpan[i][0]] != 6) continue;
@@ -447,7 +560,11 @@ namespace DorvoZa.Control
                 case eKeyDateControl.Now:
                     if (ReadOnly) return true;
                     DateTime dtNow = DateTime.Now;
-                    bool bTime = m_lstSpan.Exists(s => m_nKind[s[0]] >= 3);
+                    bool bTime = false;
+                    foreach (int[] span in m_lstSpan)
+                    {
+                        if (m_nKind[span[0]] >= 3) bTime = true;
+                    }
                     SetValue(m_cCom.GetNowDate(), bTime ? dtNow.Hour * 10000 + dtNow.Minute * 100 + dtNow.Second : m_nTime);
                     return true;
                 case eKeyDateControl.Calendar:
@@ -462,10 +579,17 @@ namespace DorvoZa.Control
         /// <summary>単位 nKindFrom～nKindTo の次の数字部を選択する。</summary>
         private bool MoveCaret(int nSpan, int nKindFrom, int nKindTo)
         {
-            List<int[]> lstTarget = m_lstSpan.FindAll(s => m_nDigit[s[0]] > 0 && m_nKind[s[0]] >= nKindFrom && m_nKind[s[0]] <= nKindTo);
-            if (lstTarget.Count == 0) return false;
             int nStart = (nSpan < 0 || SelectionLength == TextLength) ? -1 : m_lstSpan[nSpan][1];
-            int[] target = lstTarget.Find(s => s[1] > nStart) ?? lstTarget[0];
+            int[] first = null;
+            int[] target = null;
+            foreach (int[] span in m_lstSpan)
+            {
+                if (m_nDigit[span[0]] == 0 || m_nKind[span[0]] < nKindFrom || m_nKind[span[0]] > nKindTo) continue;
+                if (first == null) first = span;
+                if (target == null && span[1] > nStart) target = span;
+            }
+            if (first == null) return false;
+            if (target == null) target = first;
             Select(target[1], target[2]);
             return true;
         }
@@ -474,19 +598,37 @@ namespace DorvoZa.Control
         private void UpDown(int nAdd)
         {
             CommitText();
-            if (!HasValue) { SetValue(m_cCom.GetNowDate(), 0); return; }
+            if (!HasValue)
+            {
+                SetValue(m_cCom.GetNowDate(), 0);
+                return;
+            }
             int nSpan = SpanAtCaret();
             if (nSpan < 0) return;
             DateTime dt = (DateTime)m_cCom.Conv_NumToDateTime(m_nDate > 0 ? m_nDate : 19000101, m_nTime);
             switch (m_nKind[m_lstSpan[nSpan][0]])
             {
-                case 0: dt = m_cCom.AddDateTime(dt, nAdd, 0, 0); break;
-                case 1: dt = m_cCom.AddDateTime(dt, 0, nAdd, 0); break;
-                case 2: dt = m_cCom.AddDateTime(dt, 0, 0, nAdd); break;
-                case 3: dt = dt.AddHours(nAdd); break;
-                case 4: dt = dt.AddMinutes(nAdd); break;
-                case 5: dt = dt.AddSeconds(nAdd); break;
-                default: dt = dt.AddHours(12 * nAdd); break;
+                case 0:
+                    dt = m_cCom.AddDateTime(dt, nAdd, 0, 0);
+                    break;
+                case 1:
+                    dt = m_cCom.AddDateTime(dt, 0, nAdd, 0);
+                    break;
+                case 2:
+                    dt = m_cCom.AddDateTime(dt, 0, 0, nAdd);
+                    break;
+                case 3:
+                    dt = dt.AddHours(nAdd);
+                    break;
+                case 4:
+                    dt = dt.AddMinutes(nAdd);
+                    break;
+                case 5:
+                    dt = dt.AddSeconds(nAdd);
+                    break;
+                default:
+                    dt = dt.AddHours(12 * nAdd);
+                    break;
             }
             SetValue(m_nDate > 0 ? dt.Year * 10000 + dt.Month * 100 + dt.Day : 0, dt.Hour * 10000 + dt.Minute * 100 + dt.Second);
             if (nSpan < m_lstSpan.Count) Select(m_lstSpan[nSpan][1], m_lstSpan[nSpan][2]);
@@ -515,9 +657,18 @@ namespace DorvoZa.Control
         /// <summary>ボタンを右端に並べる</summary>
         private void LayoutButton()
         {
-            int nSize = ClientSize.Height, nX = ClientSize.Width;
-            if (m_cInfo.m_bEventBtnFlg) { nX -= nSize; m_btnEvent.SetBounds(nX, 0, nSize, nSize); }
-            if (m_cInfo.m_bCalendarBtnFlg) { nX -= nSize; m_btnCalendar.SetBounds(nX, 0, nSize, nSize); }
+            int nSize = ClientSize.Height;
+            int nX = ClientSize.Width;
+            if (m_cInfo.m_bEventBtnFlg)
+            {
+                nX -= nSize;
+                m_btnEvent.SetBounds(nX, 0, nSize, nSize);
+            }
+            if (m_cInfo.m_bCalendarBtnFlg)
+            {
+                nX -= nSize;
+                m_btnCalendar.SetBounds(nX, 0, nSize, nSize);
+            }
         }
 
         /// <summary>カレンダーを開く(モードレス)。bDropDown=true はボックスの下、false は親フォームの中央。</summary>
@@ -563,7 +714,11 @@ namespace DorvoZa.Control
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && m_frmCalendar != null) { m_frmCalendar.Dispose(); m_frmCalendar = null; }
+            if (disposing && m_frmCalendar != null)
+            {
+                m_frmCalendar.Dispose();
+                m_frmCalendar = null;
+            }
             base.Dispose(disposing);
         }
         #endregion ボタン・カレンダー
