@@ -293,16 +293,5 @@ namespace DorvoZa.Control
             }
             base.OnTextChanged(e);
         }
-
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            if (m_bEnterMove && keyData == Keys.Enter)
-            {
-                System.Windows.Forms.Control cParent = (System.Windows.Forms.Control)FindForm() ?? Parent;
-                if (cParent != null) cParent.SelectNextControl(this, true, true, true, true);
-                return true;
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
-        }
     }
 }
