@@ -589,7 +589,6 @@ namespace DorvoZa.Control
             MouseWheel_Sub(e.Delta);
         }
 
-        private int m_nMenuCopyY = 0;   // メニューのコピーで覚えた行（0 = なし）
         private void MenuItemCopy_Click(object sender, EventArgs e)
         {
             m_nMenuCopyY = GetGrid_Y;

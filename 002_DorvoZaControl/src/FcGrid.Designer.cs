@@ -346,6 +346,7 @@ namespace DorvoZa.Control
         private int m_nScrollverMoveX = 0;
         private int m_nComboPattern = 0;
         private int m_nTaniScrollLine = 0;
+        private int m_nMenuCopyY = 0;   // メニューのコピーで覚えた行（0 = なし）
         private Rectangle m_rectXY_Full = new Rectangle();
         private Rectangle m_rectXY_Disp = new Rectangle();
         private Rectangle m_rectXY_Backup = new Rectangle();
