@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using System.Linq;
 
 namespace ADODB
 {
@@ -13,7 +12,7 @@ namespace ADODB
     public enum CursorTypeEnum { adOpenUnspecified = -1 }
     public enum LockTypeEnum { adLockOptimistic = 3 }
     public enum CommandTypeEnum { adCmdText = 1 }
-    public enum PositionEnum { adPosUnknown = -1, adPosBOF = -2, adPosEOF = -3 }
+    public enum PositionEnum { }
 
     public interface _Connection
     {
@@ -89,11 +88,11 @@ namespace ADODB
     public interface Recordset
     {
         int State { get; }
-        PositionEnum AbsolutePosition { get; set; }
+        PositionEnum AbsolutePosition { set; }
         bool EOF { get; }
         Fields Fields { get; }
         int RecordCount { get; }
-        string Sort { get; set; }
+        string Sort { set; }
         void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options);
         void Close();
         void MoveFirst();
@@ -113,7 +112,6 @@ namespace ADODB
         private List<object[]> m_lstRowsRead;
         private List<object[]> m_lstRows;
         private int m_nPos;
-        private string m_strSort = "";
 
         public int State
         {
@@ -130,7 +128,11 @@ namespace ADODB
                 cCmd.Transaction = cCnn.m_cTrans;
                 using (DbDataReader cReader = cCmd.ExecuteReader())
                 {
-                    m_lstName = Enumerable.Range(0, cReader.FieldCount).Select(cReader.GetName).ToList();
+                    m_lstName = new List<string>();
+                    for (int i = 0; i < cReader.FieldCount; i++)
+                    {
+                        m_lstName.Add(cReader.GetName(i));
+                    }
                     m_lstRowsRead = new List<object[]>();
                     while (cReader.Read())
                     {
@@ -141,7 +143,6 @@ namespace ADODB
                 }
             }
             m_lstRows = m_lstRowsRead;
-            m_strSort = "";
             m_nPos = 0;
         }
 
@@ -157,12 +158,6 @@ namespace ADODB
         /// <summary>1-based number of the current record.</summary>
         public PositionEnum AbsolutePosition
         {
-            get
-            {
-                if (m_lstRows.Count == 0) return PositionEnum.adPosUnknown;
-                if (m_nPos < 0) return PositionEnum.adPosBOF;
-                return EOF ? PositionEnum.adPosEOF : (PositionEnum)(m_nPos + 1);
-            }
             set { m_nPos = (int)value - 1; }
         }
 
@@ -180,61 +175,65 @@ namespace ADODB
 
         public Fields Fields { get { return this; } }
 
-        /// <summary>The current record's field, by name (any case) or by 0-based index.</summary>
+        /// <summary>The current record's field, by name (any case).</summary>
         public Field this[object Index]
         {
             get
             {
-                int nCol = Index is string ? m_lstName.FindIndex(s => string.Equals(s, (string)Index, StringComparison.OrdinalIgnoreCase))
-                                           : Convert.ToInt32(Index);
+                int nCol = ColumnIndex((string)Index);
                 if (nCol < 0 || EOF || m_nPos < 0) throw new ArgumentException("Item cannot be found: " + Index);
                 return new FieldValue { Value = m_lstRows[m_nPos][nCol] };
             }
         }
 
-        /// <summary>"column [ASC|DESC], ..." re-orders the rows held; "" restores the read order.</summary>
+        private int ColumnIndex(string strName)
+        {
+            for (int i = 0; i < m_lstName.Count; i++)
+            {
+                if (string.Equals(m_lstName[i], strName, StringComparison.OrdinalIgnoreCase)) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>"column ASC|DESC" re-orders the rows read (a stable sort).</summary>
         public string Sort
         {
-            get { return m_strSort; }
             set
             {
-                m_strSort = value ?? "";
-                IEnumerable<object[]> rows = m_lstRowsRead;
-                IOrderedEnumerable<object[]> sorted = null;
-                foreach (string strKey in m_strSort.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                string[] strWords = value.Split(' ');
+                int nCol = ColumnIndex(strWords[0]);
+                if (nCol < 0) throw new ArgumentException("Item cannot be found: " + strWords[0]);
+                int nSign = strWords[1] == "DESC" ? -1 : 1;
+                m_lstRows = new List<object[]>(m_lstRowsRead);
+                for (int i = 1; i < m_lstRows.Count; i++)
                 {
-                    string[] strWords = strKey.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    int nCol = m_lstName.FindIndex(s => string.Equals(s, strWords[0].Trim('[', ']'), StringComparison.OrdinalIgnoreCase));
-                    if (nCol < 0) throw new ArgumentException("Item cannot be found: " + strWords[0]);
-                    bool bDesc = strWords.Length > 1 && strWords[1].Equals("DESC", StringComparison.OrdinalIgnoreCase);
-                    Func<object[], object> key = r => r[nCol];
-                    sorted = sorted == null
-                        ? (bDesc ? rows.OrderByDescending(key, ValueComparer.Instance) : rows.OrderBy(key, ValueComparer.Instance))
-                        : (bDesc ? sorted.ThenByDescending(key, ValueComparer.Instance) : sorted.ThenBy(key, ValueComparer.Instance));
+                    object[] objRow = m_lstRows[i];
+                    int j = i - 1;
+                    while (j >= 0 && Compare(m_lstRows[j][nCol], objRow[nCol]) * nSign > 0)
+                    {
+                        m_lstRows[j + 1] = m_lstRows[j];
+                        j--;
+                    }
+                    m_lstRows[j + 1] = objRow;
                 }
-                m_lstRows = sorted == null ? m_lstRowsRead : sorted.ToList();
                 m_nPos = 0;
             }
         }
 
         /// <summary>Nulls first, numbers by value, everything else as text.</summary>
-        private class ValueComparer : IComparer<object>
+        private static int Compare(object x, object y)
         {
-            public static readonly ValueComparer Instance = new ValueComparer();
+            bool bNullX = x == null || x is DBNull;
+            bool bNullY = y == null || y is DBNull;
+            if (bNullX || bNullY) return bNullX.CompareTo(bNullY) * -1;
+            if (IsNumber(x) && IsNumber(y)) return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
+            if (x is DateTime && y is DateTime) return ((DateTime)x).CompareTo((DateTime)y);
+            return string.CompareOrdinal(Convert.ToString(x), Convert.ToString(y));
+        }
 
-            public int Compare(object x, object y)
-            {
-                bool bNullX = x == null || x is DBNull, bNullY = y == null || y is DBNull;
-                if (bNullX || bNullY) return bNullX.CompareTo(bNullY) * -1;
-                if (IsNumber(x) && IsNumber(y)) return Convert.ToDecimal(x).CompareTo(Convert.ToDecimal(y));
-                if (x is DateTime && y is DateTime) return ((DateTime)x).CompareTo((DateTime)y);
-                return string.CompareOrdinal(Convert.ToString(x), Convert.ToString(y));
-            }
-
-            private static bool IsNumber(object o)
-            {
-                return o is int || o is long || o is short || o is byte || o is decimal || o is double || o is float;
-            }
+        private static bool IsNumber(object o)
+        {
+            return o is int || o is long || o is short || o is byte || o is decimal || o is double || o is float;
         }
     }
 }
