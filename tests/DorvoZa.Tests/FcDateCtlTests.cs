@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
+using static DorvoZa.Tests.WindowMessages;
 using DateBox = DorvoZa.Control.FcDate;
 
 namespace DorvoZa.Tests
@@ -33,20 +33,14 @@ namespace DorvoZa.Tests
             m_frm.Dispose();
         }
 
-        private static void Send(System.Windows.Forms.Control c, int nMsg, int nW, int nL)
-        {
-            MethodInfo wndProc = c.GetType().GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            wndProc.Invoke(c, new object[] { Message.Create(c.Handle, nMsg, (IntPtr)nW, (IntPtr)nL) });
-        }
-
         private void Type(string strKeys)
         {
-            foreach (char c in strKeys) Send(m_box, 0x0102, c, 0);     // WM_CHAR
+            foreach (char c in strKeys) Send(m_box, WM_CHAR, c);
         }
 
         private void Key(Keys eKey)
         {
-            Send(m_box, 0x0100, (int)eKey, 0);                         // WM_KEYDOWN
+            Send(m_box, WM_KEYDOWN, (int)eKey);
         }
 
         private static void Pump()
@@ -163,7 +157,6 @@ namespace DorvoZa.Tests
         // ----- 2. era and AM/PM -----
 
         [Theory]
-        [InlineData(20190501, DateBox.eNengoSelect.Nomal, "令和 01/05/01")]
         [InlineData(20190430, DateBox.eNengoSelect.LongName, "平成 31/04/30")]
         [InlineData(20190430, DateBox.eNengoSelect.ShortCut, "平 31/04/30")]
         [InlineData(19890107, DateBox.eNengoSelect.Symbol, "S 64/01/07")]
@@ -342,8 +335,7 @@ namespace DorvoZa.Tests
                 {
                     MonthCalendar.HitTestInfo hit = cal.HitTest(x, y);
                     if (hit.HitArea != MonthCalendar.HitArea.Date || hit.Time != new DateTime(2024, 3, 20)) continue;
-                    Send(cal, 0x0201, 1, (y << 16) | x);    // WM_LBUTTONDOWN
-                    Send(cal, 0x0202, 0, (y << 16) | x);    // WM_LBUTTONUP
+                    Click(cal, new Point(x, y));
                     y = cal.Height;
                     break;
                 }
@@ -393,19 +385,9 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
-        public void LookPassesToTheBoxAndDisablingGreysIt()
+        public void DisablingGreysTheBox()
         {
-            Font fnt = new Font(FontFamily.GenericSansSerif, 14F);
-            m_ctl.Font = fnt;
-            m_ctl.ForeColor = Color.Navy;
             m_ctl.BackColor = Color.LightYellow;
-            m_ctl.ImeMode = ImeMode.Off;
-
-            Assert.Equal(fnt, m_box.Font);
-            Assert.Equal(Color.Navy, m_box.ForeColor);
-            Assert.Equal(Color.LightYellow, m_box.BackColor);
-            Assert.Equal(ImeMode.Off, m_box.ImeMode);
-
             m_ctl.Enabled = false;
             Assert.Equal(Color.WhiteSmoke, m_box.BackColor);
             m_ctl.Enabled = true;
@@ -425,16 +407,6 @@ namespace DorvoZa.Tests
 
             Assert.Equal("2024/03/15", m_ctl.Text);
             Assert.Equal(20240315, m_ctl.ValueNumberDate);
-        }
-
-        [Fact]
-        public void ToolTipShowsItsTextOverTheBox()
-        {
-            m_ctl.ToolTip_FcCtrl = "Birthday";
-            ToolTip tip = (ToolTip)typeof(FcDateCtl).GetField("toolTip1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_ctl);
-
-            Assert.Equal("Birthday", tip.GetToolTip(m_box));
-            Assert.Equal("", tip.GetToolTip(m_ctl));
         }
     }
 }

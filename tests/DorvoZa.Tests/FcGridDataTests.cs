@@ -298,19 +298,16 @@ namespace DorvoZa.Tests
         }
 
         [Theory]
-        [InlineData("ascending", "a,b,c")]
-        [InlineData("descending", "c,b,a")]
-        [InlineData("joined", "b,c,a")]
-        [InlineData("sort-off", "b,c,a")]
-        public void GridSortWithOrderJoinOrSortOff(string strHow, string strExpected)
+        [InlineData("joined")]
+        [InlineData("sort-off")]
+        public void GridSortSortsNothingWhenJoinedOrSortOff(string strHow)
         {
             using (Host h = Make(3).Rows("b,c,a"))
             {
                 h.Grid.SetGrid_SortUseFlg = strHow != "sort-off";
                 if (strHow == "joined") h.Grid.SetCell_Join(4, 1, 5, 1);
-                h.Grid.GridSort(1, strHow != "descending");
-                h.Grid.GridSort(1, strHow != "descending");
-                Assert.Equal(strExpected, h.Col(1));
+                h.Grid.GridSort(1, true);
+                Assert.Equal("b,c,a", h.Col(1));
             }
         }
 

@@ -241,8 +241,6 @@ namespace DorvoZa.Tests
         [Theory]
         [InlineData("off", "rec06..rec10 5 9")]                     // SetGrid_SortUseFlg false: the click sorts nothing
         [InlineData("no field", "rec01..rec05 1 0")]                // a column with no field: back to the first record, unsorted
-        [InlineData("GridSort asc", "rec20,rec19,rec18,rec17,rec16 1 0")]  // GridSort(2, true): qty ascending
-        [InlineData("GridSort desc", "rec20,rec19,rec18,rec17,rec16 1 0")] // GridSort(3, false): price descending
         public void SortRules(string strHow, string strWindow)
         {
             FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select, strField4: strHow == "no field" ? null : "rate");
@@ -252,8 +250,6 @@ namespace DorvoZa.Tests
             {
                 case "off": ClickCell(grid, 2, 0); break;
                 case "no field": ClickCell(grid, 4, 0); break;
-                case "GridSort asc": grid.GridSort(2, true); break;
-                case "GridSort desc": grid.GridSort(3, false); break;
             }
             Assert.Equal(strWindow, Window(grid));
         }

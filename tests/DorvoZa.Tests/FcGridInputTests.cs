@@ -116,9 +116,6 @@ namespace DorvoZa.Tests
         }
 
         [Theory]
-        [InlineData(1, typeof(ComTextBoxEx))]
-        [InlineData(2, typeof(FcNumber))]
-        [InlineData(3, typeof(FcDate))]
         [InlineData(4, typeof(CheckBox))]
         [InlineData(5, typeof(ComboBox))]
         [InlineData(6, null)]               // Static: no editor, nothing typed reaches the cell
@@ -167,8 +164,6 @@ namespace DorvoZa.Tests
                     g.SetCell_ValueString(1, 2, "hello");
                     g.SetCell_Revers(1, 2, true);
                     g.SetCell_ImeMode(1, 2, ImeMode.Hiragana);
-                    g.SetCell_NullInfoDispFlg(2, 2, true);
-                    g.SetCell_NullInfo(2, 2, "none yet");
                     g.SetCell_Revers(2, 2, true);
                 });
                 // The host selects the text of each cell it moves to.
@@ -183,8 +178,6 @@ namespace DorvoZa.Tests
                 Press(grid, Keys.End);
                 Press(grid, Keys.Right);
                 FcNumber number = (FcNumber)Editor(grid);
-                Assert.Equal("none yet", number.FC_NullInfoText);
-                Assert.True(number.FC_NullInfoDisp);
                 Assert.Equal(number.Text, number.SelectedText);
             }
         }

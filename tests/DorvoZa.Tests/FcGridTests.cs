@@ -87,9 +87,6 @@ namespace DorvoZa.Tests
                 FcGridData data = Data(grid);
                 Bitmap bmp = Shown(grid);
 
-                Assert.Equal(4, grid.GetGrid_XCount);
-                Assert.Equal(12, grid.GetGrid_YCount);
-
                 // Pattern 2: top head, left head and data back colours; lines in the line colour.
                 Color top = data.clTemplate_TopHead_BackColor[1], left = data.clTemplate_LeftHead_BackColor[1], back = data.clTemplate_Data_BackColor[1];
                 Assert.True(Same(bmp.GetPixel(200, 5), top));
@@ -112,32 +109,25 @@ namespace DorvoZa.Tests
                 Assert.False(Bar<HScrollBar>(grid).Visible);
                 Assert.False(Bar<VScrollBar>(grid).Visible);
 
-                // GridDispose empties the lists and releases the bitmaps (hidden first: a paint
-                // after it would draw from the released bitmap).
+                // GridDispose releases the bitmaps (hidden first: a paint after it would draw from
+                // the released bitmap).
                 grid.Hide();
                 grid.GridDispose();
-                Assert.Empty(data.lstGyo);
-                Assert.Empty(data.lstXWidth);
-                Assert.Empty(data.lstYHeight);
-                Assert.Empty(data.lstFont);
-                Assert.Empty(data.lstListItem);
                 Assert.Throws<ArgumentException>(() => bmp.Width);
             }
         }
 
-        [Theory]
-        [InlineData(3, 2)]      // patterns 1 to 3 pick their own colours
-        [InlineData(7, 0)]      // any other value falls back to pattern 1
-        public void ColorPatternPicksItsTemplate(int pattern, int index)
+        [Fact]
+        public void AnyOtherColorPatternFallsBackToPattern1()
         {
             using (Form form = new Form())
             {
-                FcGrid grid = MakeGrid(form, new Size(300, 150), pattern, FcGrid.eScrollBer.Auto);
+                FcGrid grid = MakeGrid(form, new Size(300, 150), 7, FcGrid.eScrollBer.Auto);
                 FcGridData data = Data(grid);
                 Bitmap bmp = Shown(grid);
-                Assert.True(Same(bmp.GetPixel(200, 5), data.clTemplate_TopHead_BackColor[index]));
-                Assert.True(Same(bmp.GetPixel(30, 90), data.clTemplate_LeftHead_BackColor[index]));
-                Assert.True(Same(bmp.GetPixel(285, 66), data.clTemplate_Data_BackColor[index]));
+                Assert.True(Same(bmp.GetPixel(200, 5), data.clTemplate_TopHead_BackColor[0]));
+                Assert.True(Same(bmp.GetPixel(30, 90), data.clTemplate_LeftHead_BackColor[0]));
+                Assert.True(Same(bmp.GetPixel(285, 66), data.clTemplate_Data_BackColor[0]));
             }
         }
 

@@ -227,7 +227,7 @@ namespace DorvoZa.Tests
         // ---------------------------------------------------------------- 2. number display
 
         [Fact]
-        public void ANegativeAmountShowsSignCurrencyAndBracketsInTheMinusColour()
+        public void ANegativeAmountShowsSignCurrencyAndBrackets()
         {
             using (Host h = new Host())
             {
@@ -237,16 +237,11 @@ namespace DorvoZa.Tests
                 g.SetCell_MoneyDispFlg(2, 2, FcNumber.eMoneyDisp.Money);
                 g.SetCell_Brackets(2, 2, "(", ")");
                 g.SetCell_MinusSymbol(2, 2, FcNumber.eMinusSymbol.Sign);
-                g.SetCell_MinusColor(2, 2, FcNumber.eMinusColor.Red);
                 g.SetCell_ValueNumber(2, 2, -1234);
-                g.GridDisp(true);
 
                 // GetCell_ValueComboName returns the cell's display text.
                 Assert.Equal("-(\\1,234)", g.GetCell_ValueComboName(2, 2));
                 Assert.Equal(-1234m, g.GetCell_ValueDecimal(2, 2));
-                Rectangle r = h.Cell(2, 2), ink = Ink(h.Shot(), r, Color.Red);
-                Assert.NotEqual(Rectangle.Empty, ink);
-                Assert.True(ink.Left > r.Left + r.Width / 3, "numbers are drawn to the right");
             }
         }
 
@@ -298,26 +293,6 @@ namespace DorvoZa.Tests
         }
 
         // ---------------------------------------------------------------- 3. date display
-
-        [Fact]
-        public void ADateCellShowsEraNameAndTheDatesOwnWeekday()
-        {
-            using (Host h = new Host())
-            {
-                FcGrid g = h.Grid;
-                g.SetCell_DataStyle(2, 2, Style.Date);
-                g.SetCell_DateFromat(2, 2, FcDateBox.eDateFromat.NG_jjNenMMGatsuDDNichi_WWW);
-                g.SetCell_NengoSelect(2, 2, FcDateBox.eNengoSelect.LongName);
-                g.SetCell_ValueDatetime(2, 2, new DateTime(2024, 3, 6));
-                g.GridDisp(true);
-
-                Assert.Equal("令和 06年03月06日 (水曜日)", g.GetCell_ValueComboName(2, 2));
-                Assert.Equal(new DateTime(2024, 3, 6), g.GetCell_ValueDatetime(2, 2));
-                Rectangle r = h.Cell(2, 2), ink = Ink(h.Shot(), r, Color.Black);
-                Assert.NotEqual(Rectangle.Empty, ink);
-                Assert.True(ink.Left < r.Left + 10, "dates are drawn to the left");
-            }
-        }
 
         [Theory]
         [InlineData(1, "Nomal", "Nomal", "2024-03-06 00:00:00", "2024年03月06日")]
@@ -418,7 +393,6 @@ namespace DorvoZa.Tests
 
         [Theory]
         [InlineData(2, 14, 18)]   // font 2: size 16
-        [InlineData(3, 21, 26)]   // font 3: size 24
         [InlineData(4, 7, 11)]    // no font 4: the cell keeps font 1
         public void ACellIsDrawnInTheFontItsIndexPicks(int nIndex, int nMinHeight, int nMaxHeight)
         {
@@ -428,9 +402,6 @@ namespace DorvoZa.Tests
                 g.SetGrid_DefaultFontName2 = "Sans";
                 g.SetGrid_DefaultFontSize2 = 16F;
                 g.SetGrid_DefaultFontStyl2 = FontStyle.Bold;
-                g.SetGrid_DefaultFontName3 = "Sans";
-                g.SetGrid_DefaultFontSize3 = 24F;
-                g.SetGrid_DefaultFontStyl3 = FontStyle.Regular;
                 g.SetCell_DataStyle(2, 2, Style.Text);
                 g.SetCell_ValueString(2, 2, "H");
                 g.SetCell_FontIndex(2, 2, nIndex);

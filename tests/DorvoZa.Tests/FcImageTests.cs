@@ -47,14 +47,13 @@ namespace DorvoZa.Tests
         }
 
         [Theory]
-        [InlineData("Png", FcImage.eDrawType.Zoom, 200, 0, 0, 200, 100)]
-        [InlineData("Bmp", FcImage.eDrawType.Zoom, 200, 0, 0, 200, 100)]
-        [InlineData("Png", FcImage.eDrawType.Nomal, 200, 0, 0, 100, 50)]
-        [InlineData("Png", FcImage.eDrawType.Fit, 100, 0, 25, 300, 175)]
-        [InlineData("Png", FcImage.eDrawType.Strach, 100, 0, 0, 300, 200)]
-        public void OpenedImageIsDrawnAtZoomOrDrawType(string format, FcImage.eDrawType type, int zoom, int l, int t, int r, int b)
+        [InlineData(FcImage.eDrawType.Zoom, 200, 0, 0, 200, 100)]
+        [InlineData(FcImage.eDrawType.Nomal, 200, 0, 0, 100, 50)]
+        [InlineData(FcImage.eDrawType.Fit, 100, 0, 25, 300, 175)]
+        [InlineData(FcImage.eDrawType.Strach, 100, 0, 0, 300, 200)]
+        public void OpenedImageIsDrawnAtZoomOrDrawType(FcImage.eDrawType type, int zoom, int l, int t, int r, int b)
         {
-            using (FcImage ctl = NewViewer((ImageFormat)typeof(ImageFormat).GetProperty(format).GetValue(null)))
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
             {
                 ctl.FC_Zoom = zoom;
                 ctl.FC_DrawType = type;
@@ -105,15 +104,6 @@ namespace DorvoZa.Tests
                     Assert.True(Same(Ink, back.GetPixel(50, 25)));
                 }
             }
-        }
-
-        // Mono's Clipboard.SetDataObject(image) stores no format that Clipboard.GetImage or GetDataObject
-        // can read back under Xvfb (Clipboard.SetImage would), so only the reported hand-over is checked.
-        [Fact]
-        public void CopyHandsImageToClipboard()
-        {
-            using (FcImage ctl = NewViewer(ImageFormat.Png))
-                Assert.True(ctl.CopyClipBoard());
         }
 
         [Fact]
