@@ -68,11 +68,8 @@ namespace DorvoZa.Control
 
         public FcDate()
         {
-            InitButton(m_btnCalendar, global::FcDate.Properties.Resources.ImageCalendar, delegate { OpenCalendar(true); });
-            InitButton(m_btnEvent, global::FcDate.Properties.Resources.ImageEvent, delegate
-            {
-                if (Fc_ButtonClick != null) Fc_ButtonClick(this, EventArgs.Empty);
-            });
+            InitButton(m_btnCalendar, global::FcDate.Properties.Resources.ImageCalendar, new EventHandler(this.m_btnCalendar_Click));
+            InitButton(m_btnEvent, global::FcDate.Properties.Resources.ImageEvent, new EventHandler(this.m_btnEvent_Click));
             m_btnCalendar.Visible = m_cInfo.m_bCalendarBtnFlg;
             m_btnEvent.Visible = m_cInfo.m_bEventBtnFlg;
         }
@@ -84,6 +81,16 @@ namespace DorvoZa.Control
             btn.Cursor = Cursors.Default;
             btn.Click += click;
             Controls.Add(btn);
+        }
+
+        private void m_btnCalendar_Click(object sender, EventArgs e)
+        {
+            OpenCalendar(true);
+        }
+
+        private void m_btnEvent_Click(object sender, EventArgs e)
+        {
+            if (Fc_ButtonClick != null) Fc_ButtonClick(this, EventArgs.Empty);
         }
 
         #region プロパティ
@@ -690,16 +697,28 @@ namespace DorvoZa.Control
                 frm.Location = PointToScreen(new Point(0, Height));
             else
                 frm.Location = new Point(frmOwner.Left + (frmOwner.Width - frm.Width) / 2, frmOwner.Top + (frmOwner.Height - frm.Height) / 2);
-            cal.DateSelected += delegate (object sender, DateRangeEventArgs e)
-            {
-                SetValue(e.Start.Year * 10000 + e.Start.Month * 100 + e.Start.Day, m_nTime);
-                CloseCalendar(true);
-                if (Fc_CalendarSelected != null) Fc_CalendarSelected(this, EventArgs.Empty);
-            };
-            cal.KeyDown += delegate (object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Escape) CloseCalendar(true); };
-            frm.Deactivate += delegate { CloseCalendar(false); };
+            cal.DateSelected += new DateRangeEventHandler(this.cal_DateSelected);
+            cal.KeyDown += new KeyEventHandler(this.cal_KeyDown);
+            frm.Deactivate += new EventHandler(this.frm_Deactivate);
             m_frmCalendar = frm;
             frm.Show(frmOwner);
+        }
+
+        private void cal_DateSelected(object sender, DateRangeEventArgs e)
+        {
+            SetValue(e.Start.Year * 10000 + e.Start.Month * 100 + e.Start.Day, m_nTime);
+            CloseCalendar(true);
+            if (Fc_CalendarSelected != null) Fc_CalendarSelected(this, EventArgs.Empty);
+        }
+
+        private void cal_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape) CloseCalendar(true);
+        }
+
+        private void frm_Deactivate(object sender, EventArgs e)
+        {
+            CloseCalendar(false);
         }
 
         /// <summary>カレンダーを閉じる。bFocus=true はボックスへフォーカスを戻す。</summary>
@@ -708,7 +727,7 @@ namespace DorvoZa.Control
             if (m_frmCalendar == null) return;
             Form frm = m_frmCalendar;
             m_frmCalendar = null;
-            frm.BeginInvoke((MethodInvoker)delegate { frm.Close(); });
+            frm.BeginInvoke(new MethodInvoker(frm.Close));
             if (bFocus && !IsDisposed) Focus();
         }
 

@@ -42,7 +42,11 @@ namespace DorvoZa.Control
         public decimal ValueNumber
         {
             get { return m_decValue; }
-            set { m_decValue = value; fuc_TextSet(); }
+            set
+            {
+                m_decValue = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("Int32型にて入力値を参照又は設定します。")]
@@ -56,49 +60,77 @@ namespace DorvoZa.Control
         public string FC_NumericFormat
         {
             get { return m_strNumericFormat; }
-            set { m_strNumericFormat = value; fuc_TextSet(); }
+            set
+            {
+                m_strNumericFormat = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("値が０の時に０を表示するかどうかを指定します。")]
         public bool FC_ZeroDisp
         {
             get { return m_bZeroDisp; }
-            set { m_bZeroDisp = value; fuc_TextSet(); }
+            set
+            {
+                m_bZeroDisp = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("マイナス値の文字色を指定します。")]
         public eMinusColor FC_MinusColor
         {
             get { return m_eMinusColor; }
-            set { m_eMinusColor = value; fuc_TextSet(); }
+            set
+            {
+                m_eMinusColor = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("マイナス値の符号を指定します。　例(Sign=\"-\" : UpSanKaku=\"▲\")")]
         public eMinusSymbol FC_MinusSymbol
         {
             get { return m_eMinusSymbol; }
-            set { m_eMinusSymbol = value; fuc_TextSet(); }
+            set
+            {
+                m_eMinusSymbol = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("金額表示を指定します。　例(Money=\"\\1,000\" : MonjyTuki=\"1,000 円\")")]
         public eMoneyDisp FC_MoneyDisp
         {
             get { return m_eMoneyDisp; }
-            set { m_eMoneyDisp = value; fuc_TextSet(); }
+            set
+            {
+                m_eMoneyDisp = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("空欄の時に案内文字列(FC_NullInfoText)を表示するかどうかを指定します。")]
         public bool FC_NullInfoDisp
         {
             get { return m_bNullInfoDisp; }
-            set { m_bNullInfoDisp = value; fuc_TextSet(); }
+            set
+            {
+                m_bNullInfoDisp = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("空欄の時に表示する案内文字列を設定します。")]
         public string FC_NullInfoText
         {
             get { return m_strNullInfoText; }
-            set { m_strNullInfoText = value; fuc_TextSet(); }
+            set
+            {
+                m_strNullInfoText = value;
+                fuc_TextSet();
+            }
         }
 
         [Category("DorvoZa"), Description("フォーカスを得た時に入力値を全選択するかどうかを指定します。")]
@@ -132,7 +164,11 @@ namespace DorvoZa.Control
         public override Color ForeColor
         {
             get { return base.ForeColor; }
-            set { m_clForeColor = value; fuc_TextSet(); }
+            set
+            {
+                m_clForeColor = value;
+                fuc_TextSet();
+            }
         }
         #endregion
 
@@ -184,7 +220,11 @@ namespace DorvoZa.Control
             long nDataBuf;
             bool MinusFlg = false;
 
-            if (nData < 0) { MinusFlg = true; nData *= -1; }
+            if (nData < 0)
+            {
+                MinusFlg = true;
+                nData *= -1;
+            }
 
             //小数点以下を切り出す(".345" の形)
             int Hit = strDataBuf.IndexOf(".");

@@ -79,12 +79,12 @@ namespace DorvoZa.Control
             AddZoomItem( 400, global::FcImage.Properties.Resources.tSM_400h );
 
             // 描画方法メニュー
-            tSM_DrawFit = new ToolStripMenuItem( "全体表示", global::FcImage.Properties.Resources.tSM_DrawFit, delegate { FC_DrawType = eDrawType.Fit; } );
-            tSM_DrawNomal = new ToolStripMenuItem( "原寸表示", global::FcImage.Properties.Resources.tSM_DrawNomal, delegate { FC_DrawType = eDrawType.Nomal; } );
-            tSM_DrawStrach = new ToolStripMenuItem( "引き伸ばし", global::FcImage.Properties.Resources.tSM_DrawStrach, delegate { FC_DrawType = eDrawType.Strach; } );
+            tSM_DrawFit = new ToolStripMenuItem( "全体表示", global::FcImage.Properties.Resources.tSM_DrawFit, tSM_DrawFit_Click );
+            tSM_DrawNomal = new ToolStripMenuItem( "原寸表示", global::FcImage.Properties.Resources.tSM_DrawNomal, tSM_DrawNomal_Click );
+            tSM_DrawStrach = new ToolStripMenuItem( "引き伸ばし", global::FcImage.Properties.Resources.tSM_DrawStrach, tSM_DrawStrach_Click );
             tSM_DrawType = new ToolStripMenuItem( "描画方法", global::FcImage.Properties.Resources.tSM_DrawType, tSM_DrawFit, tSM_DrawNomal, tSM_DrawStrach );
 
-            tSM_ClipBoard = new ToolStripMenuItem( "クリップボードへコピー", global::FcImage.Properties.Resources.tSM_ClipBoard, delegate { CopyClipBoard(); } );
+            tSM_ClipBoard = new ToolStripMenuItem( "クリップボードへコピー", global::FcImage.Properties.Resources.tSM_ClipBoard, tSM_ClipBoard_Click );
             tSM_ImageSave = new ToolStripMenuItem( "画像保存", global::FcImage.Properties.Resources.tSM_ImageSave, tSM_ImageSave_Click );
             tSM_Printer = new ToolStripMenuItem( "印刷", global::FcImage.Properties.Resources.tSM_Printer, tSM_Printer_Click );
 
@@ -97,7 +97,7 @@ namespace DorvoZa.Control
             btnMenuImage.Location = new Point( 0, 0 );
             btnMenuImage.Size = new Size( 22, 22 );
             btnMenuImage.TabStop = false;
-            btnMenuImage.Click += delegate { cMS_Menu.Show( btnMenuImage, new Point( 0, btnMenuImage.Height ) ); };
+            btnMenuImage.Click += btnMenuImage_Click;
             this.Controls.Add( btnMenuImage );
 
             m_PrintDocument.DocumentName = "FcImage";
@@ -116,7 +116,9 @@ namespace DorvoZa.Control
 
         private void AddZoomItem( int nZoom, Image img )
         {
-            tSM_Zoom.DropDownItems.Add( new ToolStripMenuItem( nZoom + "%", img, delegate { FC_Zoom = nZoom; FC_DrawType = eDrawType.Zoom; } ) );
+            ToolStripMenuItem tSM = new ToolStripMenuItem( nZoom + "%", img, tSM_ZoomItem_Click );
+            tSM.Tag = nZoom;
+            tSM_Zoom.DropDownItems.Add( tSM );
         }
 
         #region プロパティ
@@ -294,6 +296,37 @@ namespace DorvoZa.Control
         #endregion
 
         #region メニュー
+        private void btnMenuImage_Click( object sender, EventArgs e )
+        {
+            cMS_Menu.Show( btnMenuImage, new Point( 0, btnMenuImage.Height ) );
+        }
+
+        private void tSM_ZoomItem_Click( object sender, EventArgs e )
+        {
+            FC_Zoom = (int)( (ToolStripMenuItem)sender ).Tag;
+            FC_DrawType = eDrawType.Zoom;
+        }
+
+        private void tSM_DrawFit_Click( object sender, EventArgs e )
+        {
+            FC_DrawType = eDrawType.Fit;
+        }
+
+        private void tSM_DrawNomal_Click( object sender, EventArgs e )
+        {
+            FC_DrawType = eDrawType.Nomal;
+        }
+
+        private void tSM_DrawStrach_Click( object sender, EventArgs e )
+        {
+            FC_DrawType = eDrawType.Strach;
+        }
+
+        private void tSM_ClipBoard_Click( object sender, EventArgs e )
+        {
+            CopyClipBoard();
+        }
+
         private void tSM_ImageSave_Click( object sender, EventArgs e )
         {
             ImageFormat[] formats = { ImageFormat.Png, ImageFormat.Bmp, ImageFormat.Jpeg, ImageFormat.Gif };
