@@ -446,6 +446,8 @@ namespace DorvoZa.Control
 
                     case eDataStyle.Date:       //日付型
                         decDbl = CtrlDate.ValueNumberDateTime;
+                        // A date the cell holds as yyyyMMdd goes back in that form while it has no time.
+                        if (decDbl % 1000000 == 0 && m_cGridData.getData(X, Y).Length == 8) decDbl /= 1000000;
                         bRet = m_cGridData.setData(X, Y, decDbl.ToString());
                         if (CtrlDate.ValueNumberDateTime > 0)
                         {

@@ -471,5 +471,26 @@ namespace DorvoZa.Tests
                 Assert.Equal(new[] { "moving 1,1", "move 1,2", "moving 1,2", "move 1,3", "moving 1,3", "move 1,4" }, got);
             }
         }
+
+        // ---- 5. Issue 12: editor values and limits, wheel, scroll bars, CellMoving, DataClr --
+
+        [Fact]
+        public void ADateStoredAsEightDigitsKeepsItsDateWhenTheEditorPassesOverIt()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_ValueDatetime(3, 2, new DateTime(2024, 3, 7)); g.SetCell_ValueString(3, 3, "20240308"); });
+                grid.GridInitStartInput();
+                grid.GridScroll(3, 1);
+                Type(grid, "20240315");
+                Press(grid, Keys.Down);
+                Assert.Equal("2024/03/07", Editor(grid).Text);
+                Press(grid, Keys.Down);
+                Assert.Equal("2024/03/08", Editor(grid).Text);
+                Assert.Equal(new DateTime(2024, 3, 7), grid.GetCell_ValueDatetime(3, 2));
+                Assert.Equal("2024/03/07", Data(grid).getDispData(3, 2));
+                Assert.Equal(new[] { 1 }, grid.GetGrid_DataInputRow);
+            }
+        }
     }
 }

@@ -157,13 +157,14 @@ namespace DorvoZa.Control
             get { CommitText(); return m_nDate; }
             set { if (IsValid(value, 0)) SetValue(value, 0); }
         }
-        /// <summary>日付時刻値 yyyyMMddHHmmss</summary>
+        /// <summary>日付時刻値 yyyyMMddHHmmss (設定は yyyyMMdd も可)</summary>
         public long ValueNumberDateTime
         {
             get { CommitText(); return m_nDate * 1000000L + m_nTime; }
             set
             {
                 if (value < 0 || value > 99991231235959L) return;
+                if (value >= 10000101 && value <= 99991231) value *= 1000000;
                 int nDate = (int)(value / 1000000), nTime = (int)(value % 1000000);
                 if (IsValid(nDate, nTime)) SetValue(nDate, nTime);
             }
