@@ -77,8 +77,7 @@ namespace DorvoZa.Control
                         }
                         else
                         {
-                            if (cCell.nMaxLength > 0)
-                            {   CtrlTextBox.MaxLength = cCell.nMaxLength; }
+                            CtrlTextBox.MaxLength = cCell.nMaxLength;
                             CtrlTextBox.MaxByteLength = 65535;
                         }
                         CtrlTextBox.Select(0, 0);

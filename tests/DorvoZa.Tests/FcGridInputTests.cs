@@ -492,5 +492,18 @@ namespace DorvoZa.Tests
                 Assert.Equal(new[] { 1 }, grid.GetGrid_DataInputRow);
             }
         }
+
+        [Fact]
+        public void ATextCellWithNoLimitTakesAnyLengthAfterALimitedOne()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetCell_TextMaxLength(1, 1, 4));
+                Press(grid, Keys.Down);
+                Type(grid, "abcdefgh");
+                Press(grid, Keys.Down);
+                Assert.Equal("abcdefgh", grid.GetCell_ValueString(1, 2));
+            }
+        }
     }
 }
