@@ -567,27 +567,12 @@ namespace DorvoZa.Control
         }
 
 
+        // An open editor passes its wheel messages on to the grid, so only the grid's handler scrolls.
         private void FcGrid_MouseWheel(object sender, MouseEventArgs e)
         {
             MouseWheel_Sub(e.Delta);
         }
 
-        private void CtrlTextBox_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlDate_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlCheckBox_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlNumber_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
 
         private int m_nMenuCopyY = 0;   // メニューのコピーで覚えた行（0 = なし）
         private void MenuItemCopy_Click(object sender, EventArgs e)

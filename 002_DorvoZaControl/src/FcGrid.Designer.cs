@@ -85,7 +85,6 @@ namespace DorvoZa.Control
             this.CtrlTextBox.TabIndex = 5;
             this.CtrlTextBox.Visible = false;
             this.CtrlTextBox.DoubleClick += new System.EventHandler(this.CtrlTextBox_DoubleClick);
-            this.CtrlTextBox.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.CtrlTextBox_MouseWheel);
             this.CtrlTextBox.Click += new System.EventHandler(this.CtrlTextBox_Click);
             this.CtrlTextBox.Enter += new System.EventHandler(this.CtrlTextBox_Enter);
             // 
@@ -117,7 +116,6 @@ namespace DorvoZa.Control
             this.CtrlDate.ValueNumberDateTime = 0L;
             this.CtrlDate.ValueNumberTime = 0;
             this.CtrlDate.Visible = false;
-            this.CtrlDate.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.CtrlDate_MouseWheel);
             this.CtrlDate.DoubleClick += new System.EventHandler(this.CtrlDate_DoubleClick);
             this.CtrlDate.Enter += new System.EventHandler(this.CtrlDate_Enter);
             this.CtrlDate.Click += new System.EventHandler(this.CtrlDate_Click);
@@ -130,7 +128,6 @@ namespace DorvoZa.Control
             this.CtrlCheckBox.TabIndex = 8;
             this.CtrlCheckBox.UseVisualStyleBackColor = true;
             this.CtrlCheckBox.Visible = false;
-            this.CtrlCheckBox.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.CtrlCheckBox_MouseWheel);
             this.CtrlCheckBox.Click += new System.EventHandler(this.CtrlCheckBox_Click);
             this.CtrlCheckBox.Enter += new System.EventHandler(this.CtrlCheckBox_Enter);
             // 
@@ -210,7 +207,6 @@ namespace DorvoZa.Control
             0});
             this.CtrlNumber.ValueNumberInt = 0;
             this.CtrlNumber.Visible = false;
-            this.CtrlNumber.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.CtrlNumber_MouseWheel);
             this.CtrlNumber.DoubleClick += new System.EventHandler(this.CtrlNumber_DoubleClick);
             this.CtrlNumber.Enter += new System.EventHandler(this.CtrlNumber_Enter);
             this.CtrlNumber.Click += new System.EventHandler(this.CtrlNumber_Click);

@@ -505,5 +505,18 @@ namespace DorvoZa.Tests
                 Assert.Equal("abcdefgh", grid.GetCell_ValueString(1, 2));
             }
         }
+
+        [Fact]
+        public void OneWheelNotchOverAnOpenEditorMovesOneRow()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_MouseWheelPageScroll = false);
+                grid.GridScroll(2, 2);
+                Point s = grid.PointToScreen(Center(2, 2));
+                Send(Editor(grid), WM_MOUSEWHEEL, -120 << 16, (s.Y << 16) | s.X);
+                Assert.Equal("2,3", Pos(grid));
+            }
+        }
     }
 }
