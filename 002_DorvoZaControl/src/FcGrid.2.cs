@@ -150,7 +150,7 @@ namespace DorvoZa.Control
             if (m_bDispFlg == false) return;
 
             //最終スクロール値と等しい場合はスキップ
-            if (m_nScrollBarPos == e.NewValue) return;
+            if (hScrollBar.Value == e.NewValue) return;
 
             // Re-entrancy guard shared with the vertical bar: while either bar is redrawing,
             // events from the other are dropped too.

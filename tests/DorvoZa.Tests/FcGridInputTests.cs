@@ -518,5 +518,22 @@ namespace DorvoZa.Tests
                 Assert.Equal("2,3", Pos(grid));
             }
         }
+
+        [Fact]
+        public void AHorizontalBarClickRightAfterAVerticalOneIsNotDropped()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_hScrollBarScroll += (s, e, e2) => got.Add("h " + e.Type);
+                VScrollBar v = grid.Controls.OfType<VScrollBar>().Single();
+                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
+                Click(v, new Point(v.Width / 2, v.Height - 5));
+                Click(h, new Point(h.Width - 5, h.Height / 2));
+                Assert.Equal(new[] { "h SmallIncrement" }, got);
+                Assert.Equal("2,2", Pos(grid));
+            }
+        }
     }
 }
