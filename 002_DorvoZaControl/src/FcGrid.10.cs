@@ -826,13 +826,6 @@ namespace DorvoZa.Control
                     this.m_bCellMovingFlg = false;
                     this.FcGrid_CellMoving_Call();
                 }
-                // In row Select mode only the row matters, and it is compared with the selected
-                // row rather than the new edit row.
-                if (((this.m_eSelectMode == eSelectMode.Select) && (this.m_nCellMoveY != this.m_nSelectPosY)))
-                {
-                    this.m_bCellMovingFlg = false;
-                    this.FcGrid_CellMoving_Call();
-                }
             }
             // The new position is stored only after the move event, so a handler still sees the
             // old edit position.
@@ -942,6 +935,16 @@ namespace DorvoZa.Control
             if (!(this.m_cGridData.nFrameFixedY < this.m_nSelectPosY))
             {
                 this.m_nSelectPosY = this.m_cGridData.nFrameFixedY + 1;
+            }
+            if (this.m_bCellMovingFlg)
+            {
+                // In row Select mode only the row matters: the new selected row is compared with
+                // the row of the last cell move.
+                if (((this.m_eSelectMode == eSelectMode.Select) && (this.m_nCellMoveY != this.m_nSelectPosY)))
+                {
+                    this.m_bCellMovingFlg = false;
+                    this.FcGrid_CellMoving_Call();
+                }
             }
         }
 

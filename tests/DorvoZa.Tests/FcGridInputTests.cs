@@ -535,5 +535,19 @@ namespace DorvoZa.Tests
                 Assert.Equal("2,2", Pos(grid));
             }
         }
+
+        [Fact]
+        public void CellMovingIsRaisedInSelectModeToo()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, null, FcGrid.eSelectMode.Select);
+                var got = new List<string>();
+                grid.FcGrid_CellMoving += (s, e) => got.Add("moving");
+                grid.FcGrid_CellMove += (s, e) => got.Add("move " + e.nPosY);
+                Press(grid, Keys.Down);
+                Assert.Equal(new[] { "moving", "move 2" }, got);
+            }
+        }
     }
 }
