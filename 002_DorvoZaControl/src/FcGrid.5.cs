@@ -102,6 +102,10 @@ namespace DorvoZa.Control
 		public void GridMakeAdd(int nAddYCount)
 		{
 			int nAheadYCount = m_cGridData.nYCount;
+			if (m_eSelectMode == eSelectMode.Edit)
+			{
+				GetControlData(m_nEditPosX, m_nEditPosY);
+			}
 
 			m_rectXY_Disp.X = -1;
 			m_rectXY_Disp.Y = -1;
@@ -142,7 +146,10 @@ namespace DorvoZa.Control
 					m_cGridData.CellDataCopy(X, nAheadYCount-1, X, Y);
 				}
 			}
+			// The editor still holds the cell it left, so the redraw must not write it into cell (1,1).
+			m_bRunningFlg = true;
 			DataClr(0, nAheadYCount + nAddYCount-1, m_cGridData.nXCount-1, nAheadYCount + nAddYCount-1);
+			m_bRunningFlg = false;
 		}
 
 		public void GridDisp(bool bScrollReset)
@@ -324,15 +331,12 @@ namespace DorvoZa.Control
 		}
 		
 		/// <summary>
-		/// X,Y to X2,Y2 are an inclusive range. The editor controls are reset as well, so a stale
-		/// value is not written back into a cleared cell.
+		/// X,Y to X2,Y2 are an inclusive range. The editor is reset when the edited cell is in the
+		/// range, so a stale value is not written back into a cleared cell.
 		/// </summary>
 		public void DataClr(Int32 X, Int32 Y, Int32 X2, Int32 Y2)
 		{
 			if (!fuc_memoryChk(X, Y, X2, Y2)) return;
-			CtrlTextBox.Text = "";
-			CtrlNumber.ValueNumberInt = 0;
-			CtrlDate.ValueNumberDate = 0;
 			for(int yy = Y; yy <= Y2; yy++)
 			{
 				for(int xx = X; xx <= X2; xx++)
@@ -370,13 +374,8 @@ namespace DorvoZa.Control
 			int yy, xx;
 			Rectangle rectAreaPos, rectAreaPos2;
 			fuc_GetArea(eArea, out rectAreaPos, out rectAreaPos2);
-			CtrlTextBox.Text = "";
-			CtrlNumber.ValueNumberInt = 0;
-			CtrlDate.ValueNumberDate = 0;
-			// m_bComboSelectFlg marks this reset as coming from code rather than from the user.
+			// m_bComboSelectFlg marks the resets below as coming from code rather than from the user.
 			m_bComboSelectFlg = true;
-			CtrlComboBox.SelectedIndex = -1;
-			m_bComboSelectFlg = false;
 			// Height and Width from fuc_GetArea are used as inclusive end indexes, not sizes.
 			// Cells inside the inner rectangle rectAreaPos2 are skipped.
 			for(yy = rectAreaPos.Y; yy <= rectAreaPos.Height; yy++)
@@ -412,6 +411,7 @@ namespace DorvoZa.Control
 					}
 				}
 			}
+			m_bComboSelectFlg = false;
 			// Clearing the data area resets every cursor position back to the first data cell.
 			if ((eArea == eGridArea.Data) || (eArea == eGridArea.Full))
 			{
@@ -444,12 +444,14 @@ namespace DorvoZa.Control
 			{
 				GetControlData(m_nEditPosX, m_nEditPosY);
 			}
+			m_bRunningFlg = true;
 			for(xx = yy; xx < m_cGridData.nXCount; xx++)
 			{
 				m_cGridData.setDataClr(xx, nY);
 			}
 			m_eScrollInner_Input = eScrollInner.None;
 			GridDisp_inner(false);
+			m_bRunningFlg = false;
 		}
 		
 		public void DataCopyY(int YFrom, int YTo, bool bHeadCopy)

@@ -549,5 +549,22 @@ namespace DorvoZa.Tests
                 Assert.Equal(new[] { "moving", "move 2" }, got);
             }
         }
+
+        [Fact]
+        public void ClearingOtherCellsKeepsTheEditedCellAndClearingItsRowClearsIt()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_ValueString(1, 1, "A"); g.SetCell_ValueNumber(2, 1, 5); });
+                Press(grid, Keys.Down);
+                Type(grid, "B");
+                grid.GridMakeAdd(2);                // back on (1,1)
+                grid.DataClr(1, 3, 2, 4);
+                grid.DataClr(FcGrid.eGridArea.LeftHead);
+                Assert.Equal("A B", grid.GetCell_ValueString(1, 1) + " " + grid.GetCell_ValueString(1, 2));
+                grid.DataClearY(1);
+                Assert.Equal(" ", grid.GetCell_ValueString(1, 1) + " " + grid.GetCell_ValueString(2, 1));
+            }
+        }
     }
 }
