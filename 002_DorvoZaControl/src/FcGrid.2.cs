@@ -150,7 +150,7 @@ namespace DorvoZa.Control
             if (m_bDispFlg == false) return;
 
             //最終スクロール値と等しい場合はスキップ
-            if (m_nScrollBarPos == e.NewValue) return;
+            if (hScrollBar.Value == e.NewValue) return;
 
             // Re-entrancy guard shared with the vertical bar: while either bar is redrawing,
             // events from the other are dropped too.
@@ -567,24 +567,8 @@ namespace DorvoZa.Control
         }
 
 
+        // An open editor passes its wheel messages on to the grid, so only the grid's handler scrolls.
         private void FcGrid_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-
-        private void CtrlTextBox_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlDate_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlCheckBox_MouseWheel(object sender, MouseEventArgs e)
-        {
-            MouseWheel_Sub(e.Delta);
-        }
-        private void CtrlNumber_MouseWheel(object sender, MouseEventArgs e)
         {
             MouseWheel_Sub(e.Delta);
         }

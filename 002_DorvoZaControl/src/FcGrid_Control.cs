@@ -77,8 +77,7 @@ namespace DorvoZa.Control
                         }
                         else
                         {
-                            if (cCell.nMaxLength > 0)
-                            {   CtrlTextBox.MaxLength = cCell.nMaxLength; }
+                            CtrlTextBox.MaxLength = cCell.nMaxLength;
                             CtrlTextBox.MaxByteLength = 65535;
                         }
                         CtrlTextBox.Select(0, 0);
@@ -446,6 +445,8 @@ namespace DorvoZa.Control
 
                     case eDataStyle.Date:       //日付型
                         decDbl = CtrlDate.ValueNumberDateTime;
+                        // A date the cell holds as yyyyMMdd goes back in that form while it has no time.
+                        if (decDbl % 1000000 == 0 && m_cGridData.getData(X, Y).Length == 8) decDbl /= 1000000;
                         bRet = m_cGridData.setData(X, Y, decDbl.ToString());
                         if (CtrlDate.ValueNumberDateTime > 0)
                         {

@@ -464,5 +464,100 @@ namespace DorvoZa.Tests
                 Assert.Equal(new[] { "moving 1,1", "move 1,2", "moving 1,2", "move 1,3", "moving 1,3", "move 1,4" }, got);
             }
         }
+
+        // ---- 5. Issue 12: editor values and limits, wheel, scroll bars, CellMoving, DataClr --
+
+        [Fact]
+        public void ADateStoredAsEightDigitsKeepsItsDateWhenTheEditorPassesOverIt()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_ValueDatetime(3, 2, new DateTime(2024, 3, 7)); g.SetCell_ValueString(3, 3, "20240308"); });
+                grid.GridInitStartInput();
+                grid.GridScroll(3, 1);
+                Type(grid, "20240315");
+                Press(grid, Keys.Down);
+                Assert.Equal("2024/03/07", Editor(grid).Text);
+                Press(grid, Keys.Down);
+                Assert.Equal("2024/03/08", Editor(grid).Text);
+                Assert.Equal(new DateTime(2024, 3, 7), grid.GetCell_ValueDatetime(3, 2));
+                Assert.Equal("2024/03/07", Data(grid).getDispData(3, 2));
+                Assert.Equal(new[] { 1 }, grid.GetGrid_DataInputRow);
+            }
+        }
+
+        [Fact]
+        public void ATextCellWithNoLimitTakesAnyLengthAfterALimitedOne()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetCell_TextMaxLength(1, 1, 4));
+                Press(grid, Keys.Down);
+                Type(grid, "abcdefgh");
+                Press(grid, Keys.Down);
+                Assert.Equal("abcdefgh", grid.GetCell_ValueString(1, 2));
+            }
+        }
+
+        [Fact]
+        public void OneWheelNotchOverAnOpenEditorMovesOneRow()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_MouseWheelPageScroll = false);
+                grid.GridScroll(2, 2);
+                Point s = grid.PointToScreen(Center(2, 2));
+                Send(Editor(grid), WM_MOUSEWHEEL, -120 << 16, (s.Y << 16) | s.X);
+                Assert.Equal("2,3", Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void AHorizontalBarClickRightAfterAVerticalOneIsNotDropped()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                var got = new List<string>();
+                grid.FcGrid_hScrollBarScroll += (s, e, e2) => got.Add("h " + e.Type);
+                VScrollBar v = grid.Controls.OfType<VScrollBar>().Single();
+                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
+                Click(v, new Point(v.Width / 2, v.Height - 5));
+                Click(h, new Point(h.Width - 5, h.Height / 2));
+                Assert.Equal(new[] { "h SmallIncrement" }, got);
+                Assert.Equal("2,2", Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void CellMovingIsRaisedInSelectModeToo()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, null, FcGrid.eSelectMode.Select);
+                var got = new List<string>();
+                grid.FcGrid_CellMoving += (s, e) => got.Add("moving");
+                grid.FcGrid_CellMove += (s, e) => got.Add("move " + e.nPosY);
+                Press(grid, Keys.Down);
+                Assert.Equal(new[] { "moving", "move 2" }, got);
+            }
+        }
+
+        [Fact]
+        public void ClearingOtherCellsKeepsTheEditedCellAndClearingItsRowClearsIt()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_ValueString(1, 1, "A"); g.SetCell_ValueNumber(2, 1, 5); });
+                Press(grid, Keys.Down);
+                Type(grid, "B");
+                grid.GridMakeAdd(2);                // back on (1,1)
+                grid.DataClr(1, 3, 2, 4);
+                grid.DataClr(FcGrid.eGridArea.LeftHead);
+                Assert.Equal("A B", grid.GetCell_ValueString(1, 1) + " " + grid.GetCell_ValueString(1, 2));
+                grid.DataClearY(1);
+                Assert.Equal(" ", grid.GetCell_ValueString(1, 1) + " " + grid.GetCell_ValueString(2, 1));
+            }
+        }
     }
 }
