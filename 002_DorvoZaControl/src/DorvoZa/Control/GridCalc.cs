@@ -9,14 +9,12 @@ namespace DorvoZa.Control
     {
         public int nOutX;
         public int nOutY;
-        public string strCalcText;
         public List<GridCalc_Sub> lst_nCalcSubData = new List<GridCalc_Sub>();
 
         public GridCalc(int nOutX, int nOutY, string strCalcText)
         {
             this.nOutX = nOutX;
             this.nOutY = nOutY;
-            this.strCalcText = strCalcText;
         }
     }
 
