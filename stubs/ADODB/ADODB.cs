@@ -17,7 +17,7 @@ namespace ADODB
     public interface _Connection
     {
         int State { get; }
-        void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1);
+        void Open(string ConnectionString);
         void Close();
         int BeginTrans();
         void CommitTrans();
@@ -37,7 +37,7 @@ namespace ADODB
         }
 
         /// <summary>Opens the provider named by "Provider=" with the rest of the string.</summary>
-        public void Open(string ConnectionString = "", string UserID = "", string Password = "", int Options = -1)
+        public void Open(string ConnectionString)
         {
             DbConnectionStringBuilder cBuilder = new DbConnectionStringBuilder();
             cBuilder.ConnectionString = ConnectionString;
@@ -181,7 +181,7 @@ namespace ADODB
             get
             {
                 int nCol = ColumnIndex((string)Index);
-                if (nCol < 0 || EOF || m_nPos < 0) throw new ArgumentException("Item cannot be found: " + Index);
+                if (nCol < 0) throw new ArgumentException("Item cannot be found: " + Index);
                 return new FieldValue { Value = m_lstRows[m_nPos][nCol] };
             }
         }
