@@ -155,18 +155,6 @@ namespace DorvoZa.Control
                 this.Invalidate();
             }
         }
-
-        /// <summary>
-        /// 印刷に使うPrintDocument(プリンタ設定・PrintController用)
-        /// </summary>
-        [Browsable( false ), DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
-        public PrintDocument FC_PrintDocument
-        {
-            get
-            {
-                return m_PrintDocument;
-            }
-        }
         #endregion
 
         #region メソッド
@@ -206,7 +194,7 @@ namespace DorvoZa.Control
         }
 
         /// <summary>
-        /// 画像をFC_PrintDocumentで印刷します。
+        /// 画像を印刷します。
         /// </summary>
         /// <returns>印刷成否</returns>
         public bool PrintImage()
