@@ -1,18 +1,15 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 using DorvoZa.Control;
 
 namespace Example
 {
     public partial class MainForm
     {
-        private FcGrid grid;
-
         /// <summary>A grid below the date control: one column of each data style, a few rows.</summary>
         private void AddGrid()
         {
-            grid = new FcGrid();
+            FcGrid grid = new FcGrid();
             grid.Location = new Point(10, 360);
             grid.Size = new Size(620, 220);
             Controls.Add(grid);
@@ -21,24 +18,13 @@ namespace Example
             grid.SetGrid_YCount = 8;
             grid.SetGrid_XWidth = "40,120,90,110,50,100,80";
             grid.SetGrid_YHeight = "24,22,22,22,22,22,22,22,22";
-            grid.SetGrid_FrameFixedX = 0;
-            grid.SetGrid_FrameFixedY = 0;
-            grid.SetGrid_Margin = new Padding(2);
-            grid.SetGrid_LineColor = Color.DarkGray;
-            grid.SetGrid_LineWidth = 1;
-            grid.SetGrid_ColorPattern = 2;
-            grid.SetGrid_DefaultFontName = "Sans";
-            grid.SetGrid_DefaultFontSize = 9F;
-            grid.SetGrid_ComboPatternCount = 1;
             grid.GridMake();
 
             string[] head = { "", "Text", "Number", "Date", "Check", "Combo", "Button" };
             for (int x = 1; x <= 6; x++) grid.SetCell_ValueString(x, 0, head[x]);
-            for (int y = 1; y <= 8; y++) grid.SetCell_ValueString(0, y, y.ToString());
             grid.SetComboPattern(1, new[] { "Red", "Green", "Blue" });
             grid.SetCell_DataStyle(1, 1, 1, 8, FcGrid.eDataStyle.Text);
             grid.SetCell_DataStyle(2, 1, 2, 8, FcGrid.eDataStyle.Number);
-            grid.SetCell_CustomFormat(2, 1, 2, 8, "#,##0");
             grid.SetCell_DataStyle(3, 1, 3, 8, FcGrid.eDataStyle.Date);
             grid.SetCell_DataStyle(4, 1, 4, 8, FcGrid.eDataStyle.CheckBox);
             grid.SetCell_DataStyleCombo(5, 1, 5, 8, 1);

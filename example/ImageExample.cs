@@ -21,9 +21,7 @@ namespace Example
             DorvoZa.Control.FcImage image = new DorvoZa.Control.FcImage();
             image.Location = new Point(10, 50);
             image.Size = new Size(400, 300);
-            image.BackColor = Color.Gray;
             image.OpenImageFile(path);
-            image.FC_Zoom = 200;
             Controls.Add(image);
         }
     }

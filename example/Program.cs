@@ -10,11 +10,9 @@ namespace Example
         public MainForm()
         {
             Text = "DorvoZa example";
-            Width = 900; Height = 700;
+            Size = new System.Drawing.Size(900, 700);
             FcDateCtl date = new FcDateCtl();
             date.Location = new System.Drawing.Point(10, 10);
-            date.FC_DateFormat = DorvoZa.Control.FcDate.eDateFromat.DateYMD_Model1;
-            date.FC_CalendarBtn = true;
             Controls.Add(date);
             AddGrid();
             AddImageExample();
