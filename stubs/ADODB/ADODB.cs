@@ -216,7 +216,6 @@ namespace ADODB
                     }
                     m_lstRows[j + 1] = objRow;
                 }
-                m_nPos = 0;
             }
         }
 
