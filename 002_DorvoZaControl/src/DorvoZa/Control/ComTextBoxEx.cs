@@ -10,9 +10,7 @@ namespace DorvoZa.Control
     /// </summary>
     public class ComTextBoxEx : TextBox
     {
-        /// <summary>バイト数計算用エンコード</summary>
         private static readonly Encoding m_cEncoding = Encoding.GetEncoding("Shift_JIS");
-        /// <summary>入力可能な最大バイト数</summary>
         private int m_nMaxByteLength = 65535;
         /// <summary>最後に受け付けた文字列(超過時の戻し先)</summary>
         private string m_strLastText = string.Empty;

@@ -11,7 +11,6 @@ namespace DorvoZa.Control
     /// </summary>
     public class FcNumber : TextBox
     {
-        /// <summary>マイナス値の文字色</summary>
         public enum eMinusColor : int { Standard = 0, Black = 1, Red = 2 }
         /// <summary>マイナス値の符号(Standard は符号を付けない)</summary>
         public enum eMinusSymbol : int { Standard = 0, Sign = 1, UpSanKaku = 2 }
