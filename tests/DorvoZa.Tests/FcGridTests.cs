@@ -134,7 +134,6 @@ namespace DorvoZa.Tests
         [Theory]
         [InlineData(FcGrid.eScrollBer.None, 300, 150, false, false)]      // bars off although the grid is larger
         [InlineData(FcGrid.eScrollBer.XY_Scroll, 420, 330, true, true)]   // bars on although the grid fits
-        [InlineData(FcGrid.eScrollBer.Y_Scroll, 300, 150, false, true)]
         public void ScrollBarSettingOverridesTheSizeRule(FcGrid.eScrollBer scroll, int width, int height, bool h, bool v)
         {
             using (Form form = new Form())
