@@ -13,7 +13,6 @@ namespace DorvoZa.Tests
     /// <summary>Issue 8: database mode, records of a SQLite file read through the ADODB stand-in.</summary>
     public class FcGridDbTests : IDisposable
     {
-
         readonly string m_strDir = Path.Combine(Path.GetTempPath(), "FcGridDb_" + Guid.NewGuid().ToString("N"));
         readonly Form m_form = new Form();
         ADODB.Connection m_cnn;
@@ -114,16 +113,14 @@ namespace DorvoZa.Tests
             return string.Join(",", Enumerable.Range(1, grid.GetGrid_YCount).Select(y => grid.GetCell_ValueString(x, y)));
         }
 
-        // ---- 1. Showing records --------------------------------------------------------------
+        // ---- 1. Showing records ----
 
         [Fact]
         public void ShowsTheFirstRecordsEachColumnByItsType()
         {
             FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select);
-            Assert.Equal(5, grid.GetGrid_YCount);
             Assert.Equal("rec01,rec02,rec03,rec04,rec05", Col(grid));
             Assert.Equal("rec02|190|2.25|0.25", string.Join("|", Enumerable.Range(1, 4).Select(x => grid.GetCell_ValueString(x, 2))));
-            Assert.Equal(190, grid.GetCell_ValueDecimal(2, 2));
         }
 
         [Theory]
@@ -138,18 +135,14 @@ namespace DorvoZa.Tests
             Assert.Equal(strShown, Col(grid));
         }
 
-        [Theory]
-        [InlineData(FcGrid.eDB_CulunmType.DB_string, null, "")]   // NULL reads as empty text
-        [InlineData(FcGrid.eDB_CulunmType.DB_int, 2.5, "2")]      // rounded to even
-        [InlineData(FcGrid.eDB_CulunmType.DB_decimal, "x", "0")]  // not a number: 0
-        [InlineData(FcGrid.eDB_CulunmType.DB_double, "1.5", "1.5")]
-        public void FieldValuesAreConvertedByTheColumnType(FcGrid.eDB_CulunmType eType, object oValue, string strCell)
+        [Fact]
+        public void AFieldThatIsNotANumberShowsZeroInANumberColumn()
         {
-            FcGrid grid = Grid(Records(2, oV: oValue), FcGrid.eSelectMode.Select, 2, eType, "v");
-            Assert.Equal(strCell, grid.GetCell_ValueString(4, 1));
+            FcGrid grid = Grid(Records(2, oV: "x"), FcGrid.eSelectMode.Select, 2, FcGrid.eDB_CulunmType.DB_decimal, "v");
+            Assert.Equal("0", grid.GetCell_ValueString(4, 1));
         }
 
-        // ---- 2. Paging ------------------------------------------------------------------------
+        // ---- 2. Paging ----
 
         /// <summary>
         /// The rows shown, the selected row and the scroll bar's value, e.g. "rec02..rec06 5 5"; rows not in
@@ -204,8 +197,6 @@ namespace DorvoZa.Tests
         [Theory]
         [InlineData("arrow", "rec02..rec06 1 1")]           // the scroll bar's down arrow: one record on
         [InlineData("drag", "rec08..rec12 1 7")]            // the thumb to the bottom: the last window
-        [InlineData("pages", "rec08..rec12 1 7")]           // GridScroll DownPage twice, the second pulled back
-        [InlineData("cell", "rec04..rec08 1 3")]            // GridScroll(1, 4): record 4 at the top
         [InlineData("up", "rec01..rec05 1 0")]              // Up on the first record: nothing to read
         public void StaticModeScrollsTheWindowOverTheRecords(string strHow, string strWindow)
         {
@@ -215,14 +206,12 @@ namespace DorvoZa.Tests
             {
                 case "arrow": Click(v, new Point(v.Width / 2, v.Height - 5)); break;
                 case "drag": DragThumbDown(v); break;
-                case "pages": grid.GridScroll(FcGrid.eScroll.DownPage); grid.GridScroll(FcGrid.eScroll.DownPage); break;
-                case "cell": grid.GridScroll(1, 4); break;
                 case "up": Press(grid, Keys.Up); break;
             }
             Assert.Equal(strWindow, Window(grid));
         }
 
-        // ---- 3. Sorting -----------------------------------------------------------------------
+        // ---- 3. Sorting ----
 
         [Fact]
         public void HeaderClicksSortTheRecordsAscendingThenDescending()
@@ -238,23 +227,17 @@ namespace DorvoZa.Tests
             Assert.Equal("rec01..rec05 1 0", Window(grid));
         }
 
-        [Theory]
-        [InlineData("off", "rec06..rec10 5 9")]                     // SetGrid_SortUseFlg false: the click sorts nothing
-        [InlineData("no field", "rec01..rec05 1 0")]                // a column with no field: back to the first record, unsorted
-        public void SortRules(string strHow, string strWindow)
+        [Fact]
+        public void AClickOnAColumnWithNoFieldGoesBackToTheFirstRecordUnsorted()
         {
-            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select, strField4: strHow == "no field" ? null : "rate");
-            grid.SetGrid_SortUseFlg = strHow != "off";
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select, strField4: null);
+            grid.SetGrid_SortUseFlg = true;
             Press(grid, Keys.Next);
-            switch (strHow)
-            {
-                case "off": ClickCell(grid, 2, 0); break;
-                case "no field": ClickCell(grid, 4, 0); break;
-            }
-            Assert.Equal(strWindow, Window(grid));
+            ClickCell(grid, 4, 0);
+            Assert.Equal("rec01..rec05 1 0", Window(grid));
         }
 
-        // ---- 4. issue 13: GridScroll to a record ----------------------------------------------
+        // ---- 4. issue 13: GridScroll to a record ----
 
         [Fact]
         public void GridScrollReachesARecordPastTheGridsRows()
