@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
@@ -13,11 +12,9 @@ namespace DorvoZa.Tests
     using Control = System.Windows.Forms.Control;
     using FcDate = DorvoZa.Control.FcDate;
 
-    // Issue 6: editing cells, keys, mouse and scrolling, select modes. Keys and clicks are window
-    // messages handed to the control as the message loop does (PreProcessMessage, then WndProc).
+    // Issue 6: editing cells, keys, mouse and scrolling, select modes.
     public class FcGridInputTests
     {
-
         // Columns 1..7: Text, Number (#,##0), Date, CheckBox, ComboBox, Static, Button; 30 rows.
         // Column 0 is 35 px wide, the others 65 (60 + margins + line); every row is 23 px high,
         // so unscrolled cell (x, y) starts at (35 + 65 * (x - 1), 23 * y); columns 1..4 and rows 1..9
@@ -59,11 +56,6 @@ namespace DorvoZa.Tests
 
         static Point Center(int x, int y) { return new Point(35 + 65 * (x - 1) + 32, 23 * y + 11); }
 
-        static FcGridData Data(FcGrid grid)
-        {
-            return (FcGridData)typeof(FcGrid).GetField("m_cGridData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
-        }
-
         // The editor shown over the current cell (the grid parks unused editors at 1 x 1 px).
         static Control Editor(FcGrid grid)
         {
@@ -80,7 +72,7 @@ namespace DorvoZa.Tests
         }
         static string Pos(FcGrid grid) { return grid.GetGrid_X + "," + grid.GetGrid_Y; }
 
-        // ---- 1. Editing -------------------------------------------------------------------
+        // ---- 1. Editing ----
 
         [Fact]
         public void TypedValuesAreStoredShownFormattedAndReportedAsChanges()
@@ -107,9 +99,9 @@ namespace DorvoZa.Tests
                 Press(grid, Keys.Enter);            // the check box is left as it was
                 Assert.Equal("abc", grid.GetCell_ValueString(1, 1));
                 Assert.Equal(1234, grid.GetCell_ValueInt(2, 1));
-                Assert.Equal("1,234", Data(grid).getDispData(2, 1));
+                Assert.Equal("1,234", grid.GetCell_ValueComboName(2, 1));     // the display text
                 Assert.Equal(new DateTime(2024, 3, 15), grid.GetCell_ValueDatetime(3, 1));
-                Assert.Equal("2024/03/15", Data(grid).getDispData(3, 1));
+                Assert.Equal("2024/03/15", grid.GetCell_ValueComboName(3, 1));
                 Assert.Equal(new[] { "1,1>2,1 True", "2,1>3,1 True", "3,1>4,1 True", "4,1>5,1 False" },
                     moves.Select(e => e.nOldPosX + "," + e.nOldPosY + ">" + e.nPosX + "," + e.nPosY + " " + e.bCellChange));
             }
@@ -143,7 +135,7 @@ namespace DorvoZa.Tests
         [Theory]
         [InlineData(false, "abcdef", "abcd")]    // 4 characters
         [InlineData(true, "あいう", "あい")]      // 4 Shift_JIS bytes
-        public void TextMaxLengthCountsCharactersOrBytes(bool bytes, string typed, string kept)
+        public void TextMaxLengthCountsCharactersOrBytesAndACellWithNoLimitTakesAnyLength(bool bytes, string typed, string kept)
         {
             using (Form form = new Form())
             {
@@ -151,6 +143,9 @@ namespace DorvoZa.Tests
                 Type(grid, typed);
                 Press(grid, Keys.Down);
                 Assert.Equal(kept, grid.GetCell_ValueString(1, 1));
+                Type(grid, "abcdefgh");
+                Press(grid, Keys.Down);
+                Assert.Equal("abcdefgh", grid.GetCell_ValueString(1, 2));
             }
         }
 
@@ -203,7 +198,7 @@ namespace DorvoZa.Tests
             }
         }
 
-        // ---- 2. Keyboard ------------------------------------------------------------------
+        // ---- 2. Keyboard ----
 
         [Fact]
         public void ArrowsAndPagesMoveTheCellAndTheHostSeesEachKey()
@@ -290,7 +285,7 @@ namespace DorvoZa.Tests
             }
         }
 
-        // ---- 3. Mouse and scrolling -------------------------------------------------------
+        // ---- 3. Mouse and scrolling ----
 
         [Fact]
         public void ClickingACellMakesItCurrentAndRaisesTheClickEvents()
@@ -322,26 +317,6 @@ namespace DorvoZa.Tests
                 Wheel(grid, 120);
                 Wheel(grid, 120);
                 Assert.Equal(up, Pos(grid));
-            }
-        }
-
-        [Fact]
-        public void ScrollBarClicksScrollAndRaiseTheScrollEvents()
-        {
-            using (Form form = new Form())
-            {
-                FcGrid grid = MakeGrid(form);
-                var got = new List<string>();
-                grid.FcGrid_vScrollBarScroll += (s, e, e2) => got.Add("v " + e.Type);
-                grid.FcGrid_hScrollBarScroll += (s, e, e2) => got.Add("h " + e.Type);
-                grid.FcGrid_Scroll += (s, e) => got.Add("scroll " + e.nTopLeftX + "," + e.nTopLeftY);
-                VScrollBar v = grid.Controls.OfType<VScrollBar>().Single();
-                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
-                Click(h, new Point(h.Width - 5, h.Height / 2));     // the arrow buttons
-                Click(v, new Point(v.Width / 2, v.Height - 5));
-                // In Edit mode a bar step moves the current cell, which is still in view.
-                Assert.Equal(new[] { "h SmallIncrement", "v SmallIncrement" }, got);
-                Assert.Equal("2,2", Pos(grid));
             }
         }
 
@@ -401,7 +376,7 @@ namespace DorvoZa.Tests
             }
         }
 
-        // ---- 4. Select modes --------------------------------------------------------------
+        // ---- 4. Select modes ----
 
         [Fact]
         public void SelectModeSelectsWholeRowsAndMultiSelectTogglesThem()
@@ -465,7 +440,7 @@ namespace DorvoZa.Tests
             }
         }
 
-        // ---- 5. Issue 12: editor values and limits, wheel, scroll bars, CellMoving, DataClr --
+        // ---- 5. Issue 12: dates in the editor, wheel, scroll bars, CellMoving, DataClr ----
 
         [Fact]
         public void ADateStoredAsEightDigitsKeepsItsDateWhenTheEditorPassesOverIt()
@@ -481,21 +456,8 @@ namespace DorvoZa.Tests
                 Press(grid, Keys.Down);
                 Assert.Equal("2024/03/08", Editor(grid).Text);
                 Assert.Equal(new DateTime(2024, 3, 7), grid.GetCell_ValueDatetime(3, 2));
-                Assert.Equal("2024/03/07", Data(grid).getDispData(3, 2));
+                Assert.Equal("2024/03/07", grid.GetCell_ValueComboName(3, 2));
                 Assert.Equal(new[] { 1 }, grid.GetGrid_DataInputRow);
-            }
-        }
-
-        [Fact]
-        public void ATextCellWithNoLimitTakesAnyLengthAfterALimitedOne()
-        {
-            using (Form form = new Form())
-            {
-                FcGrid grid = MakeGrid(form, g => g.SetCell_TextMaxLength(1, 1, 4));
-                Press(grid, Keys.Down);
-                Type(grid, "abcdefgh");
-                Press(grid, Keys.Down);
-                Assert.Equal("abcdefgh", grid.GetCell_ValueString(1, 2));
             }
         }
 
@@ -513,18 +475,21 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
-        public void AHorizontalBarClickRightAfterAVerticalOneIsNotDropped()
+        public void ScrollBarClicksRaiseTheirEventsAndAHorizontalOneRightAfterAVerticalOneIsNotDropped()
         {
             using (Form form = new Form())
             {
                 FcGrid grid = MakeGrid(form);
                 var got = new List<string>();
+                grid.FcGrid_vScrollBarScroll += (s, e, e2) => got.Add("v " + e.Type);
                 grid.FcGrid_hScrollBarScroll += (s, e, e2) => got.Add("h " + e.Type);
+                grid.FcGrid_Scroll += (s, e) => got.Add("scroll " + e.nTopLeftX + "," + e.nTopLeftY);
                 VScrollBar v = grid.Controls.OfType<VScrollBar>().Single();
                 HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
-                Click(v, new Point(v.Width / 2, v.Height - 5));
+                Click(v, new Point(v.Width / 2, v.Height - 5));     // the arrow buttons
                 Click(h, new Point(h.Width - 5, h.Height / 2));
-                Assert.Equal(new[] { "h SmallIncrement" }, got);
+                // In Edit mode a bar step moves the current cell, which is still in view.
+                Assert.Equal(new[] { "v SmallIncrement", "h SmallIncrement" }, got);
                 Assert.Equal("2,2", Pos(grid));
             }
         }
