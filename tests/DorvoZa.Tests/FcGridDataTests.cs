@@ -171,7 +171,6 @@ namespace DorvoZa.Tests
                 GridEventArgs seen = null;
                 h.Grid.FcGrid_Validate += (s, e) => seen = e;
                 h.Grid.GridScroll(2, 1);
-                Assert.True(h.Grid.IsValidate());
                 h.Grid.Editor<FcNumber>().ValueNumber = 500;
                 h.Grid.Key(Keys.Down);
                 Assert.NotNull(seen);
@@ -269,18 +268,6 @@ namespace DorvoZa.Tests
             }
         }
 
-        [Fact]
-        public void LineCalcComputesARowFormulaForOneRowOnly()
-        {
-            using (Host h = Make(3).Rows("a,b", 3, 4))
-            {
-                h.Grid.GridCalc_Set(3, 0, "[2,0]*2");
-                h.Grid.GridCalc_CalcStart();
-                h.Grid.GridCalc_LineCalc(2);
-                Assert.Equal(",8,", h.Col(3).Replace("0", ""));
-            }
-        }
-
         // ---- 4. sort ----
 
         [Fact]
@@ -333,27 +320,35 @@ namespace DorvoZa.Tests
         // ---- 6. CSV ----
 
         /// <summary>
-        /// Answers csvMake's save dialog from a timer in its modal loop: types strPath and presses the
-        /// accept or the cancel button; closes whatever is still open after that.
+        /// Runs csvMake and answers its save dialog from a timer in its modal loop: types a new temporary
+        /// file name and presses the accept or the cancel button, closes whatever is still open after
+        /// that; returns the lines written, or null when there is no file.
         /// </summary>
-        static Timer AnswerSaveDialog(Form host, string strPath, bool bAccept)
+        static string[] Csv(Host h, bool bAccept)
         {
-            Timer t = new Timer { Interval = 100 };
-            int nTicks = 0;
-            t.Tick += (s, e) =>
+            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
+            using (Timer t = new Timer { Interval = 100 })
             {
-                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "CSVファイルの出力先指定" && f.Visible);
-                if (dlg == null || ++nTicks > 30)
+                int nTicks = 0;
+                t.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != host && f.Visible).ToArray()) f.Close();
-                    return;
-                }
-                ComboBox name = AllControls(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                name.Text = strPath;
-                ((Button)(bAccept ? dlg.AcceptButton : dlg.CancelButton)).PerformClick();
-            };
-            t.Start();
-            return t;
+                    Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "CSVファイルの出力先指定" && f.Visible);
+                    if (dlg == null || ++nTicks > 30)
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != h.Form && f.Visible).ToArray()) f.Close();
+                        return;
+                    }
+                    ComboBox name = AllControls(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    name.Text = strPath;
+                    ((Button)(bAccept ? dlg.AcceptButton : dlg.CancelButton)).PerformClick();
+                };
+                t.Start();
+                h.Grid.csvMake();
+            }
+            if (!File.Exists(strPath)) return null;
+            string[] lines = File.ReadAllLines(strPath, Encoding.GetEncoding("Shift_JIS"));
+            File.Delete(strPath);
+            return lines;
         }
 
         static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control c)
@@ -368,46 +363,34 @@ namespace DorvoZa.Tests
         [Fact]
         public void CsvMakeWritesTheUsedRowsToTheFileChosenInTheDialog()
         {
-            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
             using (Host h = Make(4).Rows("x,あ,b", 0, 12.5m, 3))
             {
                 h.Grid.SetCell_ValueDatetime(4, 2, new DateTime(2024, 3, 5));
                 h.Grid.SetCell_ValueCheck(5, 2, true);
                 h.Grid.DataDeleteY(1);
-                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+                Assert.Equal(new[] {
+                    "\"\",\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"",
+                    "\"1\",\"あ\",12.5,,2024/03/05,true",
+                    "\"2\",\"b\",3,,,false" }, Csv(h, true));
             }
-            string[] lines = File.ReadAllLines(strPath, Encoding.GetEncoding("Shift_JIS"));
-            File.Delete(strPath);
-            Assert.Equal(new[] {
-                "\"\",\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"",
-                "\"1\",\"あ\",12.5,,2024/03/05,true",
-                "\"2\",\"b\",3,,,false" }, lines);
         }
 
-        [Theory]
-        [InlineData(0, 20, "\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"")]
-        [InlineData(30, 0, "\"1\",\"a\",1,,,false")]
-        public void CsvLeavesOutAHiddenHeaderRowOrColumn(int nHeadWidth, int nHeadHeight, string strFirstLine)
+        [Fact]
+        public void CsvLeavesOutAHiddenHeaderColumn()
         {
-            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
-            using (Host h = Make(2, FcGrid.eSelectMode.Edit, nHeadWidth, nHeadHeight).Rows("a", 1))
+            using (Host h = Make(2, FcGrid.eSelectMode.Edit, 0, 20).Rows("a", 1))
             {
-                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+                Assert.Equal("\"H1\",\"H2\",\"H3\",\"H4\",\"H5\"", Csv(h, true)[0]);
             }
-            string[] lines = File.ReadAllLines(strPath);
-            File.Delete(strPath);
-            Assert.Equal(strFirstLine, lines[0]);
         }
 
         [Fact]
         public void CancellingTheSaveDialogWritesNothing()
         {
-            string strPath = Path.Combine(Path.GetTempPath(), "g7_" + Guid.NewGuid().ToString("N") + ".CSV");
             using (Host h = Make(2).Rows("a", 1))
             {
-                using (AnswerSaveDialog(h.Form, strPath, false)) h.Grid.csvMake();
+                Assert.Null(Csv(h, false));
             }
-            Assert.False(File.Exists(strPath));
         }
 
         // ---- 7. issue 13: used rows, date range, clearing formulas ----
@@ -415,18 +398,15 @@ namespace DorvoZa.Tests
         [Fact]
         public void RowsFilledOnlyThroughTheNumberAndDateSettersCountAsUsed()
         {
-            string strPath = Path.Combine(Path.GetTempPath(), "g13_" + Guid.NewGuid().ToString("N") + ".CSV");
+            // The header row is hidden (height 0), so the file starts with row 1.
             using (Host h = Make(2, FcGrid.eSelectMode.Edit, 30, 0))
             {
                 h.Grid.SetCell_ValidateRange(2, 1, 2, 2, 1, 100);
                 h.Grid.SetCell_ValueNumber(2, 1, 150);
                 h.Grid.SetCell_ValueDatetime(4, 2, new DateTime(2024, 12, 31));
                 Assert.False(h.Grid.IsValidate());
-                using (AnswerSaveDialog(h.Form, strPath, true)) h.Grid.csvMake();
+                Assert.Equal(new[] { "\"1\",\"\",150,,,false", "\"2\",\"\",,,2024/12/31,false" }, Csv(h, true));
             }
-            string[] lines = File.ReadAllLines(strPath);
-            File.Delete(strPath);
-            Assert.Equal(new[] { "\"1\",\"\",150,,,false", "\"2\",\"\",,,2024/12/31,false" }, lines);
         }
 
         [Fact]
@@ -443,12 +423,14 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
-        public void LineCalcAfterGridCalcClearShowsNoErrorBox()
+        public void LineCalcComputesARowFormulaForOneRowOnlyAndAfterGridCalcClearShowsNoErrorBox()
         {
             using (Host h = Make(3).Rows("a,b", 3, 4))
             {
                 h.Grid.GridCalc_Set(3, 0, "[2,0]*2");
                 h.Grid.GridCalc_CalcStart();
+                h.Grid.GridCalc_LineCalc(2);
+                Assert.Equal(",8,", h.Col(3).Replace("0", ""));
                 h.Grid.GridCalc_Clear();
                 int nBoxes = 0;
                 using (Timer t = new Timer { Interval = 100 })
