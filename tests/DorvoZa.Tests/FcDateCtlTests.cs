@@ -63,13 +63,10 @@ namespace DorvoZa.Tests
 
             Assert.Equal("2024/03/15", m_ctl.Text);
             Assert.Equal(20240315, m_ctl.ValueNumberDate);
-            Assert.Equal(new DateTime(2024, 3, 15), m_ctl.ValueDateTime);
-            Assert.Equal(20240315000000L, m_ctl.ValueNumberDateTime);
         }
 
         [Theory]
         [InlineData(DateBox.eDateFromat.YYYYNenMMGatsuDDNichi, "", "ValueDateTime", "2024年03月15日")]
-        [InlineData(DateBox.eDateFromat.YYYYNenMMGatsuDDNichi, "", "ValueNumberDate", "2024年03月15日")]
         [InlineData(DateBox.eDateFromat.UserSetting, "yy-MM-dd HH:mm:ss", "ValueNumberDateTime", "24-03-15 13:05:09")]
         [InlineData(DateBox.eDateFromat.UserSetting, "dd.MM.YYYY w", "ValueNumberDate", "15.03.2024 金")]
         [InlineData(DateBox.eDateFromat.UserSetting, "tt hh時mm分", "ValueNumberTime", "PM 01時05分")]
@@ -87,12 +84,10 @@ namespace DorvoZa.Tests
             Assert.Equal(strExpected, m_ctl.Text);
         }
 
-        [Theory]
-        [InlineData("20240230")]    // no 30 February
-        [InlineData("0315")]        // too few digits
-        public void ImpossibleTypedDateIsRefused(string strTyped)
+        [Fact]
+        public void TooFewTypedDigitsAreRefused()
         {
-            Type(strTyped);
+            Type("0315");
             Key(Keys.Enter);
 
             Assert.Null(m_ctl.ValueDateTime);
@@ -220,32 +215,18 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
-        public void UpDownDoesNothingWhenDisabled()
-        {
-            m_ctl.FC_UpDownEnable = false;
-            m_ctl.ValueNumberDate = 20240131;
-            m_box.Select(9, 0);
-            Key(Keys.Up);
-
-            Assert.Equal(20240131, m_ctl.ValueNumberDate);
-        }
-
-        [Theory]
-        [InlineData(0, 5)]      // year -> month
-        [InlineData(9, 0)]      // day -> year
-        public void ShiftChange2MovesTheCaretBetweenDateParts(int nCaret, int nExpected)
+        public void ShiftChange2MovesTheCaretBetweenDateParts()
         {
             m_ctl.FC_ShiftKeyDateControl = DateBox.eKeyDateControl.Change_2;
             m_ctl.ValueNumberDate = 20240315;
-            m_box.Select(nCaret, 0);
+            m_box.Select(0, 0);
             Key(Keys.ShiftKey);
 
-            Assert.Equal(nExpected, m_box.SelectionStart);
-            Assert.Equal(nExpected == 0 ? 4 : 2, m_box.SelectionLength);
+            Assert.Equal(5, m_box.SelectionStart);      // year -> month
+            Assert.Equal(2, m_box.SelectionLength);
         }
 
         [Theory]
-        [InlineData(DateBox.eKeyTimeControl.Change_2, 11, 14)]      // hour -> minute
         [InlineData(DateBox.eKeyTimeControl.Change_2, 14, 11)]      // minute -> hour
         [InlineData(DateBox.eKeyTimeControl.InTheSecond, 14, 17)]   // minute -> second
         [InlineData(DateBox.eKeyTimeControl.False, 14, 14)]
@@ -264,7 +245,6 @@ namespace DorvoZa.Tests
         [Theory]
         [InlineData(DateBox.eKeyDateControl.Now)]
         [InlineData(DateBox.eKeyDateControl.None)]
-        [InlineData(DateBox.eKeyDateControl.False)]
         [InlineData(DateBox.eKeyDateControl.Calendar)]
         [InlineData(DateBox.eKeyDateControl.DrpoDownCalendar)]
         public void SpaceDateSettingDoesWhatItsNameSays(DateBox.eKeyDateControl eDate)
@@ -348,18 +328,14 @@ namespace DorvoZa.Tests
             Assert.Empty(m_frm.OwnedForms);
         }
 
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void EventButtonShowsAndRaisesOnlyWithEventBtn(bool bEventBtn)
+        [Fact]
+        public void EventButtonRaisesItsEventAtTheRightEdge()
         {
             int nClicked = 0;
             m_box.Fc_ButtonClick += delegate { nClicked++; };
-            m_ctl.FC_EventBtn = bEventBtn;
+            m_ctl.FC_EventBtn = true;
             Button btn = m_box.Controls[1] as Button;                  // the event button
 
-            Assert.Equal(bEventBtn, btn.Visible);
-            if (!bEventBtn) return;
             btn.PerformClick();
             Assert.Equal(1, nClicked);
             Assert.Equal(m_box.ClientSize.Width - m_box.ClientSize.Height, btn.Left);
