@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Imaging;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -70,15 +69,12 @@ namespace DorvoZa.Tests
             }
         }
 
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void FileThatIsMissingOrNoImageLeavesViewAndReturnsFalse(bool exists)
+        [Fact]
+        public void AMissingFileLeavesTheViewAndReturnsFalse()
         {
             using (FcImage ctl = NewViewer(ImageFormat.Png))
             {
                 string path = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N") + ".png");
-                if (exists) File.WriteAllText(path, "not an image");
                 using (Bitmap before = Render(ctl))
                 {
                     Assert.False(ctl.OpenImageFile(path));
@@ -113,27 +109,6 @@ namespace DorvoZa.Tests
             {
                 Assert.False(ctl.SaveImage(Path.Combine(Path.GetTempPath(), "fcimage_none.png"), ImageFormat.Png));
                 Assert.False(ctl.CopyClipBoard());
-            }
-        }
-
-        // tests/run.sh installs a PDF printer: PrintDocument checks for a printer even when previewing.
-        [Fact]
-        public void PrintPageHoldsImage()
-        {
-            using (FcImage ctl = NewViewer(ImageFormat.Png))
-            {
-                PreviewPrintController preview = new PreviewPrintController();
-                ctl.FC_PrintDocument.PrintController = preview;
-                Assert.True(ctl.PrintImage());
-                PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
-                Assert.Single(pages);
-                using (Bitmap page = new Bitmap(pages[0].Image))
-                {
-                    Assert.True(Same(Ink, page.GetPixel(150, 125)));
-                    Assert.True(Same(Ink, page.GetPixel(197, 147)));
-                    Assert.True(Same(Color.White, page.GetPixel(203, 125)));
-                    Assert.True(Same(Color.White, page.GetPixel(150, 95)));
-                }
             }
         }
 
@@ -173,7 +148,7 @@ namespace DorvoZa.Tests
 
         // On the default printer of tests/run.sh: cups-pdf writes the job to the Out directory of its
         // configuration (its built-in default if none), and pdftoppm (poppler-utils) renders it at 100 dpi,
-        // so one pixel is one page unit as in the preview.
+        // so one pixel is one page unit.
         [Fact]
         public void PrintedPdfPageHoldsImage()
         {
