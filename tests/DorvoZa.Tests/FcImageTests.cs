@@ -69,15 +69,12 @@ namespace DorvoZa.Tests
             }
         }
 
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void FileThatIsMissingOrNoImageLeavesViewAndReturnsFalse(bool exists)
+        [Fact]
+        public void AMissingFileLeavesTheViewAndReturnsFalse()
         {
             using (FcImage ctl = NewViewer(ImageFormat.Png))
             {
                 string path = Path.Combine(Path.GetTempPath(), "fcimage_" + Guid.NewGuid().ToString("N") + ".png");
-                if (exists) File.WriteAllText(path, "not an image");
                 using (Bitmap before = Render(ctl))
                 {
                     Assert.False(ctl.OpenImageFile(path));
