@@ -381,6 +381,17 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void UpDownDoesNothingWhenDisabled()
+        {
+            m_ctl.FC_UpDownEnable = false;
+            m_ctl.ValueNumberDate = 20240131;
+            m_box.Select(9, 0);
+            Key(Keys.Up);
+
+            Assert.Equal(20240131, m_ctl.ValueNumberDate);
+        }
+
+        [Fact]
         public void ReadOnlyBlocksTypingAndKeys()
         {
             m_ctl.ValueNumberDate = 20240315;
