@@ -10,7 +10,6 @@ using Xunit;
 
 namespace DorvoZa.Tests
 {
-    /// <summary>Issue 7: rows and the context menu, validation, formulas, sort, free data, CSV.</summary>
     public class FcGridDataTests
     {
         /// <summary>The grid with its protected key and mouse paths opened for the tests.</summary>

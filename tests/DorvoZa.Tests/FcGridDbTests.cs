@@ -10,7 +10,6 @@ using static DorvoZa.Tests.WindowMessages;
 
 namespace DorvoZa.Tests
 {
-    /// <summary>Issue 8: database mode, records of a SQLite file read through the ADODB stand-in.</summary>
     public class FcGridDbTests : IDisposable
     {
         readonly string m_strDir = Path.Combine(Path.GetTempPath(), "FcGridDb_" + Guid.NewGuid().ToString("N"));

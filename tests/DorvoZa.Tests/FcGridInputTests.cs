@@ -12,7 +12,6 @@ namespace DorvoZa.Tests
     using Control = System.Windows.Forms.Control;
     using FcDate = DorvoZa.Control.FcDate;
 
-    // Issue 6: editing cells, keys, mouse and scrolling, select modes.
     public class FcGridInputTests
     {
         // Columns 1..7: Text, Number (#,##0), Date, CheckBox, ComboBox, Static, Button; 30 rows.

@@ -11,7 +11,6 @@ using Style = DorvoZa.Control.FcGrid.eDataStyle;
 
 namespace DorvoZa.Tests
 {
-    /// <summary>Issue 5: cell values by data style, number and date display, appearance, long-text tooltip.</summary>
     public class FcGridValueTests
     {
         /// <summary>
