@@ -936,15 +936,12 @@ namespace DorvoZa.Control
             {
                 this.m_nSelectPosY = this.m_cGridData.nFrameFixedY + 1;
             }
-            if (this.m_bCellMovingFlg)
+            // In row Select mode only the row matters: the new selected row is compared with
+            // the row of the last cell move.
+            if ((this.m_bCellMovingFlg) && (this.m_eSelectMode == eSelectMode.Select) && (this.m_nCellMoveY != this.m_nSelectPosY))
             {
-                // In row Select mode only the row matters: the new selected row is compared with
-                // the row of the last cell move.
-                if (((this.m_eSelectMode == eSelectMode.Select) && (this.m_nCellMoveY != this.m_nSelectPosY)))
-                {
-                    this.m_bCellMovingFlg = false;
-                    this.FcGrid_CellMoving_Call();
-                }
+                this.m_bCellMovingFlg = false;
+                this.FcGrid_CellMoving_Call();
             }
         }
 
