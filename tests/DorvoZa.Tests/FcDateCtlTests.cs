@@ -368,6 +368,18 @@ namespace DorvoZa.Tests
             Assert.Equal(Color.WhiteSmoke, m_box.BackColor);
             m_ctl.Enabled = true;
             Assert.Equal(Color.LightYellow, m_box.BackColor);
+
+            // Disabled before it is first shown: grey when shown, the box's colour once enabled.
+            using (Form frm = new Form())
+            {
+                FcDateCtl ctl = new FcDateCtl { Enabled = false };
+                frm.Controls.Add(ctl);
+                frm.Show();
+                Application.DoEvents();
+                Assert.Equal(Color.WhiteSmoke, ctl.Controls[0].BackColor);
+                ctl.Enabled = true;
+                Assert.Equal(Color.White, ctl.Controls[0].BackColor);
+            }
         }
 
         // Mono scales the control for AutoScaleMode.Font after FontChanged; the box keeps the layout SizeChanged gives.

@@ -89,6 +89,11 @@ namespace DorvoZa.Control
             // Whatever BackColor was set on this control earlier is replaced by White here, and
             // through BackColorChanged the box becomes white as well.
             this.BackColor = Color.White;
+            // A control disabled before Load is greyed again, with White as the colour to restore.
+            if (!Enabled)
+            {
+                FcDateCtl_EnabledChanged(null, null);
+            }
 
             // Focus succeeds only if the box can take focus when Load runs; its result is not
             // checked.
@@ -232,8 +237,8 @@ namespace DorvoZa.Control
         /*************************************************************************/
         private void FcDateCtl_EnabledChanged(object sender, System.EventArgs e)
         {
-            // Enabled here is the value after the change. The handler runs once per change, so
-            // enable and disable alternate, and each disable overwrites the saved colour.
+            // Enabled here is the value after the change. The handler runs once per change, and
+            // from Load for a control disabled before it; each disable overwrites the saved colour.
             if (Enabled)
             {
                 // Assigning this.BackColor raises BackColorChanged, which also copies the colour
