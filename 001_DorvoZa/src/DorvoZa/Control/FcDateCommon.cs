@@ -204,60 +204,70 @@ namespace DorvoZa.Control
                 // With no resolver set, external DTDs and entities are not fetched while reading.
                 reader.XmlResolver = null;
 
-                //全てのノードを読み込む
-                while (reader.Read())
+                try
                 {
-                    reader.MoveToContent();
-                    if ((reader.NodeType == System.Xml.XmlNodeType.Element) && (reader.HasAttributes))
+                    //全てのノードを読み込む
+                    while (reader.Read())
                     {
-                        if (reader.Name == "nengo")
+                        reader.MoveToContent();
+                        if ((reader.NodeType == System.Xml.XmlNodeType.Element) && (reader.HasAttributes))
                         {
-                            // Attributes are matched by name, so their order within an element
-                            // does not matter. Unknown ones, such as idcode, are ignored.
-                            for (int i = 0; i < reader.AttributeCount; i++)
+                            if (reader.Name == "nengo")
                             {
-                                reader.MoveToAttribute(i);
+                                // Attributes are matched by name, so their order within an element
+                                // does not matter. Unknown ones, such as idcode, are ignored.
+                                for (int i = 0; i < reader.AttributeCount; i++)
+                                {
+                                    reader.MoveToAttribute(i);
 
-                                // アイテムを取得
-                                if ((nId < 5) && (reader.Name == "name"))
-                                {
-                                    m_strNengoName[nId] = reader.Value;
-                                }
-                                if ((nId < 5) && (reader.Name == "shortName"))
-                                {
-                                    m_strNengoShortName[nId] = reader.Value;
-                                }
-                                if ((nId < 5) && (reader.Name == "symbol"))
-                                {
-                                    m_strNengoSymbolName[nId] = reader.Value;
-                                }
-                                if ((nId < 5) && (reader.Name == "startDate"))
-                                {
-                                    // "1868-09-08" becomes 18680908. A value that does not parse
-                                    // stores 0, which the conversion treats as an era that is not
-                                    // loaded.
-                                    strValue = reader.Value.Replace("-","");
-                                    int.TryParse(strValue, out  nValue);
-                                    m_strNengoStartYmd[nId] = nValue;
+                                    // アイテムを取得
+                                    if ((nId < 5) && (reader.Name == "name"))
+                                    {
+                                        m_strNengoName[nId] = reader.Value;
+                                    }
+                                    if ((nId < 5) && (reader.Name == "shortName"))
+                                    {
+                                        m_strNengoShortName[nId] = reader.Value;
+                                    }
+                                    if ((nId < 5) && (reader.Name == "symbol"))
+                                    {
+                                        m_strNengoSymbolName[nId] = reader.Value;
+                                    }
+                                    if ((nId < 5) && (reader.Name == "startDate"))
+                                    {
+                                        // "1868-09-08" becomes 18680908. A value that does not parse
+                                        // stores 0, which the conversion treats as an era that is not
+                                        // loaded.
+                                        strValue = reader.Value.Replace("-","");
+                                        int.TryParse(strValue, out  nValue);
+                                        m_strNengoStartYmd[nId] = nValue;
+                                    }
+
                                 }
 
+                                // Each nengo element with attributes takes the next index, so the era
+                                // index follows document order.
+                                nId++;
                             }
-
-                            // Each nengo element with attributes takes the next index, so the era
-                            // index follows document order.
-                            nId++;
+                            reader.MoveToElement();
                         }
-                        reader.MoveToElement();
+
                     }
-
                 }
-
-                fs.Close();
-                reader.Close();
+                catch
+                {
+                    // A malformed file keeps the eras read before the fault.
+                    return false;
+                }
+                finally
+                {
+                    fs.Close();
+                    reader.Close();
+                }
             }
 
 
-            // The return value is always true when the method returns.
+            // A file read to its end, or none at all, gives true.
             return true;
 
         }
@@ -380,7 +390,8 @@ namespace DorvoZa.Control
         {
             string strDate = "";
             // Build the YYYYMMDD integer. For example, 5 March 2024 gives 20240305.
-            strDate = System.DateTime.Now.Year.ToString("0000") + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00");
+            System.DateTime dtNow = System.DateTime.Now;
+            strDate = dtNow.Year.ToString("0000") + dtNow.Month.ToString("00") + dtNow.Day.ToString("00");
             return int.Parse(strDate);
         }
 
