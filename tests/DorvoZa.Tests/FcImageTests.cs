@@ -69,6 +69,37 @@ namespace DorvoZa.Tests
             }
         }
 
+        // A window system's repaint of only the area r, as after the control grows or while it is minimized (empty).
+        static Bitmap PaintPart(FcImage ctl, Rectangle r)
+        {
+            Bitmap bmp = new Bitmap(ctl.Width, ctl.Height);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.SetClip(r);
+                typeof(FcImage).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                               .Invoke(ctl, new object[] { new PaintEventArgs(g, r) });
+            }
+            return bmp;
+        }
+
+        [Fact]
+        public void PartialAndEmptyRepaintsKeepTheImage()
+        {
+            using (FcImage ctl = NewViewer(ImageFormat.Png))
+            {
+                ctl.FC_DrawType = FcImage.eDrawType.Strach;
+                Render(ctl).Dispose();
+                ctl.Width = 400;
+                using (Bitmap shot = PaintPart(ctl, new Rectangle(300, 0, 100, 200)))
+                    Assert.True(Same(Ink, shot.GetPixel(350, 100)));
+                ctl.FC_DrawType = FcImage.eDrawType.Nomal;
+                PaintPart(ctl, Rectangle.Empty).Dispose();
+                ctl.FC_DrawType = FcImage.eDrawType.Strach;
+                using (Bitmap shot = Render(ctl))
+                    Assert.True(Same(Ink, shot.GetPixel(350, 100)));
+            }
+        }
+
         [Fact]
         public void AMissingFileLeavesTheViewAndReturnsFalse()
         {

@@ -297,11 +297,11 @@ namespace DorvoZa.Control
                 return;
             }
 
-            // The visible clip bounds set the size of the off-screen bitmap, so a clipped repaint
-            // yields a smaller bitmap.
-            float w = g.VisibleClipBounds.Width;
-            float h = g.VisibleClipBounds.Height;
-            RectangleF rect = new RectangleF( g.VisibleClipBounds.Left, g.VisibleClipBounds.Top, w, h );
+            // The off-screen bitmap holds the view from its origin, so it has to reach the right
+            // and bottom of the visible clip bounds.
+            float w = g.VisibleClipBounds.Right;
+            float h = g.VisibleClipBounds.Bottom;
+            RectangleF rect = g.VisibleClipBounds;
             bool bDraw = false;
 
             //画像を更新する必要があるかどうか
@@ -320,21 +320,20 @@ namespace DorvoZa.Control
             }
 
 
-            // The scaled image is rebuilt only when a rectangle changes; a change in size,
-            // interpolation mode or brush alone does not rebuild it.
-            if ( m_DispImage == null || bDraw == true )
+            // The scaled image is rebuilt when a rectangle changes or the repaint reaches past it;
+            // a change in interpolation mode or brush alone does not rebuild it.
+            if ( m_DispImage == null || bDraw == true || m_DispImage.Width < ( int )w || m_DispImage.Height < ( int )h )
             {
 
                 //メモリDCを作って描く
                 if ( m_DispImage != null )
                 {
                     m_DispImage.Dispose();
+                    m_DispImage = null;
                 }
 
 
-                // The old bitmap has already been disposed at this point while the field still
-                // refers to it, so a later call with unchanged parameters would draw a disposed
-                // image.
+                // With nothing visible no bitmap is made, and the next call builds one.
                 if ( w < 1 || h < 1 )
                 {
                     return;
