@@ -451,6 +451,7 @@ namespace DorvoZa.Control
 
             gr.Dispose();
             bmp.Dispose();
+            ia.Dispose();
         }
 
 
