@@ -83,6 +83,9 @@ namespace DorvoZa.Control
             Graphics g = Graphics.FromImage( img );
 
             Size size = TextRenderer.MeasureText( g, "A" , Fnt );
+            g.Dispose();
+            img.Dispose();
+            Fnt.Dispose();
            
             //文字→ピクセル値に変換
             int LengthV;
@@ -122,6 +125,9 @@ namespace DorvoZa.Control
             Graphics g = Graphics.FromImage(img);
 
             Size size = TextRenderer.MeasureText(g, "A", Fnt);
+            g.Dispose();
+            img.Dispose();
+            Fnt.Dispose();
 
             // One text line plus the same 3 px padding used for row heights.
             m_nCellSoloY = size.Height + 3;
