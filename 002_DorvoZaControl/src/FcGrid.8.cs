@@ -91,6 +91,7 @@ namespace DorvoZa.Control
 					brush = new SolidBrush(cCell.clCellBackColor);
 
 				m_GraphicsMake.FillRectangle(brush, rectCell);
+				brush.Dispose();
 				rectCell.Height -= 1;	// 元に戻す
 				rectCell.Width -= 1;	// 元に戻す
 				nCode = 15;
@@ -278,6 +279,7 @@ namespace DorvoZa.Control
 						m_GraphicsMake.DrawString(strVal, m_cGridData.lstFont[cCell.nFontCode], brushFont, rectCell, strFormat);
 					}
 				}
+				brushFont.Dispose();
 // #endregion カラー End
 
 								// #region ラインを引く
@@ -372,6 +374,10 @@ namespace DorvoZa.Control
 				MessageBox.Show("FcGridセル作表ERR [ " + nCode.ToString() + " ]" + ex.Message);
 				bBln = false;
 				ErrLog("FcGridセル作表ERR [ " + nCode.ToString() + " ]" + ex.Message);
+			}
+			finally
+			{
+				strFormat.Dispose();
 			}
 		}
 
@@ -516,6 +522,7 @@ namespace DorvoZa.Control
 				// Drawing goes to the temporary surface. Nothing reaches the screen bitmap until
 				// the final DrawImage.
 				m_GraphicsTemp.FillRectangle(brush, rectCell);
+				brush.Dispose();
 				rectCell.Height -= 1;
 				rectCell.Width -= 1;
 				nCode = 15;
@@ -682,6 +689,7 @@ namespace DorvoZa.Control
 					strFormat.FormatFlags = System.Drawing.StringFormatFlags.NoWrap;
 					m_GraphicsTemp.DrawString(strVal, m_cGridData.lstFont[cCell.nFontCode], brushFont, rectCell, strFormat);
 					}
+				brushFont.Dispose();
 // #endregion カラー End
 
 #region ラインを引く
@@ -770,6 +778,10 @@ namespace DorvoZa.Control
 				bBln = false;
 				ErrLog("FcGridセル作表ERR [ " + nCode.ToString() + " ]" + ex.Message);
 			}
+			finally
+			{
+				strFormat.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -812,6 +824,8 @@ namespace DorvoZa.Control
 				rectCell.Width += 1;// 連結部に隙間が出来るのを防ぐ為、描く幅を広げる
 				brush = new SolidBrush(cCell.clCellBackColor);
 				m_GraphicsMake.FillRectangle(brush, rectCell);
+				brush.Dispose();
+				strFormat.Dispose();
 				rectCell.Height -= 1;
 				rectCell.Width -= 1;
 				nCode = 15;
