@@ -543,6 +543,7 @@ namespace DorvoZa.Control
                     // 作業格納の長さが足りないとき
                     if (m_BitmapMake.Size.Width < (m_rectPX_Full.Width + 10) || m_BitmapMake.Size.Height < (m_rectPX_Full.Height + 10))
                     {
+                        m_GraphicsMake.Dispose();
                         m_BitmapMake.Dispose();
                         // A collection is forced right after disposing, before the larger bitmap
                         // is allocated.
@@ -564,6 +565,7 @@ namespace DorvoZa.Control
                     if (m_BitmapFull.Size.Width < (m_rectPX_Full.Width + 10) || m_BitmapFull.Size.Height < (m_rectPX_Full.Height + 10) ||
                         m_BitmapFull.Size.Width < m_rectPX_Disp.Width || m_BitmapFull.Size.Height < m_rectPX_Disp.Height)
                     {
+                        m_GraphicsFull.Dispose();
                         m_BitmapFull.Dispose();
                         System.GC.Collect();
                         m_BitmapFull = null;
@@ -585,6 +587,7 @@ namespace DorvoZa.Control
                 {
                     if (m_BitmapTemp.Size.Width < (m_rectPX_Full.Width + 10) || m_BitmapTemp.Size.Height < (m_rectPX_Full.Height + 10))
                     {
+                        m_GraphicsTemp.Dispose();
                         m_BitmapTemp.Dispose();
                         System.GC.Collect();
                         m_BitmapTemp = null;
