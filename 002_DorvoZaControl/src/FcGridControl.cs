@@ -175,6 +175,7 @@ namespace DorvoZa.Control {
 				if( bJoin == false) {
 					m_GraphicsMake.FillRectangle( cBrBackColor , rectCell) ;		
 				}
+				cBrBackColor.Dispose() ;
 
 				rectCell.Height					-=		1 ;
 				rectCell.Width					-=		1 ;
@@ -285,6 +286,8 @@ namespace DorvoZa.Control {
 				if( bJoin == false) {
 					m_GraphicsMake.FillRectangle( cBrBackColorButtonTop , rectBottom) ;																	// 枠内背景ブラシ
 				}
+				cBrBackColorButton.Dispose() ;
+				cBrBackColorButtonTop.Dispose() ;
 
 				#endregion
 
@@ -305,6 +308,8 @@ namespace DorvoZa.Control {
 				if( bJoin == false) {
 					m_GraphicsMake.DrawString( strPrn , m_cGridData.lstFont[ cCell.nFontCode] , scrForeColor , rectCell , cStrFmt ) ;
 				}
+				scrForeColor.Dispose() ;
+				cStrFmt.Dispose() ;
 				#endregion
 
 				// The slice is widened by one pixel so the right and bottom border of the merged
