@@ -537,9 +537,9 @@ namespace DorvoZa.Control {
 						nErrKbn = 2 ;
 						m_sizeChangePX_Old.Height		= m_rectPX_Disp.Height ;											// 前回サイズは次回の比較用に覚えておく。
 						m_sizeChangePX_Old.Width		= m_rectPX_Disp.Width ;											// 前回サイズは次回の比較用に覚えておく。
-						// The old bitmap is disposed before a new one is made, so GDI+ memory is
-						// freed and not held until garbage collection.
-						if( m_BitmapTemp != null) { m_BitmapTemp.Dispose() ; System.GC.Collect() ; m_BitmapTemp = null ; }		// テンポラリビットマップ
+						// The old bitmap and its Graphics are disposed before new ones are made, so
+						// GDI+ memory is freed and not held until garbage collection.
+						if( m_BitmapTemp != null) { m_GraphicsTemp.Dispose() ; m_BitmapTemp.Dispose() ; System.GC.Collect() ; m_BitmapTemp = null ; }		// テンポラリビットマップ
 
 						nErrKbn = 3 ;
 						m_BitmapTemp	=		new System.Drawing.Bitmap( m_rectPX_Disp.Width , m_rectPX_Disp.Height) ;		// 実際に表示するビットマップサイズ
@@ -568,6 +568,7 @@ namespace DorvoZa.Control {
 						nErrKbn = 9 ;
 						// A new screen Graphics is taken after a resize, so drawing uses the
 						// control's current size.
+						if( m_GraphicsDisp != null) m_GraphicsDisp.Dispose() ;
 						m_GraphicsDisp		=	this.CreateGraphics() ;
 						nErrKbn = 10 ;
 						m_GraphicsDisp.DrawImage( m_BitmapFull , 0 , 0 , m_rectPX_Disp , GraphicsUnit.Pixel) ;															// 表示用フォーム形成
