@@ -249,6 +249,19 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void EnterToTheRightScrollsThePassedCellIntoView()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_EnterScroll(4, 2, FcGrid.eEnterScroll.Right); g.SetCell_EnterScroll(5, 2, FcGrid.eEnterScroll.Right); });
+                grid.GridScroll(4, 2);
+                Press(grid, Keys.Enter);
+                Press(grid, Keys.Enter);
+                Assert.Equal("6,2", Pos(grid));
+            }
+        }
+
+        [Fact]
         public void EnterGoesToTheGivenCellAndDisabledCellsAreSkipped()
         {
             using (Form form = new Form())

@@ -609,7 +609,7 @@ namespace DorvoZa
 						}
 						if (m_eEnterScroll == eEnterScroll_inner.Right)
 						{
-							j = j - 1;
+							j = j + 1;
 						}
 						if (m_eEnterScroll == eEnterScroll_inner.DownReturn)
 						{
