@@ -70,7 +70,7 @@ namespace DorvoZa.Control
                     if (m_eEnterScroll == eEnterScroll_inner.Auto && hScrollBar.Value != hScrollBar.Maximum + m_cGridData.nFrameFixedX) x += 1;        //x++
                     if (m_eEnterScroll == eEnterScroll_inner.Auto && hScrollBar.Value == hScrollBar.Maximum + m_cGridData.nFrameFixedX && vScrollBar.Value != vScrollBar.Maximum + m_cGridData.nFrameFixedY) x = 1;                   //ターン
                     if (m_eEnterScroll == eEnterScroll_inner.Left) x -= 1;             //x--
-                    if (m_eEnterScroll == eEnterScroll_inner.Right) x -= 1;            //x--
+                    if (m_eEnterScroll == eEnterScroll_inner.Right) x += 1;            //x++
                     if (m_eEnterScroll == eEnterScroll_inner.DownReturn) x = 1;                  //ターン
                     if (m_eEnterScroll == eEnterScroll_inner.SetXY) x = m_nEnterScrollX;                                         //xを設定する
                 }            
@@ -110,7 +110,7 @@ namespace DorvoZa.Control
                                 if (m_eEnterScroll == eEnterScroll_inner.Down) y += 1;              //y++
                                 if (m_eEnterScroll == eEnterScroll_inner.Auto && hScrollBar.Value != hScrollBar.Maximum + m_cGridData.nFrameFixedX) x += 1;     //x++
                                 if (m_eEnterScroll == eEnterScroll_inner.Left) x -= 1;              //x--
-                                if (m_eEnterScroll == eEnterScroll_inner.Right) x -= 1;             //x--
+                                if (m_eEnterScroll == eEnterScroll_inner.Right) x += 1;             //x++
                             }
 
                             if (!(y > 0))

@@ -262,6 +262,18 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void EnterToTheRightLeavesAJoinedBlock()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_Join(1, 2, 2, 2); g.SetCell_EnterScroll(1, 2, FcGrid.eEnterScroll.Right); });
+                grid.GridScroll(1, 2);
+                Press(grid, Keys.Enter);
+                Assert.Equal("3,2", Pos(grid));
+            }
+        }
+
+        [Fact]
         public void EnterGoesToTheGivenCellAndDisabledCellsAreSkipped()
         {
             using (Form form = new Form())
