@@ -305,6 +305,12 @@ namespace DorvoZa.Control
                     }
                     else
                     {
+                        // A given cell is the same on every pass, so Enter stays where it is.
+                        if (m_eScrollInner_Input == eScrollInner.Enter && m_eEnterScroll == eEnterScroll_inner.SetXY)
+                        {
+                            m_eScrollInner_Input = eScrollInner.None;
+                            return false;
+                        }
                         bLoop = true;
                     }
                 }

@@ -281,6 +281,7 @@ namespace DorvoZa.Tests
                 FcGrid grid = MakeGrid(form, g =>
                 {
                     g.SetCell_EnterScroll(1, 1, 3, 11);
+                    g.SetCell_EnterScroll(1, 11, 2, 11);
                     g.SetCell_DataStyle(2, 11, FcGrid.eDataStyle.Disable);
                     g.SetCell_DataStyle(2, 2, FcGrid.eDataStyle.Disable);
                 });
@@ -289,6 +290,8 @@ namespace DorvoZa.Tests
                 Press(grid, Keys.Enter);
                 Assert.Equal("3,11", Pos(grid));
                 Press(grid, Keys.Left);
+                Assert.Equal("1,11", Pos(grid));
+                Press(grid, Keys.Enter);            // the given cell is disabled: no move
                 Assert.Equal("1,11", Pos(grid));
             }
         }
