@@ -662,18 +662,19 @@ namespace DorvoZa.Control
                 }
 
                 //日付型の場合、設定が終了していないケースがあるので14桁で揃える（計算させる時は日付型になっていない場合あり）
+                string strData = m_cGridData.lstGyo[Y].lstCell[X].strCellData;
                 if (m_cGridData.lstGyo[Y].lstCell[X].eDataStyle == eDataStyle.Date)
                 {
-                    if (m_cGridData.lstGyo[Y].lstCell[X].strCellData.Length < 14)
+                    if (strData.Length < 14)
                     {
-                        m_cGridData.lstGyo[Y].lstCell[X].strCellData.PadRight(14, '0');
+                        strData = strData.PadRight(14, '0');
                     }
                 }
 
                 decimal nVal;
                 // Empty or unparsable text gives 0; parsing follows the current culture's number
                 // format.
-                decimal.TryParse(m_cGridData.lstGyo[Y].lstCell[X].strCellData, out nVal);
+                decimal.TryParse(strData, out nVal);
 
                 return nVal;
             }

@@ -125,6 +125,7 @@ namespace DorvoZa.Tests
                 Assert.Equal(1250, g.GetCell_ValueInt(2, 3));
                 Assert.Equal(new DateTime(2024, 3, 6), g.GetCell_ValueDatetime(3, 2));
                 Assert.Equal(20240306, g.GetCell_ValueInt(3, 2));
+                Assert.Equal(20240306000000m, g.GetCell_ValueDecimal(3, 2));   // date cells read as 14 digits
                 Assert.True(g.GetCell_ValueCheckBool(4, 2));
                 Assert.Equal("30", g.GetCell_ValueComboId(1, 3));
                 Assert.Equal(2, g.GetCell_ValueComboSelectIndex(1, 3));
