@@ -699,19 +699,19 @@ namespace DorvoZa.Control
                 }
 
                 //日付型の場合、時間付きの可能を無しにする
-                if (m_cGridData.lstGyo[Y].lstCell[X].eDataStyle == eDataStyle.Date && m_cGridData.lstGyo[Y].lstCell[X].strCellData.Length > 8)
+                string strData = m_cGridData.lstGyo[Y].lstCell[X].strCellData;
+                if (m_cGridData.lstGyo[Y].lstCell[X].eDataStyle == eDataStyle.Date && strData.Length > 8)
                 {
                     // A date cell may carry a time after its 8 date digits. Example:
-                    // "20070401123000" becomes "20070401" and parses as 20070401. The shortened
-                    // text is written back into the cell, so later reads of this cell see only the
-                    // date part.
-                    m_cGridData.lstGyo[Y].lstCell[X].strCellData = m_cGridData.lstGyo[Y].lstCell[X].strCellData.Substring(0, 8);
+                    // "20070401123000" is read as "20070401" and parses as 20070401. The cell
+                    // keeps its time.
+                    strData = strData.Substring(0, 8);
                 }
 
                 int nVal;
                 // Empty text, text that is not an integer, or a value beyond the int range all
                 // give 0.
-                int.TryParse(m_cGridData.lstGyo[Y].lstCell[X].strCellData, out nVal);
+                int.TryParse(strData, out nVal);
 
                 return nVal;
             }

@@ -126,6 +126,9 @@ namespace DorvoZa.Tests
                 Assert.Equal(new DateTime(2024, 3, 6), g.GetCell_ValueDatetime(3, 2));
                 Assert.Equal(20240306, g.GetCell_ValueInt(3, 2));
                 Assert.Equal(20240306000000m, g.GetCell_ValueDecimal(3, 2));   // date cells read as 14 digits
+                g.SetCell_ValueString(3, 2, "20240306123000");
+                Assert.Equal(20240306, g.GetCell_ValueInt(3, 2));
+                Assert.Equal(new DateTime(2024, 3, 6, 12, 30, 0), g.GetCell_ValueDatetime(3, 2));   // the time stays after the int read
                 Assert.True(g.GetCell_ValueCheckBool(4, 2));
                 Assert.Equal("30", g.GetCell_ValueComboId(1, 3));
                 Assert.Equal(2, g.GetCell_ValueComboSelectIndex(1, 3));
