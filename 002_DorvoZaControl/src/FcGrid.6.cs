@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using DorvoZa;
 using Microsoft.JScript;
 
@@ -13,8 +14,8 @@ namespace DorvoZa.Control
         /// <param name="nY"></param>
         public void GridCalc_LineCalc(int nY)
         {
-            // Any failure, such as a missing row, an out-of-range column or a null id string, is
-            // swallowed, so a bad formula leaves the rest of the row uncalculated without notice.
+            // Any failure, such as a missing row, an out-of-range output cell or an unknown formula
+            // id, leaves the rest of the row uncalculated and is shown and logged.
             try
             {
                 string[] astrCalc;
@@ -23,7 +24,7 @@ namespace DorvoZa.Control
                 int nTargetY;
                 decimal nCalcValue;
                 //各列にＩｔ方式の計算式をバインドするので、グリッド全体の計算式の中身ではなく、列単位に処理する。
-                for (int nX = 1; nX <= m_cGridData.nXCount; nX++)
+                for (int nX = 1; nX < m_cGridData.nXCount; nX++)
                 {
                     //現在対象としているセルにバインドされている演算式IDを取得
                     string strCalcIds = m_cGridData.lstGyo[nY].lstCell[nX].strCalcId;
@@ -64,8 +65,10 @@ namespace DorvoZa.Control
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("FcGridLineCalc計算ERR " + ex.Message);
+                ErrLog("FcGridLineCalc計算ERR " + ex.Message);
             }
         }
         #endregion
