@@ -249,6 +249,31 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void EnterToTheRightScrollsThePassedCellIntoView()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_EnterScroll(4, 2, FcGrid.eEnterScroll.Right); g.SetCell_EnterScroll(5, 2, FcGrid.eEnterScroll.Right); });
+                grid.GridScroll(4, 2);
+                Press(grid, Keys.Enter);
+                Press(grid, Keys.Enter);
+                Assert.Equal("6,2", Pos(grid));
+            }
+        }
+
+        [Fact]
+        public void EnterToTheRightLeavesAJoinedBlock()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetCell_Join(1, 2, 2, 2); g.SetCell_EnterScroll(1, 2, FcGrid.eEnterScroll.Right); });
+                grid.GridScroll(1, 2);
+                Press(grid, Keys.Enter);
+                Assert.Equal("3,2", Pos(grid));
+            }
+        }
+
+        [Fact]
         public void EnterGoesToTheGivenCellAndDisabledCellsAreSkipped()
         {
             using (Form form = new Form())
@@ -256,6 +281,7 @@ namespace DorvoZa.Tests
                 FcGrid grid = MakeGrid(form, g =>
                 {
                     g.SetCell_EnterScroll(1, 1, 3, 11);
+                    g.SetCell_EnterScroll(1, 11, 2, 11);
                     g.SetCell_DataStyle(2, 11, FcGrid.eDataStyle.Disable);
                     g.SetCell_DataStyle(2, 2, FcGrid.eDataStyle.Disable);
                 });
@@ -264,6 +290,8 @@ namespace DorvoZa.Tests
                 Press(grid, Keys.Enter);
                 Assert.Equal("3,11", Pos(grid));
                 Press(grid, Keys.Left);
+                Assert.Equal("1,11", Pos(grid));
+                Press(grid, Keys.Enter);            // the given cell is disabled: no move
                 Assert.Equal("1,11", Pos(grid));
             }
         }
