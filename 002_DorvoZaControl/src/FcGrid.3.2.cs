@@ -57,6 +57,7 @@ namespace DorvoZa.Control
                 m_nHeightMax = 0;
 
                 if (m_cGridData.lstXWidth != null) m_cGridData.lstXWidth.Clear();
+                if (m_cGridData.lstXKeta != null) m_cGridData.lstXKeta.Clear();
                 if (m_cGridData.lstYHeight != null) m_cGridData.lstYHeight.Clear();
 
                 cs_Length[0] = 10.ToString();
@@ -78,10 +79,10 @@ namespace DorvoZa.Control
                         int.TryParse(css_XWidth[i], out nCalc);
                     }
                     // A zero width in column 0 is kept and hides that column; other zero or
-                    // missing widths fall back to the default.
+                    // missing widths fall back to the default of 10 characters.
                     if (nCalc == 0 && i != 0)
                     {
-                        int.TryParse(cs_Length[0], out nCalc);
+                        nCalc = 10;
                     }
                     m_cGridData.lstXKeta.Add(nCalc);
                 }

@@ -144,6 +144,19 @@ namespace DorvoZa.Tests
             }
         }
 
+        [Fact]
+        public void ARebuildKeepsOneCharacterWidthPerColumnWithTheDefaultForAMissingWidth()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, new Size(300, 150), 1, FcGrid.eScrollBer.Auto);
+                grid.SetGrid_WidthUnit = FcGrid.eWidthUnit.Characters;
+                grid.SetGrid_XWidth = "0,8";
+                grid.GridMake();
+                Assert.Equal(new[] { 0, 8, 10, 10, 10 }, Data(grid).lstXKeta);
+            }
+        }
+
         // Issue 13: a checked and an unchecked check box cell are drawn differently.
         [Fact]
         public void CheckedAndUncheckedCheckBoxCellsDrawDifferentImages()
