@@ -165,7 +165,8 @@ namespace DorvoZa.Control
 
                 //リスト定義にコンボボックスのリストを作成する。
                 //ライン数のみが問題なので、与えられたライン数を作る。
-                for (i = 0; i < m_cGridData.nComboPatternCount; i++)
+                // Lists set before a rebuild are kept; only the missing ones are added.
+                for (i = m_cGridData.lstListItem.Count; i < m_cGridData.nComboPatternCount; i++)
                 {
                     m_cGridData.lstListItem.Add(new GridListItem());
                 }
