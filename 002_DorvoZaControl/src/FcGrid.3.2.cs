@@ -215,23 +215,22 @@ namespace DorvoZa.Control
                 nPixel = 0;
 
                 nStart = m_cGridData.nYCount;
-                // nYCount is raised before the cap below, so the cap checks the added count twice.
                 m_cGridData.nYCount += nAddYCount;
                 if (m_cGridData.bDbUse)
                 {
-                    // When capped, nYCount can end up below nStart + nAddYCount, although the
-                    // loops still add nAddYCount rows.
-                    if (m_cGridData.nYCount + nAddYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
+                    // The cap of GridCreate: one header row plus one row per record, and the
+                    // loops add rows only up to the capped nYCount.
+                    if (m_cGridData.nDbRecordCount > 0 && m_cGridData.nYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
                 }
 
-                for (i = nStart; i < (nStart + nAddYCount); i++)
+                for (i = nStart; i < m_cGridData.nYCount; i++)
                 {
                     // With nStart 0 this reads index -1 and throws into the catch below.
                     nCalc = m_cGridData.lstYHeight[nStart - 1];
                     m_cGridData.lstYHeight.Add(nCalc);
                     if (nCalc > 0) m_nHeightMax += nCalc + m_sizeCellPlus.Height;
                 }
-                for (i = nStart; i < (nStart + nAddYCount); i++)
+                for (i = nStart; i < m_cGridData.nYCount; i++)
                 {
                     //ヘッダブロックの作成
                     m_cGridData.lstGyo.Add(new DorvoZa.Control.FcGridData.FcGridY());

@@ -135,8 +135,8 @@ namespace DorvoZa.Control
 			}
 			GridInfo();
 			// The copy loop starts at nAheadYCount, the first new row index, and GridCreateAdd has
-			// already grown the row list by nAddYCount.
-			for(int Y = nAheadYCount; Y < nAheadYCount + nAddYCount; Y++)
+			// already grown the row list to nYCount (in database mode at most one row per record).
+			for(int Y = nAheadYCount; Y < m_cGridData.nYCount; Y++)
 			{
 				for(int X = 0; X < m_cGridData.nXCount; X++)
 				{

@@ -135,6 +135,15 @@ namespace DorvoZa.Tests
         }
 
         [Fact]
+        public void AddedRowsShowTheNextRecords()
+        {
+            FcGrid grid = Grid(Records(20), FcGrid.eSelectMode.Select);
+            grid.GridMakeAdd(10);           // 15 rows, still fewer than the 20 records
+            grid.GridDisp(true);
+            Assert.Equal("rec01..rec15 1 0", Window(grid));
+        }
+
+        [Fact]
         public void AFieldThatIsNotANumberShowsZeroInANumberColumn()
         {
             FcGrid grid = Grid(Records(2, oV: "x"), FcGrid.eSelectMode.Select, 2, FcGrid.eDB_CulunmType.DB_decimal, "v");
