@@ -741,10 +741,10 @@ namespace DorvoZa.Control
 
             //値格納
             decimal nData;
-            // dtData must not be null, because .Value on an empty DateTime? throws
-            // InvalidOperationException before anything is stored. The date becomes an eight-digit
-            // yyyyMMdd string, so 2024-03-05 gives "20240305".
-            String strData = dtData.Value.Year.ToString("0000") + dtData.Value.Month.ToString("00") + dtData.Value.Day.ToString("00");
+            // The date becomes an eight-digit yyyyMMdd string, so 2024-03-05 gives "20240305";
+            // null gives an empty string and empties the cell as a date before 1900 does below.
+            String strData = "";
+            if (dtData.HasValue) strData = dtData.Value.Year.ToString("0000") + dtData.Value.Month.ToString("00") + dtData.Value.Day.ToString("00");
             m_cGridData.setData(X, Y, strData);
             decimal.TryParse(strData, out nData);
             m_cGridData.lstGyo[Y].lstCell[X].decCellData = nData;

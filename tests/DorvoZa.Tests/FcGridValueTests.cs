@@ -288,6 +288,20 @@ namespace DorvoZa.Tests
             }
         }
 
+        [Fact]
+        public void ANullDateEmptiesADateCell()
+        {
+            using (Host h = new Host())
+            {
+                FcGrid g = h.Grid;
+                g.SetCell_DataStyle(2, 2, Style.Date);
+                g.SetCell_ValueDatetime(2, 2, new DateTime(2024, 3, 6));
+                g.SetCell_ValueDatetime(2, 2, null);
+                Assert.Null(g.GetCell_ValueDatetime(2, 2));
+                Assert.Equal("", g.GetCell_ValueComboName(2, 2));
+            }
+        }
+
         [Theory]
         [InlineData("String", "YYYY.MM.dd (w)", "2024.03.09 (土)")]
         [InlineData("Number", "yy/MM/dd", "24/03/09")]
