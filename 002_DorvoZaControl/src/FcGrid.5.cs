@@ -474,7 +474,7 @@ namespace DorvoZa.Control
 				m_cGridData.lstGyo[YTo].lstCell[xx].decCellData = m_cGridData.lstGyo[YFrom].lstCell[xx].decCellData;
 				m_cGridData.lstGyo[YTo].lstCell[xx].nCellSelectIndex = m_cGridData.lstGyo[YFrom].lstCell[xx].nCellSelectIndex;
 			}
-			m_cGridData.lstGyo[YFrom].bSelect = false;
+			m_cGridData.lstGyo[YTo].bSelect = false;
 			m_cGridData.lstGyo[YTo].bDataInput = m_cGridData.lstGyo[YFrom].bDataInput;
 			// bUsed is taken from the source row, so the pasted row counts as used when the source
 			// row did.

@@ -107,6 +107,20 @@ namespace DorvoZa.Tests
             }
         }
 
+        [Fact]
+        public void DataCopyYClearsOnlyTheTargetsSelectionAndTheCopyIsUsed()
+        {
+            using (Host h = Make(4, FcGrid.eSelectMode.MultiSelect).Rows("a,b"))
+            {
+                h.Grid.Press(MouseButtons.Left, 1, 1);
+                h.Grid.Press(MouseButtons.Left, 1, 3);
+                h.Grid.DataCopyY(1, 3, false);
+                Assert.Equal("1", h.Grid.GetGrid_MultiSelect);
+                h.Grid.DataCopyY(2, 4, false);
+                Assert.Equal(5, Csv(h, true).Length);   // the head row and four used rows
+            }
+        }
+
         [Theory]
         [InlineData(true, 1, 4, false, ",,,,r1,r2", "1,2,3,4,5,6")]
         [InlineData(true, 2, 1, true, "r1,,r2,r3,r4,r5", "1,,2,3,4,5")]
