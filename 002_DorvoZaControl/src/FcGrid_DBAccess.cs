@@ -317,16 +317,32 @@ namespace DorvoZa.Control
 
         public Int64 ConvToLong(Object objData)
         {
-            // Narrows through ConvToInt, so the result always fits Int32: a value past Int32 range
-            // falls back to 0 rather than keeping its full Int64 value, and fractions are rounded
-            // there.
-            Int64 l = ConvToInt(objData);
+            Int64 l = 0;
+
+            try
+            {
+                // Goes through ConvToDecimal as ConvToInt does, but keeps the full Int64 range;
+                // anything unconvertible or out of that range gives 0.
+                l = Convert.ToInt64(ConvToDecimal(objData));
+            }
+            catch (Exception)
+            {
+            }
+
             return l;
         }
 
         public Int64 ConvToLong(String strText)
         {
-            Int64 l = ConvToInt(strText);
+            Int64 l = 0;
+
+            try
+            {
+                l = Convert.ToInt64(ConvToDecimal(strText));
+            }
+            catch (Exception)
+            {
+            }
 
             return l;
         }
