@@ -790,10 +790,9 @@ namespace DorvoZa.Control
 									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Static) 
 									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Disable))
 								{
-									// Text values are put in quotes without escaping, so a value
-									// that contains a quote mark or a line break will change the
-									// CSV layout.
-									strOut = strOut + "\"" + m_cGridData.getData(xx, yy) + "\"";
+									// Text values are put in quotes with each quote mark doubled,
+									// so a quote mark or a line break stays inside its field.
+									strOut = strOut + "\"" + m_cGridData.getData(xx, yy).Replace("\"", "\"\"") + "\"";
 								}
 								if (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Number)
 								{
