@@ -57,6 +57,7 @@ namespace DorvoZa.Control
                 m_nHeightMax = 0;
 
                 if (m_cGridData.lstXWidth != null) m_cGridData.lstXWidth.Clear();
+                if (m_cGridData.lstXKeta != null) m_cGridData.lstXKeta.Clear();
                 if (m_cGridData.lstYHeight != null) m_cGridData.lstYHeight.Clear();
 
                 cs_Length[0] = 10.ToString();
@@ -78,10 +79,10 @@ namespace DorvoZa.Control
                         int.TryParse(css_XWidth[i], out nCalc);
                     }
                     // A zero width in column 0 is kept and hides that column; other zero or
-                    // missing widths fall back to the default.
+                    // missing widths fall back to the default of 10 characters.
                     if (nCalc == 0 && i != 0)
                     {
-                        int.TryParse(cs_Length[0], out nCalc);
+                        nCalc = 10;
                     }
                     m_cGridData.lstXKeta.Add(nCalc);
                 }
@@ -164,7 +165,8 @@ namespace DorvoZa.Control
 
                 //リスト定義にコンボボックスのリストを作成する。
                 //ライン数のみが問題なので、与えられたライン数を作る。
-                for (i = 0; i < m_cGridData.nComboPatternCount; i++)
+                // Lists set before a rebuild are kept; only the missing ones are added.
+                for (i = m_cGridData.lstListItem.Count; i < m_cGridData.nComboPatternCount; i++)
                 {
                     m_cGridData.lstListItem.Add(new GridListItem());
                 }
@@ -213,23 +215,22 @@ namespace DorvoZa.Control
                 nPixel = 0;
 
                 nStart = m_cGridData.nYCount;
-                // nYCount is raised before the cap below, so the cap checks the added count twice.
                 m_cGridData.nYCount += nAddYCount;
                 if (m_cGridData.bDbUse)
                 {
-                    // When capped, nYCount can end up below nStart + nAddYCount, although the
-                    // loops still add nAddYCount rows.
-                    if (m_cGridData.nYCount + nAddYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
+                    // The cap of GridCreate: one header row plus one row per record, and the
+                    // loops add rows only up to the capped nYCount.
+                    if (m_cGridData.nDbRecordCount > 0 && m_cGridData.nYCount > m_cGridData.nDbRecordCount) m_cGridData.nYCount = m_cGridData.nDbRecordCount + 1;
                 }
 
-                for (i = nStart; i < (nStart + nAddYCount); i++)
+                for (i = nStart; i < m_cGridData.nYCount; i++)
                 {
                     // With nStart 0 this reads index -1 and throws into the catch below.
                     nCalc = m_cGridData.lstYHeight[nStart - 1];
                     m_cGridData.lstYHeight.Add(nCalc);
                     if (nCalc > 0) m_nHeightMax += nCalc + m_sizeCellPlus.Height;
                 }
-                for (i = nStart; i < (nStart + nAddYCount); i++)
+                for (i = nStart; i < m_cGridData.nYCount; i++)
                 {
                     //ヘッダブロックの作成
                     m_cGridData.lstGyo.Add(new DorvoZa.Control.FcGridData.FcGridY());

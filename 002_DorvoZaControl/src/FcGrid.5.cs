@@ -135,8 +135,8 @@ namespace DorvoZa.Control
 			}
 			GridInfo();
 			// The copy loop starts at nAheadYCount, the first new row index, and GridCreateAdd has
-			// already grown the row list by nAddYCount.
-			for(int Y = nAheadYCount; Y < nAheadYCount + nAddYCount; Y++)
+			// already grown the row list to nYCount (in database mode at most one row per record).
+			for(int Y = nAheadYCount; Y < m_cGridData.nYCount; Y++)
 			{
 				for(int X = 0; X < m_cGridData.nXCount; X++)
 				{
@@ -474,7 +474,7 @@ namespace DorvoZa.Control
 				m_cGridData.lstGyo[YTo].lstCell[xx].decCellData = m_cGridData.lstGyo[YFrom].lstCell[xx].decCellData;
 				m_cGridData.lstGyo[YTo].lstCell[xx].nCellSelectIndex = m_cGridData.lstGyo[YFrom].lstCell[xx].nCellSelectIndex;
 			}
-			m_cGridData.lstGyo[YFrom].bSelect = false;
+			m_cGridData.lstGyo[YTo].bSelect = false;
 			m_cGridData.lstGyo[YTo].bDataInput = m_cGridData.lstGyo[YFrom].bDataInput;
 			// bUsed is taken from the source row, so the pasted row counts as used when the source
 			// row did.
@@ -790,10 +790,9 @@ namespace DorvoZa.Control
 									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Static) 
 									|| (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Disable))
 								{
-									// Text values are put in quotes without escaping, so a value
-									// that contains a quote mark or a line break will change the
-									// CSV layout.
-									strOut = strOut + "\"" + m_cGridData.getData(xx, yy) + "\"";
+									// Text values are put in quotes with each quote mark doubled,
+									// so a quote mark or a line break stays inside its field.
+									strOut = strOut + "\"" + m_cGridData.getData(xx, yy).Replace("\"", "\"\"") + "\"";
 								}
 								if (m_cGridData.getDataStyle(xx, yy) == eDataStyle.Number)
 								{
