@@ -633,7 +633,7 @@ namespace DorvoZa.Control
             keydownx = m_nKeyDownX;
             keydowny = m_nKeyDownY;
 
-            if (m_bDispFlg == false) return false;
+            if (m_bDispFlg == false) return base.ProcessCmdKey(ref msg, keyData);
             m_bCellMoveFlg = true;
             m_bCellMovingFlg = true;
             bool bReturn = false;
@@ -682,9 +682,9 @@ namespace DorvoZa.Control
             {
                 m_nKeyDownY = m_nSelectPosY;
             }
-            // The return value reports whether KeyDown_Sub consumed the key; false lets the key go
-            // on to normal processing.
-            return bReturn;
+            // The return value reports whether KeyDown_Sub consumed the key; otherwise the form
+            // (its menu shortcuts) sees the key before normal processing.
+            return bReturn || base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void FcGrid_Enter(object sender, EventArgs e)

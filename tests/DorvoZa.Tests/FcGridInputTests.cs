@@ -230,6 +230,23 @@ namespace DorvoZa.Tests
             }
         }
 
+        [Fact]
+        public void AMenuShortcutPressedInTheGridReachesTheForm()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                int saved = 0;
+                MenuStrip menu = new MenuStrip();
+                ToolStripMenuItem item = new ToolStripMenuItem("Save", null, (s, e) => saved++);
+                menu.Items.Add(item);
+                form.Controls.Add(menu);
+                item.ShortcutKeys = Keys.F5;        // set once on the menu: Mono takes no keys from the constructor
+                Press(grid, Keys.F5);
+                Assert.Equal(1, saved);
+            }
+        }
+
         [Theory]
         [InlineData(FcGrid.eEnterScroll.Auto, 7, 2, "1,3")]       // last column: next row, column 1
         [InlineData(FcGrid.eEnterScroll.Up, 2, 2, "2,1")]
