@@ -912,7 +912,7 @@ namespace DorvoZa.Control
             }
             if ((nScroll == eScrollInner.hDrag) || (nScroll == eScrollInner.hDrop))
             {
-                this.m_nSelectPosX = this.m_rectXY_Disp.X + this.m_cGridData.nFrameFixedY;
+                this.m_nSelectPosX = this.m_rectXY_Disp.X;
             }
             if (nScroll == eScrollInner.Direct)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
@@ -507,6 +508,21 @@ namespace DorvoZa.Tests
                 // In Edit mode a bar step moves the current cell, which is still in view.
                 Assert.Equal(new[] { "v SmallIncrement", "h SmallIncrement" }, got);
                 Assert.Equal("2,2", Pos(grid));
+            }
+        }
+
+        // A thumb drop as Windows sends it: the Scroll event comes before the bar takes the value.
+        [Fact]
+        public void TheHorizontalBarStaysWhereItsThumbIsDroppedWithFixedRowsAndColumns()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetGrid_FrameFixedY = 2; g.SetGrid_FrameFixedX = 1; }, FcGrid.eSelectMode.Select);
+                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
+                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(h, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, 1) });
+                Press(grid, Keys.Down);
+                Assert.Equal(1, h.Value);
             }
         }
 
