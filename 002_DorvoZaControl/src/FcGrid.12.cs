@@ -226,8 +226,8 @@ namespace DorvoZa.Control
             }
             if (m_nTaniScrollLine == 3)
             {
-                // With three lines per step, a remainder of 2 is moved by 2 in either direction.
-                // For example, 8 becomes 6 going up and 10 going down. The remainder-1 check below
+                // With three lines per step, a remainder of 2 is moved up by 2 or down by 1.
+                // For example, 8 becomes 6 going up and 9 going down. The remainder-1 check below
                 // then runs on the new value.
                 if (nTargetT % 3 == 2)
                 {
@@ -237,12 +237,12 @@ namespace DorvoZa.Control
                     }
                     if (bDownFlag)
                     {
-                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 2;
+                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 1;
                     }
                 }
-                // A remainder of 1 is moved by 1. For example, 7 becomes 6 going up and 8 going
-                // down. Because this check follows the remainder-2 branch, a value that branch
-                // already moved is tested again here.
+                // A remainder of 1 is moved up by 1 or down by 2. For example, 7 becomes 6 going
+                // up and 9 going down. Because this check follows the remainder-2 branch, a value
+                // that branch already moved is tested again here.
                 if (nTargetT % 3 == 1)
                 {
                     if (bUpFlag)
@@ -251,7 +251,7 @@ namespace DorvoZa.Control
                     }
                     if (bDownFlag)
                     {
-                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 1;
+                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 2;
                     }
                 }
             }

@@ -393,6 +393,20 @@ namespace DorvoZa.Tests
             }
         }
 
+        // Going down, 4 rows above the top become 6, and 8 become 9.
+        [Fact]
+        public void TaniScrollOfThreeRowsGoingDownStopsOnAStep()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_SetTaniScroll = 3);
+                grid.GridScroll(1, 13);
+                Assert.Equal(7, grid.GetGrid_TopY);
+                grid.GridScroll(1, 17);
+                Assert.Equal(10, grid.GetGrid_TopY);
+            }
+        }
+
         // ---- 4. Select modes ----
 
         [Fact]
