@@ -521,6 +521,11 @@ namespace DorvoZa.Control
                         {
                             nStart = CtrlTextBox.SelectionStart;
                             nLen = CtrlTextBox.Text.Length;
+                            if (eStyle == eDataStyle.Date)
+                            {
+                                nStart = CtrlDate.SelectionStart;
+                                nLen = CtrlDate.Text.Length;
+                            }
 
                             if (m_eScrollInner_Input == eScrollInner.Left)
                             {
