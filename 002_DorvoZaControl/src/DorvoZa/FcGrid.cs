@@ -12,8 +12,8 @@ namespace DorvoZa
 			/// Works out the visible row and column range for the pending move in
 			/// m_eScrollInner_Input, stores it in m_rectXY_Full and m_rectXY_Disp, then moves the
 			/// edit box or the selection. It returns false early when the grid is not displayed,
-			/// has no data, or has zero rows or columns, and also when an edit-mode move leaves the
-			/// range unchanged, unless bInputRowBold is set.
+			/// has no data, or has zero rows or columns, when an edit-mode move leaves the range
+			/// unchanged, unless bInputRowBold is set, and when the calculation fails.
 			/// </summary>
 			private bool GetRect_Main()
 			{
@@ -912,7 +912,7 @@ namespace DorvoZa
 					blnReturn = false;
 					ErrLog("GetRect_Main-FcGrid座標計算ERR [ " + n.ToString() + " ]" + err.Message);
 				}
-				return true;
+				return blnReturn;
 			}
 		}
 	}
