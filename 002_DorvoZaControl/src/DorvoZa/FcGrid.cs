@@ -510,7 +510,8 @@ namespace DorvoZa
 						// Full.Height ends up as the last, partly visible row and Disp.Height as
 						// the last fully visible row, never below 1. For example, with a 100 px
 						// view and 30 px rows after a 30 px header, rows s+1 and s+2 reach 90 and
-						// the next reaches 120, so Disp ends one row before Full.
+						// the next reaches 120, so Disp ends one row before Full. A row that ends
+						// exactly at the view's edge is both.
 						while (m < m_cGridData.nYCount && m_rectXY_Full.Height==-1 && m_cGridData.nYCount > 1)
 						{
 							m_rectPX_Full.Height = m_rectPX_Full.Height + m_cGridData.lstYHeight[m] + m_sizeCellPlus.Height;
@@ -522,7 +523,7 @@ namespace DorvoZa
 									m_rectXY_Full.Height = m;
 									m_rectXY_Disp.Height = m;
 								}
-								if (m_rectPX_Full.Height >= m_rectPX_Disp.Height)
+								if (m_rectPX_Full.Height > m_rectPX_Disp.Height)
 								{
 									m_rectXY_Full.Height = m;
 									m_rectXY_Disp.Height = m - 1;
@@ -806,7 +807,7 @@ namespace DorvoZa
 									m_rectXY_Full.Width = k;
 									m_rectXY_Disp.Width = k;
 								}
-								if (m_rectPX_Full.Width >= m_rectPX_Disp.Width)
+								if (m_rectPX_Full.Width > m_rectPX_Disp.Width)
 								{
 									m_rectXY_Full.Width = k;
 									m_rectXY_Disp.Width = k - 1;
