@@ -311,7 +311,8 @@ namespace DorvoZa.Control
             m_cGridData.lstListItem.Clear();
 
             // Bitmaps are disposed before Graphics objects. Any of these fields being null throws
-            // a NullReferenceException, and every later release is then skipped.
+            // a NullReferenceException, and every later release is then skipped; m_GraphicsDisp is
+            // null once the window is gone, so it is checked.
             m_BitmapMake.Dispose();
             m_BitmapFull.Dispose();
             m_BitmapTemp.Dispose();
@@ -321,7 +322,7 @@ namespace DorvoZa.Control
             m_GraphicsMake.Dispose();
             m_GraphicsFull.Dispose();
             m_GraphicsTemp.Dispose();
-            m_GraphicsDisp.Dispose();
+            if (m_GraphicsDisp != null) m_GraphicsDisp.Dispose();
 
             // This forces a full garbage collection between the drawing-surface releases and the
             // pen releases.
@@ -333,10 +334,13 @@ namespace DorvoZa.Control
         }
 
         /// <summary>
-        /// Only the base call happens here. GridDispose is not invoked from this method.
+        /// The screen Graphics belongs to the window being destroyed, so it is released here and
+        /// the next draw takes a new one. GridDispose is not invoked from this method.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
+            if (m_GraphicsDisp != null) m_GraphicsDisp.Dispose();
+            m_GraphicsDisp = null;
             base.OnHandleDestroyed(e);
         }
 

@@ -80,7 +80,7 @@ namespace DorvoZa.Control
 			m_bDB_Disp = false;
 
 			// This Graphics is tied to the control's handle as it is at construction time and is
-			// kept for direct drawing outside Paint.
+			// kept for direct drawing outside Paint until that handle is destroyed.
 			m_GraphicsDisp = this.CreateGraphics();
 		}
 
