@@ -226,8 +226,8 @@ namespace DorvoZa.Control
             }
             if (m_nTaniScrollLine == 3)
             {
-                // With three lines per step, a remainder of 2 is moved by 2 in either direction.
-                // For example, 8 becomes 6 going up and 10 going down. The remainder-1 check below
+                // With three lines per step, a remainder of 2 is moved up by 2 or down by 1.
+                // For example, 8 becomes 6 going up and 9 going down. The remainder-1 check below
                 // then runs on the new value.
                 if (nTargetT % 3 == 2)
                 {
@@ -237,12 +237,12 @@ namespace DorvoZa.Control
                     }
                     if (bDownFlag)
                     {
-                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 2;
+                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 1;
                     }
                 }
-                // A remainder of 1 is moved by 1. For example, 7 becomes 6 going up and 8 going
-                // down. Because this check follows the remainder-2 branch, a value that branch
-                // already moved is tested again here.
+                // A remainder of 1 is moved up by 1 or down by 2. For example, 7 becomes 6 going
+                // up and 9 going down. Because this check follows the remainder-2 branch, a value
+                // that branch already moved is tested again here.
                 if (nTargetT % 3 == 1)
                 {
                     if (bUpFlag)
@@ -251,7 +251,7 @@ namespace DorvoZa.Control
                     }
                     if (bDownFlag)
                     {
-                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 1;
+                        if (nTargetT < m_cGridData.nYCount) nTargetT = nTargetT + 2;
                     }
                 }
             }
@@ -311,7 +311,8 @@ namespace DorvoZa.Control
             m_cGridData.lstListItem.Clear();
 
             // Bitmaps are disposed before Graphics objects. Any of these fields being null throws
-            // a NullReferenceException, and every later release is then skipped.
+            // a NullReferenceException, and every later release is then skipped; m_GraphicsDisp is
+            // null once the window is gone, so it is checked.
             m_BitmapMake.Dispose();
             m_BitmapFull.Dispose();
             m_BitmapTemp.Dispose();
@@ -321,7 +322,7 @@ namespace DorvoZa.Control
             m_GraphicsMake.Dispose();
             m_GraphicsFull.Dispose();
             m_GraphicsTemp.Dispose();
-            m_GraphicsDisp.Dispose();
+            if (m_GraphicsDisp != null) m_GraphicsDisp.Dispose();
 
             // This forces a full garbage collection between the drawing-surface releases and the
             // pen releases.
@@ -333,10 +334,13 @@ namespace DorvoZa.Control
         }
 
         /// <summary>
-        /// Only the base call happens here. GridDispose is not invoked from this method.
+        /// The screen Graphics belongs to the window being destroyed, so it is released here and
+        /// the next draw takes a new one. GridDispose is not invoked from this method.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
+            if (m_GraphicsDisp != null) m_GraphicsDisp.Dispose();
+            m_GraphicsDisp = null;
             base.OnHandleDestroyed(e);
         }
 

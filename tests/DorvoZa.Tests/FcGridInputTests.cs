@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DorvoZa.Control;
 using Xunit;
@@ -230,6 +231,23 @@ namespace DorvoZa.Tests
             }
         }
 
+        [Fact]
+        public void AMenuShortcutPressedInTheGridReachesTheForm()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form);
+                int saved = 0;
+                MenuStrip menu = new MenuStrip();
+                ToolStripMenuItem item = new ToolStripMenuItem("Save", null, (s, e) => saved++);
+                menu.Items.Add(item);
+                form.Controls.Add(menu);
+                item.ShortcutKeys = Keys.F5;        // set once on the menu: Mono takes no keys from the constructor
+                Press(grid, Keys.F5);
+                Assert.Equal(1, saved);
+            }
+        }
+
         [Theory]
         [InlineData(FcGrid.eEnterScroll.Auto, 7, 2, "1,3")]       // last column: next row, column 1
         [InlineData(FcGrid.eEnterScroll.Up, 2, 2, "2,1")]
@@ -403,6 +421,20 @@ namespace DorvoZa.Tests
             }
         }
 
+        // Going down, 4 rows above the top become 6, and 8 become 9.
+        [Fact]
+        public void TaniScrollOfThreeRowsGoingDownStopsOnAStep()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => g.SetGrid_SetTaniScroll = 3);
+                grid.GridScroll(1, 13);
+                Assert.Equal(7, grid.GetGrid_TopY);
+                grid.GridScroll(1, 17);
+                Assert.Equal(10, grid.GetGrid_TopY);
+            }
+        }
+
         // ---- 4. Select modes ----
 
         [Fact]
@@ -518,6 +550,21 @@ namespace DorvoZa.Tests
                 // In Edit mode a bar step moves the current cell, which is still in view.
                 Assert.Equal(new[] { "v SmallIncrement", "h SmallIncrement" }, got);
                 Assert.Equal("2,2", Pos(grid));
+            }
+        }
+
+        // A thumb drop as Windows sends it: the Scroll event comes before the bar takes the value.
+        [Fact]
+        public void TheHorizontalBarStaysWhereItsThumbIsDroppedWithFixedRowsAndColumns()
+        {
+            using (Form form = new Form())
+            {
+                FcGrid grid = MakeGrid(form, g => { g.SetGrid_FrameFixedY = 2; g.SetGrid_FrameFixedX = 1; }, FcGrid.eSelectMode.Select);
+                HScrollBar h = grid.Controls.OfType<HScrollBar>().Single();
+                typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(h, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, 1) });
+                Press(grid, Keys.Down);
+                Assert.Equal(1, h.Value);
             }
         }
 

@@ -12,8 +12,8 @@ namespace DorvoZa
 			/// Works out the visible row and column range for the pending move in
 			/// m_eScrollInner_Input, stores it in m_rectXY_Full and m_rectXY_Disp, then moves the
 			/// edit box or the selection. It returns false early when the grid is not displayed,
-			/// has no data, or has zero rows or columns, and also when an edit-mode move leaves the
-			/// range unchanged, unless bInputRowBold is set.
+			/// has no data, or has zero rows or columns, when an edit-mode move leaves the range
+			/// unchanged, unless bInputRowBold is set, and when the calculation fails.
 			/// </summary>
 			private bool GetRect_Main()
 			{
@@ -510,7 +510,8 @@ namespace DorvoZa
 						// Full.Height ends up as the last, partly visible row and Disp.Height as
 						// the last fully visible row, never below 1. For example, with a 100 px
 						// view and 30 px rows after a 30 px header, rows s+1 and s+2 reach 90 and
-						// the next reaches 120, so Disp ends one row before Full.
+						// the next reaches 120, so Disp ends one row before Full. A row that ends
+						// exactly at the view's edge is both.
 						while (m < m_cGridData.nYCount && m_rectXY_Full.Height==-1 && m_cGridData.nYCount > 1)
 						{
 							m_rectPX_Full.Height = m_rectPX_Full.Height + m_cGridData.lstYHeight[m] + m_sizeCellPlus.Height;
@@ -522,7 +523,7 @@ namespace DorvoZa
 									m_rectXY_Full.Height = m;
 									m_rectXY_Disp.Height = m;
 								}
-								if (m_rectPX_Full.Height >= m_rectPX_Disp.Height)
+								if (m_rectPX_Full.Height > m_rectPX_Disp.Height)
 								{
 									m_rectXY_Full.Height = m;
 									m_rectXY_Disp.Height = m - 1;
@@ -806,7 +807,7 @@ namespace DorvoZa
 									m_rectXY_Full.Width = k;
 									m_rectXY_Disp.Width = k;
 								}
-								if (m_rectPX_Full.Width >= m_rectPX_Disp.Width)
+								if (m_rectPX_Full.Width > m_rectPX_Disp.Width)
 								{
 									m_rectXY_Full.Width = k;
 									m_rectXY_Disp.Width = k - 1;
@@ -912,7 +913,7 @@ namespace DorvoZa
 					blnReturn = false;
 					ErrLog("GetRect_Main-FcGrid座標計算ERR [ " + n.ToString() + " ]" + err.Message);
 				}
-				return true;
+				return blnReturn;
 			}
 		}
 	}
